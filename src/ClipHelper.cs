@@ -1,0 +1,6 @@
+using UnityEngine;
+using ClipperLib;
+
+public class ClipHelper : MonoBehaviour {
+    
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MenuViewCompetitions : MenuView
+{
+	public override void InitView()
+	{
+		base.InitView();
+	}
+}

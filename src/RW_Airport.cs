@@ -1,0 +1,69 @@
+using System;
+
+/// <summary>
+/// Airport row parsed from a line separated by ';'.
+/// </summary>
+public class RW_Airport : RW_Waypoint
+{
+    public float Lenght;
+    public float Orientation;
+
+    public bool IsActive;
+
+    public RW_Weather CurrentWeather;
+
+	public string Name = String.Empty;
+	public string Continent = String.Empty;
+    public string Country = String.Empty;
+	public string City = String.Empty;
+
+	public static RW_Airport Parse(string Value)
+	{
+		RW_Airport val = new RW_Airport();
+		// A row with fewer columns than the indices used throws IndexOutOfRangeException; the
+		// numbers use Master.SysCulture, so they read the same whatever the local culture.
+		string[] cols = Value.Split(new char[] { ';' });
+
+		val.Ident = cols[(int)RW_Data.DataColumns.airport_identifier];
+		val.Type = "X";
+
+		val.Name = cols[(int)RW_Data.DataColumns.airport_name];
+		val.Latitude = float.Parse(cols[(int)RW_Data.DataColumns.airport_latitude_decimal], Master.SysCulture);
+		val.Longitude = float.Parse(cols[(int)RW_Data.DataColumns.airport_longitude_decimal], Master.SysCulture);
+		val.Continent = cols[(int)RW_Data.DataColumns.airport_continentcode];
+		val.Country = cols[(int)RW_Data.DataColumns.airport_countrycode];
+		val.City = cols[(int)RW_Data.DataColumns.airport_city];
+		val.Orientation = float.Parse(cols[(int)RW_Data.DataColumns.airport_orientation], Master.SysCulture);
+		val.Lenght = float.Parse(cols[(int)RW_Data.DataColumns.airport_lenght], Master.SysCulture);
+
+        // Long names are shortened one step at a time and only while they are over 35 characters,
+        // so names that are short enough are left as they are.
+        if (val.Name.Length > 35)
+            val.Name = val.Name.Replace(" - ", "-");
+        
+        if (val.Name.Length > 35)
+            val.Name = val.Name.Replace(" / ", "/");
+        
+        if (val.Name.Length > 35)
+            val.Name = val.Name.Replace(" Airport", string.Empty);
+		
+        // The uid mixes in the coordinates as well as the identifier, so airports that share an
+        // ident still get different ids.
+        val.uid = "WPX" + val.Ident + val.Longitude + "X" + val.Latitude;
+
+		return val;
+	}
+
+    public string MenuDescription
+    {
+        get
+        {
+            return (Ident + " " + City + " " + Country).ToUpper();
+        }
+    }
+
+	public override string ToString()
+	{
+        return string.Format("[RW_Airport {0} {1} {5} {6} {7} {2} {3} {4}]", uid, Ident, Name, Latitude, Longitude, Continent, Country, City);
+	}
+}

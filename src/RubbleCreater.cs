@@ -1,0 +1,52 @@
+using UnityEngine;
+
+public class RubbleCreater : MonoBehaviour
+{
+	public Rigidbody bits;
+
+	public bool useUp;
+
+	public float vel = 3f;
+
+	public float up = 3f;
+
+	public int amount = 15;
+
+	public int amountRandom = 5;
+
+	private void Start()
+	{
+		CreateObject();
+	}
+
+	public void CreateObject()
+	{
+		int num;
+		if (QualitySettings.GetQualityLevel() >= 3)
+		{
+			// Integer Range excludes the maximum: amount 15, amountRandom 5 gives 10 to 19
+			// fragments.
+			num = amount + Random.Range(-amountRandom, amountRandom);
+		}
+		else
+		{
+			// Low quality gives 2 to 5 fragments.
+			num = 4 + Random.Range(-2, 2);
+		}
+		for (int i = 0; i < num; i++)
+		{
+			Rigidbody rigidbody = Object.Instantiate(bits, base.transform.position, base.transform.rotation);
+			float num2 = Random.Range(-vel, vel);
+			float num3 = Random.Range(-vel, vel);
+			if (useUp)
+			{
+				// Upward-only local Y, between half of up and up.
+				rigidbody.GetComponent<Rigidbody>().velocity = base.transform.TransformDirection(num2, Random.Range(up / 2f, up), num3);
+			}
+			else
+			{
+				rigidbody.GetComponent<Rigidbody>().velocity = base.transform.TransformDirection(num2, Random.Range(0f - up, up), num3);
+			}
+		}
+	}
+}
