@@ -95,6 +95,10 @@ public partial class CyvavanHaloGenerator
 	{
 	}
 
+	public Vector3[] verts;
+
+	public Vector3[] normals;
+
 	public Vector2[] uvs;
 
 	public Vector2[] uvs2;
@@ -115,6 +119,8 @@ public partial class CyvavanHaloGenerator
 			this.size = _size;
 			this.color = _color;
 		}
+
+		public Vector3 position;
 
 		public float size;
 

@@ -9,6 +9,10 @@ public partial class FlashingHalo : MonoBehaviour
 	
 	public GameObject RenderTarget;
 
+	public Vector3 from;
+
+	public Vector3 to;
+
 	
 	private int position;
 	

@@ -13,6 +13,10 @@ public partial class RTreeData
 
 	public Material Material;
 
+	public Vector3 WorldPosition;
+
+	public Vector3 EulerAngles;
+
 	/// <summary>
 	/// Time before which this tree is not processed again.
 	/// </summary>

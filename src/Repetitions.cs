@@ -55,7 +55,7 @@ public class Repetitions
                 int i = 0;
                 // Replays the stored total over the stages to find the current stage. E.g. stages
                 // 2 and 3 with a stored count of 4 give stage two with 2 already used.
-                while (i < repetitions.Length && (currentRepetitionCount >= currentRepetition.repetitions && currentRepetition.repetitions != INFINITE_REPETITIONS))
+                while (i + 1 < repetitions.Length && (currentRepetitionCount >= currentRepetition.repetitions && currentRepetition.repetitions != INFINITE_REPETITIONS))
                 {
                     currentRepetitionCount -= currentRepetition.repetitions;
                     i++;

@@ -7,6 +7,8 @@ public partial class RunwayGenerator : MonoBehaviour
 
     public partial class RunwayLine {
         public float runwayWidth;
+        public Vector3 linePoint;
+        public Vector3 lineVect;
 
         public RunwayLine(Vector3 point, Vector3 vect, float width)
         {
@@ -20,6 +22,7 @@ public partial class RunwayGenerator : MonoBehaviour
 
     public MeshFilter[] RunwaysMeshes;
 
+    List<Vector3> vertices;
     List<Vector2> uv;
     List<int> triangles;
 

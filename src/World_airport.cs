@@ -18,6 +18,7 @@ public partial class World_airport
     public string BaseType;
     
     public float Heading;
+    public Vector3 Offset;
 
     public List<World_runway> Runways;
     public List<World_building> Buildings;

@@ -5,6 +5,7 @@ public partial class World_building
 {
     public string Name;
     public float Heading;
+    public Vector3 Offset;
 
     public World_building()
     {

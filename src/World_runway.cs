@@ -13,6 +13,7 @@ public partial class World_runway
     /// </summary>
     public float Lenght;
     public float Heading;
+    public Vector3 Offset;
     
     public bool Platform;
 

@@ -1,0 +1,122 @@
+// The host example: options, the first scene, the frame loop and the typed commands. It holds no game logic.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Host
+{
+    public class Options
+    {
+        public string Prefs, Platform = "Android", Language = "English", ConfigUrl;
+        public int Width = 1280, Height = 720, Seed = 1;
+
+        public static Options Parse(string[] args)
+        {
+            var o = new Options();
+            for (int i = 0; i + 1 < args.Length; i += 2)
+            {
+                string v = args[i + 1];
+                switch (args[i])
+                {
+                    case "--prefs": o.Prefs = v; break;
+                    case "--platform": o.Platform = v; break;
+                    case "--language": o.Language = v; break;
+                    case "--config-url": o.ConfigUrl = v; break;
+                    case "--seed": o.Seed = int.Parse(v, CultureInfo.InvariantCulture); break;
+                    case "--screen":
+                        string[] wh = v.Split('x');
+                        o.Width = int.Parse(wh[0], CultureInfo.InvariantCulture); o.Height = int.Parse(wh[1], CultureInfo.InvariantCulture);
+                        break;
+                    default: throw new ArgumentException("unknown option " + args[i]);
+                }
+            }
+            return o;
+        }
+
+        // Sets the engine up as the device would be, registers the scenes and loads the first one.
+        public void Start()
+        {
+            EngineHost.Reset();
+            if (Prefs != null) PlayerPrefs.FilePath = Prefs;
+            Application.platform = Enum.Parse<RuntimePlatform>(Platform, true);
+            Application.systemLanguage = Enum.Parse<SystemLanguage>(Language, true);
+            Screen.width = Width; Screen.height = Height;
+            UnityEngine.Random.InitState(Seed);
+            Scenes.Register(this);
+            SceneManager.LoadNow(Scenes.First);
+        }
+    }
+
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            Options options;
+            try { options = Options.Parse(args); }
+            catch (Exception e) { Console.Error.WriteLine(e.Message); return 2; }
+            options.Start();
+            string line;
+            while (!EngineHost.QuitRequested && (line = Console.In.ReadLine()) != null)
+            {
+                string reply = Command(line);
+                if (reply.Length > 0) Console.Out.Write(reply);
+            }
+            PlayerPrefs.Save();
+            return 0;
+        }
+
+        // Runs one typed command and returns what it prints.
+        public static string Command(string line)
+        {
+            string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (w.Length == 0) return string.Empty;
+            try
+            {
+                switch (w[0])
+                {
+                    case "frames": EngineHost.Frames(int.Parse(w[1], CultureInfo.InvariantCulture)); break;
+                    case "seconds": EngineHost.Seconds(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
+                    case "key":
+                        KeyCode key = Enum.Parse<KeyCode>(w[1], true);
+                        string how = w.Length > 2 ? w[2] : "tap";
+                        if (how != "up") Input.SetKey(key, true);
+                        if (how == "tap") { EngineHost.Frame(); Input.SetKey(key, false); }
+                        if (how == "up") Input.SetKey(key, false);
+                        EngineHost.Frame();
+                        break;
+                    case "axis": Input.SetAxis(w[1], float.Parse(w[2], CultureInfo.InvariantCulture)); break;
+                    case "show": return Show();
+                    case "quit": Application.Quit(); break;
+                    default: return "unknown command: " + w[0] + "\n";
+                }
+            }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+            {
+                return "bad command: " + line + " (" + e.Message + ")\n";
+            }
+            return string.Empty;
+        }
+
+        // The active scene, the clock, the active objects with their components, and the visible labels.
+        public static string Show()
+        {
+            var sb = new StringBuilder();
+            sb.AppendLine("scene: " + SceneManager.GetActiveScene().name + "  time: " + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + "  frame: " + Time.frameCount);
+            foreach (GameObject root in EngineHost.RootObjects()) Tree(root.transform, 1, sb);
+            foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
+                if (label.isVisible && label.text.Length > 0) sb.AppendLine("label " + label.name + ": " + label.text);
+            return sb.ToString();
+        }
+        static void Tree(Transform t, int depth, StringBuilder sb)
+        {
+            if (!t.gameObject.activeInHierarchy) return;
+            string comps = string.Join(", ", t.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name));
+            sb.Append(' ', depth * 2).Append(t.name).AppendLine(comps.Length > 0 ? " [" + comps + "]" : "");
+            foreach (Transform c in t) Tree(c, depth + 1, sb);
+        }
+    }
+}

@@ -1,0 +1,2 @@
+// Called by TimeDestroyer when its delay has run out and it destroys its object.
+public delegate void OnDestroyed();

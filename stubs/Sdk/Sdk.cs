@@ -1,0 +1,65 @@
+// Stand-ins for the phone SDKs (ads, push, crash reporting, expansion files): they log what they were asked and answer
+// as a service that has nothing to give. The SDKs cannot be had here.
+using System;
+using UnityEngine;
+
+namespace ChartboostSDK
+{
+    public sealed class CBLocation
+    {
+        readonly string name;
+        CBLocation(string name) { this.name = name; }
+        public override string ToString() { return name; }
+        public static readonly CBLocation Default = new CBLocation("Default");
+        public static readonly CBLocation HomeScreen = new CBLocation("Home Screen");
+        public static readonly CBLocation GameOver = new CBLocation("Game Over");
+    }
+    public static class Chartboost
+    {
+        public static void cacheInterstitial(CBLocation location) { Debug.Log("Chartboost.cacheInterstitial " + location); }
+        public static bool hasInterstitial(CBLocation location) { return false; }
+        public static void showInterstitial(CBLocation location) { Debug.Log("Chartboost.showInterstitial " + location + ": no ad"); }
+    }
+}
+
+namespace Fabric.Crashlytics
+{
+    public static class Crashlytics
+    {
+        public static void RecordCustomException(string name, string reason, string stackTrace) { Debug.Log("Crashlytics.RecordCustomException " + name + " " + reason); }
+        public static void Log(string message) { Debug.Log("Crashlytics.Log " + message); }
+        public static void SetUserIdentifier(string identifier) { }
+        public static void SetKeyValue(string key, string value) { }
+    }
+}
+
+// Android expansion files: the host's option names the storage folder and whether the main file is there.
+public static class GooglePlayDownloader
+{
+    public static string ExpansionPath = null;
+    public static string MainObbPath = null;
+    public static int FetchCount { get; private set; }
+    public static string GetExpansionFilePath() { return ExpansionPath; }
+    public static string GetMainOBBPath(string expansionFilePath) { return expansionFilePath == null ? null : MainObbPath; }
+    public static string GetPatchOBBPath(string expansionFilePath) { return null; }
+    public static void FetchOBB() { FetchCount++; Debug.Log("GooglePlayDownloader.FetchOBB"); }
+}
+
+public class OSNotificationOpenedResult { }
+
+public static class OneSignal
+{
+    public delegate void NotificationOpened(OSNotificationOpenedResult result);
+    public enum OSInFocusDisplayOption { None, InAppAlert, Notification }
+
+    public class Builder
+    {
+        internal string appId;
+        internal NotificationOpened opened;
+        internal OSInFocusDisplayOption display = OSInFocusDisplayOption.InAppAlert;
+        public Builder HandleNotificationOpened(NotificationOpened handler) { opened = handler; return this; }
+        public Builder InFocusDisplaying(OSInFocusDisplayOption option) { display = option; return this; }
+        public void EndInit() { Debug.Log("OneSignal.Init " + appId + " in focus: " + display); }
+    }
+    public static Builder StartInit(string appId) { return new Builder { appId = appId }; }
+}

@@ -1,0 +1,86 @@
+// Stand-in for UnityEngine.Application, Screen and the device holders; the host sets platform, language, version and screen (the engine cannot be had here).
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public enum RuntimePlatform
+    {
+        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
+        LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17, WSAPlayerX86 = 18, tvOS = 31
+    }
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum SystemLanguage
+    {
+        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
+        Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian,
+        Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish,
+        Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
+    }
+    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+    public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
+
+    public static class Application
+    {
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+        public static event LogCallback logMessageReceived;
+        static LogCallback registered;
+
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
+        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+        public static string version { get; set; } = "1.0";
+        public static string productName { get; set; } = "FlightGame";
+        public static string companyName { get; set; } = string.Empty;
+        public static string identifier { get; set; } = "com.example.flightgame";
+        public static string bundleIdentifier { get { return identifier; } }
+        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+        public static bool isPlaying { get { return true; } }
+        public static bool isEditor { get { return false; } }
+        public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
+        public static bool runInBackground { get; set; }
+        public static int targetFrameRate { get; set; } = -1;
+        public static string persistentDataPath { get { return Path.GetDirectoryName(Path.GetFullPath(PlayerPrefs.FilePath)); } }
+        public static string dataPath { get { return AppContext.BaseDirectory; } }
+        public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
+        public static string temporaryCachePath { get { return Path.GetTempPath(); } }
+
+        public static void RegisterLogCallback(LogCallback handler) { registered = handler; }
+        internal static void Notify(string text, LogType type)
+        {
+            registered?.Invoke(text, string.Empty, type);
+            logMessageReceived?.Invoke(text, string.Empty, type);
+        }
+        public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
+        public static void Quit()
+        {
+            Debug.Log("Application.Quit");
+            PlayerPrefs.Save();
+            EngineHost.QuitRequested = true;
+        }
+    }
+
+    public static class Screen
+    {
+        public static int width { get; set; } = 1280;
+        public static int height { get; set; } = 720;
+        public static float dpi { get; set; } = 160f;
+        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+        public static bool fullScreen { get; set; } = true;
+        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
+        public static bool autorotateToPortrait { get; set; }
+        public static bool autorotateToPortraitUpsideDown { get; set; }
+        public static bool autorotateToLandscapeLeft { get; set; } = true;
+        public static bool autorotateToLandscapeRight { get; set; } = true;
+        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
+    }
+
+    public enum AndroidActivityIndicatorStyle { DontShow = -1, Large = 0, InversedLarge = 1, Small = 2, InversedSmall = 3 }
+    public static class Handheld
+    {
+        public static bool activityIndicatorShown { get; private set; }
+        public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle style) { }
+        public static void StartActivityIndicator() { activityIndicatorShown = true; }
+        public static void StopActivityIndicator() { activityIndicatorShown = false; }
+        public static void Vibrate() { Debug.Log("Handheld.Vibrate"); }
+    }
+}

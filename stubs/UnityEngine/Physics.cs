@@ -1,0 +1,158 @@
+// Stand-in for UnityEngine's physics: rigid bodies integrate velocity and spin each fixed step; colliders are boxes and spheres (the engine cannot be had here).
+namespace UnityEngine
+{
+    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
+    public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
+    public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
+    [System.Flags] public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
+
+    public class Rigidbody : Component
+    {
+        public Vector3 velocity, angularVelocity, centerOfMass, inertiaTensor = Vector3.one;
+        public float mass = 1f, drag, angularDrag = 0.05f, maxAngularVelocity = 7f, sleepThreshold = 0.005f;
+        public bool useGravity = true, isKinematic, detectCollisions = true, freezeRotation;
+        public RigidbodyInterpolation interpolation;
+        public CollisionDetectionMode collisionDetectionMode;
+        public RigidbodyConstraints constraints;
+        internal Vector3 force, torque;
+
+        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
+        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
+        public Vector3 worldCenterOfMass { get { return transform.TransformPoint(centerOfMass); } }
+        public void MovePosition(Vector3 p) { transform.position = p; }
+        public void MoveRotation(Quaternion q) { transform.rotation = q; }
+        public bool IsSleeping() { return false; }
+        public void WakeUp() { }
+        public void Sleep() { }
+
+        Vector3 Linear(Vector3 f, ForceMode mode)
+        {
+            switch (mode)
+            {
+                case ForceMode.Acceleration: return f * mass;
+                case ForceMode.Impulse: return f / Time.fixedDeltaTime;
+                case ForceMode.VelocityChange: return f * mass / Time.fixedDeltaTime;
+            }
+            return f;
+        }
+        public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
+        public void AddForce(Vector3 f, ForceMode mode) { force += Linear(f, mode); }
+        public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
+        public void AddForce(float x, float y, float z, ForceMode mode) { AddForce(new Vector3(x, y, z), mode); }
+        public void AddRelativeForce(Vector3 f) { AddForce(transform.TransformDirection(f)); }
+        public void AddRelativeForce(Vector3 f, ForceMode mode) { AddForce(transform.TransformDirection(f), mode); }
+        public void AddTorque(Vector3 t) { AddTorque(t, ForceMode.Force); }
+        public void AddTorque(Vector3 t, ForceMode mode) { torque += Linear(t, mode); }
+        public void AddRelativeTorque(Vector3 t) { AddTorque(transform.TransformDirection(t)); }
+        public void AddRelativeTorque(Vector3 t, ForceMode mode) { AddTorque(transform.TransformDirection(t), mode); }
+        public void AddForceAtPosition(Vector3 f, Vector3 p) { AddForceAtPosition(f, p, ForceMode.Force); }
+        public void AddForceAtPosition(Vector3 f, Vector3 p, ForceMode mode)
+        {
+            AddForce(f, mode);
+            AddTorque(Vector3.Cross(p - worldCenterOfMass, f), mode);
+        }
+        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)
+        {
+            Vector3 d = transform.position - explosionPosition;
+            if (d.magnitude < explosionRadius) AddForce(d.normalized * explosionForce * (1f - d.magnitude / explosionRadius), ForceMode.Impulse);
+        }
+        public Vector3 GetPointVelocity(Vector3 p) { return velocity + Vector3.Cross(angularVelocity, p - worldCenterOfMass); }
+        public Vector3 GetRelativePointVelocity(Vector3 p) { return GetPointVelocity(transform.TransformPoint(p)); }
+
+        internal void Integrate(float dt)
+        {
+            if (isKinematic || Object.IsNull(gameObject) || !gameObject.activeInHierarchy) { force = torque = Vector3.zero; return; }
+            Vector3 acc = force / Mathf.Max(mass, 1e-7f) + (useGravity ? Physics.gravity : Vector3.zero);
+            velocity = (velocity + acc * dt) * (1f / (1f + drag * dt));
+            if (!freezeRotation)
+            {
+                angularVelocity = (angularVelocity + torque / Mathf.Max(mass, 1e-7f) * dt) * (1f / (1f + angularDrag * dt));
+                if (angularVelocity.magnitude > maxAngularVelocity) angularVelocity = angularVelocity.normalized * maxAngularVelocity;
+            }
+            force = torque = Vector3.zero;
+            transform.position += velocity * dt;
+            float w = angularVelocity.magnitude * Mathf.Rad2Deg * dt;
+            if (w > 0f && !freezeRotation) transform.rotation = Quaternion.AngleAxis(w, angularVelocity) * transform.rotation;
+        }
+    }
+
+    public class Collider : Component
+    {
+        public bool enabled = true, isTrigger;
+        public PhysicMaterial material, sharedMaterial;
+        public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
+        public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+    }
+    public class BoxCollider : Collider
+    {
+        public Vector3 center, size = Vector3.one;
+        public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale)); } }
+    }
+    public class SphereCollider : Collider
+    {
+        public Vector3 center;
+        public float radius = 0.5f;
+        public override Bounds bounds { get { float r = radius * transform.lossyScale.x * 2f; return new Bounds(transform.TransformPoint(center), new Vector3(r, r, r)); } }
+    }
+    public class CapsuleCollider : Collider { public Vector3 center; public float radius = 0.5f, height = 2f; public int direction = 1; }
+    public class MeshCollider : Collider { public Mesh sharedMesh; public bool convex; }
+    public class PhysicMaterial : Object { public float dynamicFriction = 0.6f, staticFriction = 0.6f, bounciness; }
+
+    public struct RaycastHit
+    {
+        public Vector3 point { get; set; }
+        public Vector3 normal { get; set; }
+        public float distance { get; set; }
+        public Collider collider { get; set; }
+        public Transform transform { get { return collider?.transform; } }
+        public Rigidbody rigidbody { get { return collider?.attachedRigidbody; } }
+    }
+
+    public static class Physics
+    {
+        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+        public const int DefaultRaycastLayers = -5;
+        public const int AllLayers = -1;
+        public const int IgnoreRaycastLayer = 4;
+        internal static void Step()
+        {
+            foreach (Rigidbody rb in Object.FindObjectsOfType<Rigidbody>()) rb.Integrate(Time.fixedDeltaTime);
+        }
+        public static bool Raycast(Vector3 origin, Vector3 direction) { return Raycast(new Ray(origin, direction), out RaycastHit _, Mathf.Infinity, DefaultRaycastLayers); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return Raycast(new Ray(origin, direction), out RaycastHit _, maxDistance, DefaultRaycastLayers); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { return Raycast(new Ray(origin, direction), out RaycastHit _, maxDistance, layerMask); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) { return Raycast(new Ray(origin, direction), out hit, maxDistance, layerMask); }
+        public static bool Raycast(Ray ray, float maxDistance) { return Raycast(ray, out RaycastHit _, maxDistance, DefaultRaycastLayers); }
+        public static bool Raycast(Ray ray, float maxDistance, int layerMask) { return Raycast(ray, out RaycastHit _, maxDistance, layerMask); }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers); }
+        // Nearest enabled, non-trigger collider (as its box) on the ray within the distance and layers.
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
+        {
+            hitInfo = default;
+            float best = maxDistance;
+            bool found = false;
+            foreach (Collider c in Object.FindObjectsOfType<Collider>())
+            {
+                if (!c.enabled || c.isTrigger || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
+                if (c.bounds.IntersectRay(ray, out float d) && d <= best)
+                {
+                    best = d; found = true;
+                    hitInfo = new RaycastHit { point = ray.GetPoint(d), distance = d, collider = c, normal = -ray.direction };
+                }
+            }
+            return found;
+        }
+    }
+
+    public struct LayerMask
+    {
+        static readonly string[] builtIn = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+        public int value { get; set; }
+        public static implicit operator int(LayerMask m) { return m.value; }
+        public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
+        public static int NameToLayer(string layerName) { return System.Array.IndexOf(builtIn, layerName); }
+        public static string LayerToName(int layer) { return layer >= 0 && layer < builtIn.Length ? builtIn[layer] : string.Empty; }
+        public static int GetMask(params string[] names) { int m = 0; foreach (string n in names) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; } return m; }
+    }
+}

@@ -1,0 +1,27 @@
+// Every test starts from a fresh engine and an empty preferences file of its own.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class Fresh : IDisposable
+{
+    protected readonly string prefsFile = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N") + ".txt");
+
+    protected Fresh()
+    {
+        EngineHost.Reset();
+        PlayerPrefs.FilePath = prefsFile;
+    }
+
+    // Reads the preferences file afresh, as a second start of the program would.
+    protected void Restart()
+    {
+        PlayerPrefs.Save();
+        PlayerPrefs.FilePath = prefsFile;
+    }
+
+    public void Dispose() { if (File.Exists(prefsFile)) File.Delete(prefsFile); }
+}
