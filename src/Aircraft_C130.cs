@@ -112,7 +112,7 @@ public class Aircraft_C130 : Aircraft
         base.OnPausedChanged(sender, e);
         if ((UnityEngine.Object) this.goAudioAlarm == (UnityEngine.Object) null || (UnityEngine.Object) this.goAudioAlarm.GetComponent<AudioSource>() == (UnityEngine.Object) null)
             return;
-        if (this.Master.Paused)
+        if (Master.Paused)
         {
             if (this.AudioJATO.isPlaying)
                 this.AudioJATO.Stop();

@@ -98,7 +98,7 @@ public class Aircraft_F14 : Aircraft
     /// </summary>
     public override void AnimWingsDown() 
     {
-        if (this.Master.GameState != eGameState.PLAYING || this.Master.Paused)
+        if (Master.GameState != eGameState.PLAYING || Master.Paused)
             return;
         Level.ActiveLevel.Shadow.GetComponent<Projector>().material = this.Shadow_F14b;
         StallSpeed = 80f;
@@ -115,7 +115,7 @@ public class Aircraft_F14 : Aircraft
     /// </summary>
     public override void AnimWingsUp() 
     {
-        if (this.Master.GameState != eGameState.PLAYING || this.Master.Paused)
+        if (Master.GameState != eGameState.PLAYING || Master.Paused)
             return;
         Level.ActiveLevel.Shadow.GetComponent<Projector>().material = this.Shadow_F14a;
         StallSpeed = 70f;

@@ -7,6 +7,7 @@ public class Carrier : ReplayObject {
 	public CarrierCatapult[] CarrierCatapults;
 
 
+	public Vector3 TaxiPosition;
 	public float TaxiAngle;
 
 	public AudioSource LaunchAudio;
@@ -113,6 +114,7 @@ public class Carrier : ReplayObject {
 
 [System.Serializable]
 public partial class CarrierCatapult {
+	public Vector3 CatapultPosition;
 	public float CatapultAngle;
 	public float CatapultAccel;
 

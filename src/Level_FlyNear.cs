@@ -31,9 +31,9 @@ public class Level_FlyNear : Level_Challenge
 
     public void Update ()
 	{
-        // Tracking runs only in live, unpaused play with the aircraft ready, so replays and pauses
+        // Tracking runs only in live, unpaused play with the aircraft in flight, so replays and pauses
         // never change the score.
-        if (!Master.Replay && Master.GameState == eGameState.PLAYING && !Master.Paused && ActiveAircraft.Stato == Aircraft.eStato.READY)
+        if (!Master.Replay && Master.GameState == eGameState.PLAYING && !Master.Paused && ActiveAircraft.Stato == eAereoState.INVOLO)
 		{
 			float dist = Vector3.Distance(ActiveAircraft.transform.position, targetWPT1.transform.position);
 			// Score of zero means no distance recorded yet; afterwards only a closer pass replaces

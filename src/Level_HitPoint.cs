@@ -66,7 +66,7 @@ public class Level_HitPoint : Level_Challenge
                     ((GUI_Score_Label)SingleControls["Score"]).UpdateScore("{0:#,##0.00}", Master.SelectedPlayBox.formatUnit());
 
                 }
-                else if (ActiveAircraft.Stato == eAereoState.IN_VOLO)
+                else if (ActiveAircraft.Stato == eAereoState.INVOLO)
                 {
                     float currentDistance = Vector3.Distance(ActiveAircraft.transform.position, targetCylinder.transform.position);
                     // In flight, the live distance is shown within 400 units of the target;

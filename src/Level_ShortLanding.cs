@@ -68,7 +68,7 @@ public class Level_ShortLanding : Level_Challenge
 
                 SingleControls["Score"].GetComponent<GUI_Score_Label>().UpdateScore("{0:#,##0.00}", Master.SelectedPlayBox.formatUnit());
             }
-            else if (ActiveAircraft.Stato == eAereoState.ALHANGAR)
+            else if (ActiveAircraft.Stato == eAereoState.ATTERRATOHANGAR)
             {
                 // Back at the hangar the score is reset to zero.
                 Score = 0;

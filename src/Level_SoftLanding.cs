@@ -41,9 +41,9 @@ public class Level_SoftLanding : Level_Challenge
     {
         if (!Master.Replay && Master.GameState == eGameState.PLAYING && !Master.Paused && landingVerticalSpeed == -9999.0F)
         {
-            if (Level.ActiveLevel.ActiveAircraft.Stato == eAereoState.ALHANGAR)
+            if (Level.ActiveLevel.ActiveAircraft.Stato == eAereoState.INVOLO)
             {
-                // While the state is ALHANGAR the score follows the downward speed magnitude each
+                // While in flight the score follows the downward speed magnitude each
                 // frame. The first frame in any other state freezes the last value as the landing
                 // speed.
                 Score = Vector3.Project(ActiveAircraft.Velocity, Vector3.down).magnitude;

@@ -265,7 +265,7 @@ public class MapManager : MonoBehaviour
             {
                 Hide.Add(pin);
             }
-            else if (pin.Force == MapPin.ForceType.Nothing)
+            else if (pin.Force == MapPin.ForceType.None)
             {
                 Hide.Add(pin);
             }             
@@ -288,11 +288,11 @@ public class MapManager : MonoBehaviour
             pin.Position = MapMove.Map1.transform.position + CalculateRelativePosition(pin.Latitude, pin.Longitude);
             
             bool showMe = true;
-            if (pin.Force == MapPin.ForceType.Nothing)
+            if (pin.Force == MapPin.ForceType.None)
             {
                 foreach (MapPin pp in VisiblePins)
                 {
-                    // A ForceType.Nothing pin is skipped when a visible pin of the same Level lies
+                    // A ForceType.None pin is skipped when a visible pin of the same Level lies
                     // within 0.09 * orthographicSize world units. The order of ePinsList decides
                     // which pin of a close pair is shown first.
                     if (pp.Level == pin.Level && Vector3.Distance(pp.Position, pin.Position) < 0.09f*camera.orthographicSize)

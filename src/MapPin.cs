@@ -76,6 +76,9 @@ public class MapPin : RW_Coordinate {
     /// </summary>
     public ForceType Force = ForceType.None;
 
+    // World position on the map, set when the pin is placed.
+    public Vector3 Position;
+
     /// <summary>
     /// The count if this instance repeats.
     /// </summary>

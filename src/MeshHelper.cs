@@ -13,11 +13,33 @@ public class MeshHelper {
     private int[] triangles;
     private List<Color> colors;
 
+    private MeshFilter filter;
+
     public MeshHelper() {
         vertex = new Vector3[0];
         uvs = new Vector2[0];
         triangles = new int[0];
         colors = new List<Color>();
+    }
+
+    // Bound to a filter, each FromLine rebuilds the filter's mesh at once.
+    public MeshHelper(ref MeshFilter filter) : this() {
+        this.filter = filter;
+        if(filter.sharedMesh == null) { filter.sharedMesh = new Mesh(); }
+    }
+
+    public IEnumerable<Vector3> Vertices { get { return vertex; } }
+
+    public List<Vector2> UVs { get { return uvs.ToList(); } }
+
+    // A strip of the given width on the ground (x, z) from one point to the other; v counts widths along it.
+    public void FromLine(Vector2 from, Vector2 to, float width) {
+        Vector2 side = new Vector2(to.y - from.y, from.x - to.x).normalized * (width / 2f);
+        float v = width > 0f ? (to - from).magnitude / width : 0f;
+        List<Vector3> quad = new List<Vector3> { new Vector3(from.x - side.x, 0, from.y - side.y), new Vector3(from.x + side.x, 0, from.y + side.y),
+                                                  new Vector3(to.x + side.x, 0, to.y + side.y), new Vector3(to.x - side.x, 0, to.y - side.y) };
+        FastAddTriangles(quad, new Vector2[] { new Vector2(0, 0), new Vector2(1, 0), new Vector2(1, v), new Vector2(0, v) });
+        if(filter != null) { BuildMesh(filter.sharedMesh); }
     }
 
     public void AddColorForNewVertex(Color c) {

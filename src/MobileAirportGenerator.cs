@@ -148,7 +148,7 @@ public class MobileAirportGenerator : RuntimeAirportGenerator
 
         MeshFilter filter = Base.AddComponent<MeshFilter>();
         MeshHelper helper = new MeshHelper(ref filter);
-        List<RAirportDesignerTaxi> waitingTaxiList = new List<RAirportDesignerTaxi>(airportCompactDefinition.taxiways);
+        List<RAirportDesignerTaxi> waitingTaxiList = new List<RAirportDesignerTaxi>(airportCompactDefinition.taxis);
         RAirportDesignerTaxi removedtaxiway = null;
 
         List<RAirportDesigner_AirportMeshZone> zoneSet = new List<RAirportDesigner_AirportMeshZone>();
@@ -160,7 +160,7 @@ public class MobileAirportGenerator : RuntimeAirportGenerator
         yield return null; //this won't allow the code to cross on the same frame.
 
         //build draw lines
-        foreach (RAirportDesignerTaxi taxiway in airportCompactDefinition.taxiways.Where(_ => _.taxiType == RAirportDesignerTaxi.RAirportDesignerTaxiTypeEnum.Join))
+        foreach (RAirportDesignerTaxi taxiway in airportCompactDefinition.taxis.Where(_ => _.taxiType == RAirportDesignerTaxi.RAirportDesignerTaxiTypeEnum.Join))
         {
             helper.FromLine(taxiway.startPoint, taxiway.endPoint, taxiway.NormalizedWidth);
             removedtaxiway = taxiway;

@@ -72,9 +72,57 @@ public class NetworkMain : NetworkBehaviour
         // Settings are sent before the start command so the host has the aircraft, weather and
         // flight plan before the scene loads. Prefs the client never set go out as their defaults,
         // for example weathertime 0.5 and weatherclouds 0.2.
-        CmdSetSettings(Aircraft, Master.WeatherEngine, PlayerPrefs.GetString("ControlModeSimulation", "0"), PlayerPrefs.GetFloat("weathertime", 0.5f), PlayerPrefs.GetFloat("weatherclouds", 0.2f), PlayerPrefs.GetFloat("weathertype", 0), PlayerPrefs.GetFloat("weatherwind", 0), FlightPlanSerialized);
-        CmdStartLevel(PlayboxID, InitialFuel);
+        CallCmdSetSettings(Aircraft, Master.WeatherEngine, PlayerPrefs.GetString("ControlModeSimulation", "0"), PlayerPrefs.GetFloat("weathertime", 0.5f), PlayerPrefs.GetFloat("weatherclouds", 0.2f), PlayerPrefs.GetFloat("weathertype", 0), PlayerPrefs.GetFloat("weatherwind", 0), FlightPlanSerialized);
+        CallCmdStartLevel(PlayboxID, InitialFuel);
     }
+
+    #region Senders
+
+    // No code weaver here: these carry a Cmd to the server and an Rpc to the clients.
+    public void CallCmdSetSettings(string Aircraft, string WeatherEngine, string ControlModeSimulation, float weathertime, float weatherclouds, float weathertype, float weatherwind, string FlightPlanSerialized) { SendCommand("CmdSetSettings", Aircraft, WeatherEngine, ControlModeSimulation, weathertime, weatherclouds, weathertype, weatherwind, FlightPlanSerialized); }
+    void CallCmdStartLevel(string PlayboxID, float InitialFuel) { SendCommand("CmdStartLevel", PlayboxID, InitialFuel); }
+    public void CallCmdEndClient() { SendCommand("CmdEndClient"); }
+    public void CallCmdLoadNetworkMenuServer() { SendCommand("CmdLoadNetworkMenuServer"); }
+    public void CallCmdLoadReplayServer() { SendCommand("CmdLoadReplayServer"); }
+    public void CallCmdReplayBackServer() { SendCommand("CmdReplayBackServer"); }
+    public void CallCmdReplayRestartServer() { SendCommand("CmdReplayRestartServer"); }
+    public void CallCmdReplayPlayPauseServer() { SendCommand("CmdReplayPlayPauseServer"); }
+    public void CallCmdReplayViewServer() { SendCommand("CmdReplayViewServer"); }
+    public void CallCmdSetRealPitch(float v) { SendCommand("CmdSetRealPitch", v); }
+    public void CallCmdSetRealYaw(float v) { SendCommand("CmdSetRealYaw", v); }
+    public void CallCmdSetPotenza(float v) { SendCommand("CmdSetPotenza", v); }
+    public void CallCmdSetAirbrake(float v) { SendCommand("CmdSetAirbrake", v); }
+    public void CallCmdSetFlaps(float v) { SendCommand("CmdSetFlaps", v); }
+    public void CallCmdSetRudder(float v) { SendCommand("CmdSetRudder", v); }
+    public void CallCmdSetPanAngle(float x, float y) { SendCommand("CmdSetPanAngle", x, y); }
+    public void CallCmdSetZoom(float v) { SendCommand("CmdSetZoom", v); }
+    public void CallCmdSetCalibrationServer(float OffsetPitch) { SendCommand("CmdSetCalibrationServer", OffsetPitch); }
+    public void CallCmdSetLandingGearDown() { SendCommand("CmdSetLandingGearDown"); }
+    public void CallCmdSetLancio() { SendCommand("CmdSetLancio"); }
+    public void CallCmdResetView() { SendCommand("CmdResetView"); }
+    public void CallCmdSetLandingGearUp() { SendCommand("CmdSetLandingGearUp"); }
+    public void CallCmdSetWingsDown() { SendCommand("CmdSetWingsDown"); }
+    public void CallCmdSetWingsUp() { SendCommand("CmdSetWingsUp"); }
+    public void CallCmdNextRadarTarget() { SendCommand("CmdNextRadarTarget"); }
+    public void CallCmdSetResumed() { SendCommand("CmdSetResumed"); }
+    public void CallCmdSetPaused() { SendCommand("CmdSetPaused"); }
+    public void CallCmdSetViewBase() { SendCommand("CmdSetViewBase"); }
+    public void CallCmdSetViewChanged() { SendCommand("CmdSetViewChanged"); }
+    public void CallCmdSetVertical(bool Vertical) { SendCommand("CmdSetVertical", Vertical); }
+    public void CallRpcLoadView(string ViewName) { SendRpc("RpcLoadView", ViewName); }
+    public void CallRpcLoadViewImmediate(string ViewName) { SendRpc("RpcLoadViewImmediate", ViewName); }
+    public void CallRpcSetAircraft(Vector3 position, Vector3 eulerangles, float speed, float altitude, int ilsState, bool vertical, float fuelLeft, float levelTime) { SendRpc("RpcSetAircraft", position, eulerangles, speed, altitude, ilsState, vertical, fuelLeft, levelTime); }
+    public void CallRpcSetTarget(string Ident, float Distance, float Heading, float VAngle, float HAngle) { SendRpc("RpcSetTarget", Ident, Distance, Heading, VAngle, HAngle); }
+    public void CallRpcSetStatoAereo(int v) { SendRpc("RpcSetStatoAereo", v); }
+    public void CallRpcSetStatoLandingGear(int v) { SendRpc("RpcSetStatoLandingGear", v); }
+    public void CallRpcSetStatoWings(int v) { SendRpc("RpcSetStatoWings", v); }
+    public void CallRpcInitializeInputGUI(int StartCarrello, float StartPotenza) { SendRpc("RpcInitializeInputGUI", StartCarrello, StartPotenza); }
+    public void CallRpcResetView() { SendRpc("RpcResetView"); }
+    public void CallRpcForceVertical() { SendRpc("RpcForceVertical"); }
+    public void CallRpcSetClientResumed() { SendRpc("RpcSetClientResumed"); }
+
+    #endregion
+
 
 
 

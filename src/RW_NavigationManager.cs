@@ -11,6 +11,8 @@ public class RW_NavigationManager : UpdateEveryBase
 {
     public RW_AccurateILSCalculator AccurateILSCalculator;
     public static RW_NavigationManager instance;
+    [HideInInspector]
+    public RW_NavigationState NavigationState;
 
     [HideInInspector]
     public List<TargetTag> TargetTags = new List<TargetTag>();

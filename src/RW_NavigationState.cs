@@ -18,6 +18,13 @@ public struct RW_NavigationState
 	/// </summary>
 	public float targetAltitude;	//landing altitude (MSL in m)
 	public string Ident;	//airport or navaid ident
+	public bool isTo;	//aircraft on the forward side of the ILS point
+	public bool IsAirport;
+	public float Distance;	//m
+	public float Heading;	//initial bearing to the target, degrees
+	public Vector3 Position;	//target in world space
+	public Vector3 Orientation;	//runway euler angles, zero for a waypoint
+	public string Description;
 
     public override string ToString()
     {

@@ -13,6 +13,8 @@ public class RW_ReferencePoint : UpdateEveryBase
         AngleOffset = Vector3.zero;
     }
 
+    public Vector3 Offset;
+    public Vector3 AngleOffset;
     private string ILS_ID_Target;
     private string IdentTarget;
     private float Latitude;

@@ -52,6 +52,9 @@ public partial class RW_TerrainManagerPolar : MonoBehaviour
 
     private float polarStartLongitude;
 
+    [HideInInspector]
+    public Vector3 poloPosition;
+
     public RW_TerrainManagerPolar()
     {
         // Indexed [column, row]. It is allocated here so it exists before Initialize fills it.

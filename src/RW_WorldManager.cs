@@ -243,6 +243,7 @@ public class RW_WorldManager : MonoBehaviour
         WorldParts.Add(new RW_WorldPart(QuadroX, QuadroY + 1));
         WorldParts.Add(new RW_WorldPart(QuadroX + 1, QuadroY));
         WorldParts.Add(new RW_WorldPart(QuadroX + 1, QuadroY + 1));
+        RefreshTerrainsSizeAndTextureSet();
 
         if (RW_Main.FlightPlan != null && RW_Main.FlightPlan.Points.Count > 0)
         {

@@ -21,6 +21,8 @@ public class ReplayCameraDynamic : ReplayCamera {
 	private float angleStart;
 	private float distance = 250.0f;
 	private float view = 15.0f;
+	private Vector3 position;
+	private Vector3 initialPosition;
 	/// <summary>
 	/// Raycasts only hit layers 13 and 15; anything else below the camera is ignored when keeping
 	/// it above ground.

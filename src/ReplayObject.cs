@@ -15,6 +15,7 @@ public class CameraGroupReplayController : ReplayObject
 
     Transform cameraObject;
     float lastUpdateTime = 0f;
+    Vector3 rotationCenter;
     public CameraGroupReplayController()
     {
         TimeBack = 3f;
@@ -133,6 +134,7 @@ public class ObjectFrame
 }
 public class ObjectFrame2: ObjectFrame
 {
+    public Vector3 EulerAngles2;
 
 }
 public class ObjectFrameCameraGroup : ObjectFrame

@@ -32,6 +32,7 @@ public partial class SingleControlManager_Hider : MonoBehaviour
 		get { return !(targetPosition == currentPosition); }
 	}
 	float currentPosition = 1;
+	Vector3 showCoordinate, hideCoordinate;
 	float targetPosition = 1;
 	void Awake()
 	{

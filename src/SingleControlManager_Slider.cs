@@ -14,6 +14,7 @@ public class SingleControlManager_Slider : SingleControlManager {
 	private UIWidget upEvidenceWidget;
 	private UIWidget downEvidenceWidget;
 	public float evidenceArrowMoveAmount = 30f;
+	private Vector3 upOriginalPosition, downOriginalPosition;
 	
 	protected override void Awake() {
 		slider = GetComponent<UISlider>();

@@ -21,6 +21,7 @@ public class SingleControlManager_Slider_And_Switch : SingleControlManager {
 	
 	private UIWidget brakeEvidenceWidget;
 	private UIWidget gearEvidenceWidget;
+	private Vector3 brakeEvidenceOriginalPosition;
 	
 	public float evidenceArrowMoveAmount = 30f;
 	

@@ -8,6 +8,8 @@ public partial class TargetAnimation : MonoBehaviour
     public float stopZoomDistance = 200;
     public float maxDistance = 6000;
     Transform drawing;
+    Vector3 ScaleBase;
+    Vector3 ScaleIncrease;
     public TargetAnimation()
     {
         ScaleBase = new Vector3(3, 0, 3);

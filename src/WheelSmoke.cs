@@ -40,7 +40,7 @@ public class WheelSmoke : MonoBehaviour
 		// Arming needs a flight state first, so sitting on the ground at start gives no smoke.
 		if (!this.armed)
 		{
-			if (Level.ActiveLevel.ActiveAircraft.Stato == eAereoState.VOLO)
+			if (Level.ActiveLevel.ActiveAircraft.Stato == eAereoState.INVOLO)
 			{
 				this.armed = true;
 				return;

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's physics: rigid bodies integrate velocity and spin each fixed step; colliders are boxes and spheres (the engine cannot be had here).
+// Stand-in for UnityEngine's physics: rigid bodies integrate velocity and spin each fixed step; colliders are boxes and spheres in world space (the engine cannot be had here).
 namespace UnityEngine
 {
     public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
@@ -82,20 +82,50 @@ namespace UnityEngine
         public PhysicMaterial material, sharedMaterial;
         public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+        // The ray against the collider's world box; the normal is that of the face entered.
+        internal virtual bool Cast(Ray ray, out float distance, out Vector3 normal)
+        {
+            Bounds b = bounds;
+            normal = -ray.direction;
+            if (!b.IntersectRay(ray, out distance)) return false;
+            Vector3 q = ray.GetPoint(Mathf.Max(distance, 0f)) - b.center, e = b.extents;
+            int axis = 0; float best = -1f;
+            for (int i = 0; i < 3; i++) { float f = e[i] > 0f ? Mathf.Abs(q[i]) / e[i] : 1f; if (f > best) { best = f; axis = i; } }
+            normal = Vector3.zero; normal[axis] = q[axis] >= 0f ? 1f : -1f;
+            return true;
+        }
+        internal virtual bool Overlaps(Collider other) { return bounds.Intersects(other.bounds); }
     }
     public class BoxCollider : Collider
     {
         public Vector3 center, size = Vector3.one;
-        public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale)); } }
+        public override Bounds bounds { get { return Box(transform, center, size); } }
+        // World box of a local box: the box around its eight corners.
+        internal static Bounds Box(Transform t, Vector3 center, Vector3 size)
+        {
+            var b = new Bounds(t.TransformPoint(center), Vector3.zero);
+            for (int i = 0; i < 8; i++) b.Encapsulate(t.TransformPoint(center + Vector3.Scale(size * 0.5f, new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1))));
+            return b;
+        }
     }
     public class SphereCollider : Collider
     {
         public Vector3 center;
         public float radius = 0.5f;
         public override Bounds bounds { get { float r = radius * transform.lossyScale.x * 2f; return new Bounds(transform.TransformPoint(center), new Vector3(r, r, r)); } }
+        internal override bool Overlaps(Collider other)
+        {
+            Bounds b = bounds;
+            return other is SphereCollider s ? (s.bounds.center - b.center).magnitude <= b.extents.x + s.bounds.extents.x : other.bounds.SqrDistance(b.center) <= b.extents.x * b.extents.x;
+        }
     }
     public class CapsuleCollider : Collider { public Vector3 center; public float radius = 0.5f, height = 2f; public int direction = 1; }
-    public class MeshCollider : Collider { public Mesh sharedMesh; public bool convex; }
+    public class MeshCollider : Collider
+    {
+        public Mesh sharedMesh;
+        public bool convex;
+        public override Bounds bounds { get { return sharedMesh == null ? base.bounds : BoxCollider.Box(transform, sharedMesh.bounds.center, sharedMesh.bounds.size); } }
+    }
     public class PhysicMaterial : Object { public float dynamicFriction = 0.6f, staticFriction = 0.6f, bounciness; }
 
     public struct RaycastHit
@@ -114,9 +144,15 @@ namespace UnityEngine
         public const int DefaultRaycastLayers = -5;
         public const int AllLayers = -1;
         public const int IgnoreRaycastLayer = 4;
+        // One fixed step: wheel and joint forces, integration, then trigger messages from the new overlaps.
         internal static void Step()
         {
-            foreach (Rigidbody rb in Object.FindObjectsOfType<Rigidbody>()) rb.Integrate(Time.fixedDeltaTime);
+            float dt = Time.fixedDeltaTime;
+            foreach (WheelCollider w in Object.FindObjectsOfType<WheelCollider>()) w.Step(dt);
+            foreach (SpringJoint j in Object.FindObjectsOfType<SpringJoint>()) j.Step();
+            foreach (Rigidbody rb in Object.FindObjectsOfType<Rigidbody>()) rb.Integrate(dt);
+            foreach (FixedJoint j in Object.FindObjectsOfType<FixedJoint>()) j.Step();
+            Contacts.Step();
         }
         public static bool Raycast(Vector3 origin, Vector3 direction) { return Raycast(new Ray(origin, direction), out RaycastHit _, Mathf.Infinity, DefaultRaycastLayers); }
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return Raycast(new Ray(origin, direction), out RaycastHit _, maxDistance, DefaultRaycastLayers); }
@@ -126,19 +162,21 @@ namespace UnityEngine
         public static bool Raycast(Ray ray, float maxDistance, int layerMask) { return Raycast(ray, out RaycastHit _, maxDistance, layerMask); }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers); }
-        // Nearest enabled, non-trigger collider (as its box) on the ray within the distance and layers.
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Cast(ray, out hitInfo, maxDistance, layerMask, null); }
+        // Nearest enabled, non-trigger collider on the ray within the distance and layers, skipping those of the given body and wheels.
+        internal static bool Cast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask, Rigidbody skip)
         {
             hitInfo = default;
             float best = maxDistance;
             bool found = false;
             foreach (Collider c in Object.FindObjectsOfType<Collider>())
             {
-                if (!c.enabled || c.isTrigger || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
-                if (c.bounds.IntersectRay(ray, out float d) && d <= best)
+                if (!c.enabled || c.isTrigger || c is WheelCollider || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
+                if (skip != null && c.attachedRigidbody == skip) continue;
+                if (c.Cast(ray, out float d, out Vector3 n) && d <= best)
                 {
                     best = d; found = true;
-                    hitInfo = new RaycastHit { point = ray.GetPoint(d), distance = d, collider = c, normal = -ray.direction };
+                    hitInfo = new RaycastHit { point = ray.GetPoint(d), distance = d, collider = c, normal = n };
                 }
             }
             return found;

@@ -1,0 +1,1 @@
+public enum eGameState { MENU, INTRO, PLAYING, WIN, GAMEOVER }
