@@ -89,28 +89,58 @@ namespace Host
                         EngineHost.Frame();
                         break;
                     case "axis": Input.SetAxis(w[1], float.Parse(w[2], CultureInfo.InvariantCulture)); break;
-                    case "show": return Show();
+                    case "tilt": Input.acceleration = new Vector3(F(w[1]), F(w[2]), F(w[3])); break;
+                    case "touch":
+                        Input.SetTouches(new[] { new Touch { fingerId = int.Parse(w[1], CultureInfo.InvariantCulture), position = new Vector2(F(w[2]), F(w[3])), phase = Enum.Parse<TouchPhase>(w[4], true) } });
+                        EngineHost.Frame();
+                        break;
+                    case "click": UICamera.Click(Find(w[1])); EngineHost.Frame(); break;
+                    case "press": UICamera.Press(Find(w[1]), w.Length < 3 || w[2] != "up"); EngineHost.Frame(); break;
+                    case "slider": Find(w[1]).GetComponent<UIProgressBar>().value = F(w[2]); EngineHost.Frame(); break;
+                    case "text": Find(w[1]).GetComponent<UIInput>().value = line.Trim().Substring(line.Trim().IndexOf(w[1]) + w[1].Length).Trim(); EngineHost.Frame(); break;
+                    case "show": return Show(w.Length > 1 && w[1] == "tree");
                     case "quit": Application.Quit(); break;
                     default: return "unknown command: " + w[0] + "\n";
                 }
             }
-            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException || e is NullReferenceException)
             {
                 return "bad command: " + line + " (" + e.Message + ")\n";
             }
             return string.Empty;
         }
 
-        // The active scene, the clock, the active objects with their components, and the visible labels.
-        public static string Show()
+        static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+        // An active object by name or path ("View/Button"); a missing one is a bad command.
+        static GameObject Find(string name)
+        {
+            GameObject go = GameObject.Find(name);
+            if (go == null) throw new ArgumentException("no active object " + name);
+            return go;
+        }
+
+        // The active scene and menu view, the visible labels and buttons, the level and the aircraft; with "tree" the active objects too.
+        public static string Show(bool tree = false)
         {
             var sb = new StringBuilder();
-            sb.AppendLine("scene: " + SceneManager.GetActiveScene().name + "  time: " + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + "  frame: " + Time.frameCount);
-            foreach (GameObject root in EngineHost.RootObjects()) Tree(root.transform, 1, sb);
+            var c = CultureInfo.InvariantCulture;
+            sb.AppendLine("scene: " + SceneManager.GetActiveScene().name + "  time: " + Time.time.ToString("0.00", c) + "  frame: " + Time.frameCount);
+            if (MenuMaster.instance != null && MenuMaster.instance.ActiveMenuView != null) sb.AppendLine("view: " + MenuMaster.instance.ActiveMenuView.name);
+            if (tree) foreach (GameObject root in EngineHost.RootObjects()) Tree(root.transform, 1, sb);
             foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
-                if (label.isVisible && label.text.Length > 0) sb.AppendLine("label " + label.name + ": " + label.text);
+                if (label.isVisible && label.text.Length > 0) sb.AppendLine("label " + Path(label.transform) + ": " + label.text);
+            string buttons = string.Join(" ", UnityEngine.Object.FindObjectsOfType<UIButton>().Where(b => b.isEnabled).Select(b => Path(b.transform)));
+            if (buttons.Length > 0) sb.AppendLine("buttons: " + buttons);
+            Level level = Level.ActiveLevel;
+            if (level != null)
+                sb.AppendLine(string.Format(c, "level: {0} state: {1} step: {2} time: {3:0.0} score: {4:0.##} {5}", level.GetType().Name, Master.GameState, level.CurrentStepIndex, level.LevelTime, level.Score, level.EndMessage));
+            Aircraft a = level != null ? level.ActiveAircraft : null;
+            if (a != null)
+                sb.AppendLine(string.Format(c, "aircraft: {0} state: {1} speed: {2:0.0} altitude: {3:0.0} position: {4} fuel: {5:0} gear: {6}", a.name, a.Stato, a.Velocita, a.Altitude, a.transform.position, a.FuelLeft, a.LandingGearState));
             return sb.ToString();
         }
+        static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
         static void Tree(Transform t, int depth, StringBuilder sb)
         {
             if (!t.gameObject.activeInHierarchy) return;

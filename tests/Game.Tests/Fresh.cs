@@ -23,5 +23,21 @@ public abstract class Fresh : IDisposable
         PlayerPrefs.FilePath = prefsFile;
     }
 
+    // Starts the host program as a user would (its options), with this test's preferences file.
+    protected void StartProgram(params string[] args)
+    {
+        Host.Options options = Host.Options.Parse(args);
+        options.Prefs = prefsFile;
+        options.Start();
+    }
+
+    // Types commands into the program; returns what they print.
+    protected string Type(params string[] commands)
+    {
+        var output = new System.Text.StringBuilder();
+        foreach (string c in commands) output.Append(Host.Program.Command(c));
+        return output.ToString();
+    }
+
     public void Dispose() { if (File.Exists(prefsFile)) File.Delete(prefsFile); }
 }
