@@ -130,6 +130,8 @@ namespace Host
             if (tree) foreach (GameObject root in EngineHost.RootObjects()) Tree(root.transform, 1, sb);
             foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
                 if (label.isVisible && label.text.Length > 0) sb.AppendLine("label " + Path(label.transform) + ": " + label.text);
+            foreach (UIInput input in UnityEngine.Object.FindObjectsOfType<UIInput>())
+                if (input.gameObject.activeInHierarchy) sb.AppendLine("input " + Path(input.transform) + ": " + input.value);
             string buttons = string.Join(" ", UnityEngine.Object.FindObjectsOfType<UIButton>().Where(b => b.isEnabled).Select(b => Path(b.transform)));
             if (buttons.Length > 0) sb.AppendLine("buttons: " + buttons);
             Level level = Level.ActiveLevel;

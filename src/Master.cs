@@ -1152,6 +1152,7 @@ public class Master {
         set {
             if (musicVolume != value) {
                 musicVolume = value;
+                PlayerPrefs.SetFloat("MusicVolume", musicVolume);
                 SetMusicVolume();
             }
         }

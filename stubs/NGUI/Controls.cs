@@ -17,10 +17,12 @@ public class UIProgressBar : MonoBehaviour
             float before = this.value;
             mValue = Mathf.Clamp01(value);
             if (before == this.value) return;
-            UIProgressBar was = current; current = this;
-            try { EventDelegate.Execute(onChange); } finally { current = was; }
+            Changed();
         }
     }
+    // As NGUI does, the value is announced once at start too.
+    void Start() { Changed(); }
+    void Changed() { UIProgressBar was = current; current = this; try { EventDelegate.Execute(onChange); } finally { current = was; } }
 }
 
 public class UISlider : UIProgressBar { }
