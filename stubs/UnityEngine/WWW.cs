@@ -28,7 +28,7 @@ namespace UnityEngine
             if (Application.internetReachability == NetworkReachability.NotReachable && !url.StartsWith("file:", StringComparison.OrdinalIgnoreCase))
                 throw new IOException("Cannot resolve destination host");
             if (url.StartsWith("file:", StringComparison.OrdinalIgnoreCase))
-                return await File.ReadAllBytesAsync(new Uri(url).LocalPath);
+                return File.ReadAllBytes(new Uri(url).LocalPath);  // at once, so a run does not depend on the disk's speed
             using (HttpResponseMessage response = await client.GetAsync(url))
             {
                 if (!response.IsSuccessStatusCode) throw new IOException((int)response.StatusCode + " " + response.ReasonPhrase);
