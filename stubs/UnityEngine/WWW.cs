@@ -16,6 +16,8 @@ namespace UnityEngine
         {
             this.url = url;
             fetch = Fetch(url);
+            // The loop's clock runs ahead of the network, so the answer is awaited here (up to 5 s): a run stays repeatable.
+            try { fetch.Wait(5000); } catch (AggregateException) { }
         }
         public WWW(string url, WWWForm form) : this(url) { }
         public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
