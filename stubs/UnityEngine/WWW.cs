@@ -16,6 +16,8 @@ namespace UnityEngine
         {
             this.url = url;
             fetch = Fetch(url);
+            // The loop's clock runs ahead of the network, so the answer is awaited here (up to 5 s): a run stays repeatable.
+            try { fetch.Wait(5000); } catch (AggregateException) { }
         }
         public WWW(string url, WWWForm form) : this(url) { }
         public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
@@ -28,7 +30,7 @@ namespace UnityEngine
             if (Application.internetReachability == NetworkReachability.NotReachable && !url.StartsWith("file:", StringComparison.OrdinalIgnoreCase))
                 throw new IOException("Cannot resolve destination host");
             if (url.StartsWith("file:", StringComparison.OrdinalIgnoreCase))
-                return await File.ReadAllBytesAsync(new Uri(url).LocalPath);
+                return File.ReadAllBytes(new Uri(url).LocalPath);  // at once, so a run does not depend on the disk's speed
             using (HttpResponseMessage response = await client.GetAsync(url))
             {
                 if (!response.IsSuccessStatusCode) throw new IOException((int)response.StatusCode + " " + response.ReasonPhrase);
