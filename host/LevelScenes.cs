@@ -127,6 +127,20 @@ namespace Host
             l.AircraftCamera = mainCamera;
             l.Gui = gui;
             l.GUIMessage = guiMessage;
+            // The level prefab's start pose: air starts at 130 m/s, 6 km out.
+            switch (box.levelName)
+            {
+                case "Level_CarrierLanding": Start(l, new Vector3(-4000, 400, 0)); break;
+                case "Level_AirportLanding": case "Level_FreeFlight": case "Level_Scenario": case "Level_LandingCompetition": Start(l, new Vector3(0, 400, -9000)); break;
+                case "Level_AirportFinal": case "Level_CarrierFinal": Start(l, new Vector3(0, 400, 0)); break;
+                case "Level_FlyOver": Start(l, new Vector3(0, 400, -9000)); ((Level_FlyOver)l).TargetName = "ARP1"; break;
+            }
+        }
+
+        static void Start(Level l, Vector3 at)
+        {
+            l.StartX = at.x; l.StartY = at.y; l.StartZ = at.z;
+            l.StartSpeed = 130; l.StartPotenza = 0.6f;
         }
 
         // The carrier: moving hull with the deck at DeckHeight, four wires near the stern, two catapults, the taxi spot.
@@ -158,7 +172,7 @@ namespace Host
             Add<Carrier>(carrier, c =>
             {
                 c.CarrierShip = ship;
-                c.CarrierCatapults = new[] { new CarrierCatapult { CatapultPosition = new Vector3(-8, 24, -40) }, new CarrierCatapult { CatapultPosition = new Vector3(8, 24, -40) } };
+                c.CarrierCatapults = new[] { new CarrierCatapult { CatapultPosition = new Vector3(-8, 24, -100) }, new CarrierCatapult { CatapultPosition = new Vector3(8, 24, -100) } };
                 c.TaxiPosition = new Vector3(0, 24, -100);
                 c.LaunchAudio = Add<AudioSource>(Obj("LaunchAudio", carrier.transform));
                 c.LaunchAudio2 = Add<AudioSource>(Obj("LaunchAudio2", carrier.transform));
@@ -190,6 +204,7 @@ namespace Host
             var inGame = Add<MenuViewInGame>(Obj("InGame", root.transform));
             Button("Pause", inGame.transform, () => InputManager.ActiveInputManager.SetPaused());
             Button("Resume", inGame.transform, () => InputManager.ActiveInputManager.SetResumed());
+            Button("Launch", inGame.transform, () => InputManager.ActiveInputManager.SetLancio());
             var views = new MenuView[] { start, inGame, EndView("Win", root.transform), EndView("End", root.transform), null };
             var replay = Add<MenuViewReplay>(Obj("Replay", root.transform), v => v.CameraTitle = Add<UILabel>(Obj("CameraTitle", v.transform)));
             views[4] = replay;
@@ -234,6 +249,41 @@ namespace Host
         static GameObject Controls(bool full)
         {
             GameObject panel = Obj(full ? "ControlsFull" : "ControlsSimple");
+            foreach (string name in full ? new[] { "Throttle", "Flaps", "AirBrake" } : new[] { "Throttle" })
+            {
+                GameObject go = Obj(name, panel.transform);
+                Add<UISprite>(go);
+                Add<BoxCollider>(go);
+                Add<UISlider>(go);
+                Add<UISprite>(Obj("Foreground", go.transform));
+                GameObject thumb = Obj("Thumb", go.transform);
+                Add<UISprite>(thumb);
+                Add<UISprite>(Obj("up", thumb.transform));
+                Add<UISprite>(Obj("down", thumb.transform));
+                Add<SingleControlManager_Slider>(go);
+            }
+            GameObject gear = Obj("Gear", panel.transform);
+            Add<BoxCollider>(gear);
+            Add<UISlider>(Obj("Slider", gear.transform)).gameObject.AddComponent<UISprite>();
+            GameObject gthumb = Obj("Thumb", gear.transform);
+            Add<UISprite>(gthumb);
+            Add<UISprite>(Obj("brakeEvidence", gthumb.transform));
+            foreach (string name in new[] { "Background", "Checkmark" })
+            {
+                GameObject go = Obj(name, gear.transform);
+                Add<UISprite>(go);
+                Add<BoxCollider>(go);
+                Add<UIButton>(go, b => b.onClick.Add(new EventDelegate(() => gear.GetComponent<SingleControlManager_Slider_And_Switch>().OnSwitchClick())));
+            }
+            Add<UISprite>(Obj("gearEvidence", gear.transform));
+            Add<SingleControlManager_Slider_And_Switch>(gear, g => g.startChecked = true);
+            foreach (string name in new[] { "LeftRudder", "RightRudder" })
+            {
+                GameObject go = Obj(name, panel.transform);
+                Add<BoxCollider>(go);
+                Add<SingleControlManager>(go);
+                Add<GUI_Rudder_NGUI>(go, r => r.Value = name == "LeftRudder" ? -1 : 1);
+            }
             return panel;
         }
 
@@ -272,7 +322,7 @@ namespace Host
             a.MaxSpeed = speed;
             a.FuelBurnFactor = burn;
             a.InitialFuel = item.InternalFuel;
-            a.CoefficienteWheelBrake = a.GetComponent<Rigidbody>().mass * 2;
+            a.CoefficienteWheelBrake = a.GetComponent<Rigidbody>().mass;
             return go;
         }
     }

@@ -565,7 +565,7 @@ public class Aircraft : ReplayObject
         return crb != null ? crb.velocity : Vector3.zero;
     }
 
-    // Catapult: the shuttle pulls at the catapult's acceleration for 80 m, then the aircraft is on its own.
+    // Catapult: the shuttle pulls at the catapult's acceleration up to 1.15 x StallSpeed, then the aircraft is on its own.
     protected void UpdateLancio()
     {
         Rigidbody rb = GetComponent<Rigidbody>();
@@ -574,7 +574,7 @@ public class Aircraft : ReplayObject
         catapultRun += rb.velocity.magnitude * Time.deltaTime;
         Accelerazione = catapultAccel;
         Velocita = rb.velocity.magnitude;
-        if (catapultRun > 80)
+        if (rb.velocity.magnitude >= StallSpeed * 1.15f)
         {
             rb.velocity += CarrierVelocity();
             UpdateDecollo();

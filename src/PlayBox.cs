@@ -69,6 +69,10 @@ public class PlayBox
 		Add("0113", PlayBoxType.FreeFlight, "scene1", "Level_CarrierTakeoff", string.Empty, null);
 		Add("0114", PlayBoxType.FreeFlight, "scene1", "Level_CarrierFinal", string.Empty, null);
 		Add("0115", PlayBoxType.FreeFlight, "scene1", "Level_FreeFlight", string.Empty, null);
+		Add("0116", PlayBoxType.FreeFlight, "scene1", "Level_CarrierLanding", string.Empty, null);
+		Add("0117", PlayBoxType.FreeFlight, "scene1", "Level_CarrierTakeoffTaxi", string.Empty, null);
+		Add("0118", PlayBoxType.FreeFlight, "scene1", "Level_StreetTakeoff", string.Empty, null);
+		Add("0119", PlayBoxType.FreeFlight, "scene1", "Level_FlyOver", string.Empty, null);
 		Add("0211", PlayBoxType.FreeFlight, "scene2", "Level_AirportTakeoff", string.Empty, null);
 		Add("0212", PlayBoxType.FreeFlight, "scene2", "Level_AirportLanding", string.Empty, null);
 		Add("0213", PlayBoxType.FreeFlight, "scene2", "Level_FreeFlight", string.Empty, null);
