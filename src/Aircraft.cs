@@ -438,7 +438,7 @@ public class Aircraft : ReplayObject
         {
             Touchdown(eAereoState.INPONTE);
             Rigidbody rb = GetComponent<Rigidbody>();
-            rb.velocity = rb.velocity + Vector3.down * vspeed;
+            rb.velocity = rb.velocity - CarrierVelocity() + Vector3.down * vspeed;
             lastOnCarrierLocalPos = goCarrier.transform.InverseTransformPoint(transform.position);
             AtterratoIn = goCarrier.name;
         }
@@ -743,8 +743,9 @@ public class Aircraft : ReplayObject
             SpringJoint springJoint = gameObject.AddComponent<SpringJoint>();
             springJoint.connectedBody = cavo.GetComponent<Rigidbody>();
             springJoint.anchor = new Vector3(0.0f, -1f, -6f);
-            springJoint.spring = 1200f;
-            springJoint.damper = 1200f;
+            // Sized to the aircraft: about 3 g at 80 m/s.
+            springJoint.spring = GetComponent<Rigidbody>().mass * 0.1f;
+            springJoint.damper = GetComponent<Rigidbody>().mass * 0.4f;
             springJoint.maxDistance = 40f;
         }
         Agganciato = true;

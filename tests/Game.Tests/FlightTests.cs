@@ -1,0 +1,115 @@
+// Flying a level: a play box's scene is loaded as Loading does, the briefing started, and the aircraft flown with keys or the cockpit controls.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class FlightTests : Fresh
+{
+    Aircraft A { get { return Level.ActiveLevel.ActiveAircraft; } }
+
+    // As MenuViewMissions/Loading: select the box, open its scene, press Play on the briefing.
+    Level Play(string id, string aircraft = "F18", string platform = "WindowsPlayer")
+    {
+        StartProgram("--platform", platform);
+        Master.Aircraft = aircraft;
+        InputKeys.Load();   // the default keys (another test may have rebound them)
+        Master.SelectedPlayBox = PlayBox.PlayBoxes.Single(b => b.ID == id);
+        MenuMaster.PlaySceneLevel(Master.SelectedPlayBox.sceneName);
+        Assert.Contains("view: Start", Type("seconds 1", "show"));
+        Type("click Start/Play", "seconds 0.5");
+        Assert.Equal(eGameState.PLAYING, Master.GameState);
+        return Level.ActiveLevel;
+    }
+
+    // Puts the aircraft on a glide: at a point, heading, speed, gear down.
+    void Final(Vector3 at, float heading, Vector3 velocity, bool gear = true)
+    {
+        if (gear) { A.AnimLandingGear(true); Type("seconds 4.5"); }
+        A.transform.eulerAngles = new Vector3(0, heading, 0);
+        A.GetComponent<Rigidbody>().velocity = velocity;
+        A.SetPosition(at);
+        A.Stato = eAereoState.INVOLO;
+        InputManager.ActiveInputManager.setPotenza(0.4f);
+    }
+
+    [Fact]
+    public void Runway_takeoff_with_keys_then_gear_up_and_free_flight()
+    {
+        Play("0111");
+        Type("key S down", "seconds 2", "key S up", "seconds 11", "axis Vertical -0.5", "seconds 1", "axis Vertical 0", "seconds 2", "key G tap", "seconds 5");
+        string shown = Type("show");
+        Assert.Contains("state: INVOLO", shown);
+        Assert.Contains("gear: UP", shown);
+        Assert.Equal(1, Level.ActiveLevel.CurrentStepIndex);
+        Assert.True(A.Altitude > 50);
+    }
+
+    [Fact]
+    public void Climb_and_turn_with_the_touch_throttle_and_tilt()
+    {
+        Play("0115", "F18", "Android");
+        Type("tilt 0 0 -0.5", "frames 1");
+        InputManager.ActiveInputManager.SetCalibration();
+        Type("slider Throttle 1", "tilt 0 0 -0.65", "seconds 2", "tilt 0 0 -0.5", "seconds 3");
+        Assert.True(A.Potenza > 0.99f);
+        Assert.True(A.transform.position.y > 450);
+        Type("tilt 0 0.3 -0.5", "seconds 2", "tilt 0 0 -0.5", "seconds 3");
+        Assert.True(Mathf.Abs(Mathf.DeltaAngle(0, A.transform.eulerAngles.y)) > 10);
+        Type("slider Throttle 0.5", "seconds 1");
+        Assert.True(A.Potenza < 0.51f);
+    }
+
+    [Fact]
+    public void Catapult_launch_from_the_carrier()
+    {
+        Play("0113");
+        Assert.Equal(eAereoState.LANCIOPRONTO, A.Stato);
+        Type("key S down", "seconds 2", "key S up", "click InGame/Launch", "seconds 5", "axis Vertical -0.3", "seconds 2", "axis Vertical 0", "seconds 20");
+        Assert.Equal(eAereoState.INVOLO, A.Stato);
+        Assert.Equal(1, Level.ActiveLevel.CurrentStepIndex);
+    }
+
+    [Fact]
+    public void Carrier_landing_catches_a_wire_and_stops_on_deck()
+    {
+        Play("0116");
+        Transform c = Level.ActiveLevel.ActiveCarrier.transform;
+        Final(c.TransformPoint(new Vector3(0, 27, -175)), c.eulerAngles.y, c.forward * 95 + Vector3.down * 2);
+        Type("seconds 12");
+        Assert.InRange(A.WireNumber, 1, 4);
+        Assert.Equal(2, Level.ActiveLevel.CurrentStepIndex);
+    }
+
+    [Fact]
+    public void Deck_touch_with_the_gear_up_crashes_and_ends_the_game()
+    {
+        Play("0116");
+        Transform c = Level.ActiveLevel.ActiveCarrier.transform;
+        Final(c.TransformPoint(new Vector3(0, 28, -200)), c.eulerAngles.y, c.forward * 90 + Vector3.down * 3, false);
+        Type("seconds 6");
+        Assert.Equal(eAereoState.ESPLOSO, A.Stato);
+        Assert.Contains("view: End", Type("seconds 3", "show"));
+        Assert.Equal("msg_crash", Level.ActiveLevel.EndMessage);
+    }
+
+    [Fact]
+    public void Diving_into_the_sea_crashes()
+    {
+        Play("0115");
+        Type("axis Vertical 0.4", "seconds 2", "axis Vertical 0", "seconds 15");
+        Assert.Equal(eAereoState.ESPLOSO, A.Stato);
+        Assert.Contains("view: End", Type("seconds 3", "show"));
+    }
+
+    [Fact]
+    public void Airport_landing_stops_at_the_base()
+    {
+        Play("0112");
+        Final(new Vector3(0, 30, -1700), 0, new Vector3(0, -2, 85));
+        Type("key V tap", "key V tap", "key V tap", "key V tap", "key X down", "seconds 15", "key B down");
+        Type("seconds 30");
+        Assert.Equal(eAereoState.ATTERRATOBASE, A.Stato);
+        Assert.Equal("ARP1", A.AtterratoIn);
+        Assert.Equal(2, Level.ActiveLevel.CurrentStepIndex);
+    }
+}
