@@ -112,4 +112,94 @@ public class FlightTests : Fresh
         Assert.Equal("ARP1", A.AtterratoIn);
         Assert.Equal(2, Level.ActiveLevel.CurrentStepIndex);
     }
+
+    [Fact]
+    public void Pause_and_resume_stop_and_restart_the_clock()
+    {
+        Play("0115");
+        Type("click InGame/Pause", "seconds 1");
+        float t = Level.ActiveLevel.LevelTime;
+        Type("seconds 1");
+        Assert.True(Master.Paused);
+        Assert.Equal(t, Level.ActiveLevel.LevelTime);
+        Type("click InGame/Resume", "seconds 1");
+        Assert.True(Level.ActiveLevel.LevelTime > t);
+    }
+
+    [Fact]
+    public void Restart_from_the_end_view_reloads_the_level_at_the_briefing()
+    {
+        Play("0115");
+        Level.ActiveLevel.GameOver("msg_crash");
+        Type("seconds 4", "click End/Restart", "seconds 1");
+        Assert.Contains("view: Start", Type("show"));
+        Assert.Equal(eGameState.INTRO, Master.GameState);
+        Assert.Equal(-1, Level.ActiveLevel.CurrentStepIndex);
+    }
+
+    [Fact]
+    public void Free_flight_ends_in_a_win_through_the_controllers_exit()
+    {
+        Play("0115");
+        new GameObject("Network").AddComponent<RNetworkManager>();
+        Type("frames 1");
+        RNetworkManager.instance.EndClient();
+        Assert.Equal(eGameState.WIN, Master.GameState);
+        Assert.Contains("view: Win", Type("seconds 1", "show"));
+    }
+
+    [Fact]
+    public void Idle_with_the_airbrake_out_stalls()
+    {
+        Play("0115");
+        Type("key X down", "key B down", "axis Vertical -0.2", "seconds 8");
+        Assert.True(A.Stallo);
+        Assert.True(A.Velocita < A.StallSpeed);
+    }
+
+    [Fact]
+    public void Out_of_fuel_the_engine_gives_no_thrust()
+    {
+        Play("0115");
+        A.FuelLeft = 5;
+        Type("key S down", "seconds 3");
+        Assert.Equal(0, A.FuelLeft);
+        Assert.Equal(0, A.Potenza);
+    }
+
+    [Fact]
+    public void Win_and_game_over_count_once()
+    {
+        Play("0115");
+        Level l = Level.ActiveLevel;
+        l.Win();
+        l.Win();
+        l.GameOver("msg_crash");
+        Assert.Equal(eGameState.WIN, Master.GameState);
+        Assert.Equal("MissionComplete", l.EndMessage);
+    }
+
+    [Fact]
+    public void Fuel_burns_with_the_throttle()
+    {
+        Play("0115");
+        InputManager.ActiveInputManager.setPotenza(1);
+        float before = A.FuelLeft;
+        Type("seconds 2");
+        Assert.InRange(before - A.FuelLeft, A.FuelBurnFactor * 1.8f, A.FuelBurnFactor * 2.2f);
+    }
+
+    [Fact]
+    public void The_gear_travels_for_its_time_and_is_not_raised_on_the_ground()
+    {
+        Play("0111");
+        A.AnimLandingGear(false);
+        Assert.Equal(eGearState.DOWN, A.LandingGearState);
+        Play("0115");
+        A.AnimLandingGear(true);
+        Type("seconds " + (A.GearTime - 0.5f).ToString(System.Globalization.CultureInfo.InvariantCulture));
+        Assert.Equal(eGearState.TODOWN, A.LandingGearState);
+        Type("seconds 1");
+        Assert.Equal(eGearState.DOWN, A.LandingGearState);
+    }
 }
