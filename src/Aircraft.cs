@@ -438,7 +438,7 @@ public class Aircraft : ReplayObject
         {
             Touchdown(eAereoState.INPONTE);
             Rigidbody rb = GetComponent<Rigidbody>();
-            rb.velocity = rb.velocity + Vector3.down * vspeed;
+            rb.velocity = rb.velocity - CarrierVelocity() + Vector3.down * vspeed;
             lastOnCarrierLocalPos = goCarrier.transform.InverseTransformPoint(transform.position);
             AtterratoIn = goCarrier.name;
         }
@@ -565,7 +565,7 @@ public class Aircraft : ReplayObject
         return crb != null ? crb.velocity : Vector3.zero;
     }
 
-    // Catapult: the shuttle pulls at the catapult's acceleration for 80 m, then the aircraft is on its own.
+    // Catapult: the shuttle pulls at the catapult's acceleration up to 1.15 x StallSpeed, then the aircraft is on its own.
     protected void UpdateLancio()
     {
         Rigidbody rb = GetComponent<Rigidbody>();
@@ -574,7 +574,7 @@ public class Aircraft : ReplayObject
         catapultRun += rb.velocity.magnitude * Time.deltaTime;
         Accelerazione = catapultAccel;
         Velocita = rb.velocity.magnitude;
-        if (catapultRun > 80)
+        if (rb.velocity.magnitude >= StallSpeed * 1.15f)
         {
             rb.velocity += CarrierVelocity();
             UpdateDecollo();
@@ -743,8 +743,9 @@ public class Aircraft : ReplayObject
             SpringJoint springJoint = gameObject.AddComponent<SpringJoint>();
             springJoint.connectedBody = cavo.GetComponent<Rigidbody>();
             springJoint.anchor = new Vector3(0.0f, -1f, -6f);
-            springJoint.spring = 1200f;
-            springJoint.damper = 1200f;
+            // Sized to the aircraft: about 3 g at 80 m/s.
+            springJoint.spring = GetComponent<Rigidbody>().mass * 0.1f;
+            springJoint.damper = GetComponent<Rigidbody>().mass * 0.4f;
             springJoint.maxDistance = 40f;
         }
         Agganciato = true;
