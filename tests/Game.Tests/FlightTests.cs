@@ -11,6 +11,7 @@ public class FlightTests : Fresh
     Level Play(string id, string aircraft = "F18", string platform = "WindowsPlayer")
     {
         StartProgram("--platform", platform);
+        Assert.Contains("scene: menu", Type("seconds 3", "show"));
         Master.Aircraft = aircraft;
         InputKeys.Load();   // the default keys (another test may have rebound them)
         Master.SelectedPlayBox = PlayBox.PlayBoxes.Single(b => b.ID == id);

@@ -12,6 +12,7 @@ public class MenuJobTests : Fresh
     {
         Master.PurchasedItems = new List<string> { string.Empty };
         Master.ActiveMenu = string.Empty;
+        Master.SelectedPlayBox = null;
         Master.InitScenarios(); Master.InitAircrafts(); Master.LoadStoreItems(); Master.LoadPrefs();
         StartProgram(args);
         return Type("frames 10", "show");
