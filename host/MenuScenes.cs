@@ -26,6 +26,7 @@ namespace Host
                 Add<Manager>(go); Add<InputManager>(go); Add<StateManager>(go);
                 return go;
             }));
+            RegisterServices(options); // host/ServiceScenes.cs
         }
 
         static void Config()

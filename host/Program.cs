@@ -11,7 +11,7 @@ namespace Host
 {
     public class Options
     {
-        public string Prefs, Platform = "Android", Language = "English", ConfigUrl;
+        public string Prefs, Platform = "Android", Language = "English", ConfigUrl, Expansion;
         public int Width = 1280, Height = 720, Seed = 1;
 
         public static Options Parse(string[] args)
@@ -26,6 +26,7 @@ namespace Host
                     case "--platform": o.Platform = v; break;
                     case "--language": o.Language = v; break;
                     case "--config-url": o.ConfigUrl = v; break;
+                    case "--expansion": o.Expansion = v; break;
                     case "--seed": o.Seed = int.Parse(v, CultureInfo.InvariantCulture); break;
                     case "--screen":
                         string[] wh = v.Split('x');
@@ -47,7 +48,7 @@ namespace Host
             Screen.width = Width; Screen.height = Height;
             UnityEngine.Random.InitState(Seed);
             Scenes.Register(this);
-            SceneManager.LoadNow(Scenes.First);
+            SceneManager.LoadNow(Scenes.FirstScene);
         }
     }
 

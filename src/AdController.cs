@@ -248,7 +248,12 @@ public class AdController
                 }
                 return;
             }
-
+            // Past the no-ads limit play resumes all the same.
+            if (onContinueCallback != null)
+            {
+                onContinueCallback();
+                onContinueCallback = null;
+            }
         }
         if (adState.Equals(AD_STATE_FAILED))
         {

@@ -127,6 +127,7 @@ public class MenuViewEnd : MenuView {
             Master.ActiveMenu = "Missions";
         }
 
+        AdController.Instance.CloseBanner("game_end");
         MenuMaster.PlaySceneLevel("menu");
     }
 
@@ -147,6 +148,7 @@ public class MenuViewEnd : MenuView {
         }
 
 
+        AdController.Instance.CloseBanner("game_end");
         MenuMaster.PlaySceneLevel(Master.SelectedPlayBox.sceneName);
     }
 

@@ -33,16 +33,19 @@ namespace Fabric.Crashlytics
     }
 }
 
-// Android expansion files: the host's option names the storage folder and whether the main file is there.
+// Android expansion files: ExpansionPath is the device's folder for them (the host's option; none = no external storage);
+// the main file is a "main.*.obb" there. Nothing can be downloaded here, so FetchOBB only logs.
 public static class GooglePlayDownloader
 {
     public static string ExpansionPath = null;
-    public static string MainObbPath = null;
-    public static int FetchCount { get; private set; }
-    public static string GetExpansionFilePath() { return ExpansionPath; }
-    public static string GetMainOBBPath(string expansionFilePath) { return expansionFilePath == null ? null : MainObbPath; }
-    public static string GetPatchOBBPath(string expansionFilePath) { return null; }
-    public static void FetchOBB() { FetchCount++; Debug.Log("GooglePlayDownloader.FetchOBB"); }
+    public static string GetExpansionFilePath() { return ExpansionPath != null && System.IO.Directory.Exists(ExpansionPath) ? ExpansionPath : null; }
+    public static string GetMainOBBPath(string expansionFilePath)
+    {
+        if (expansionFilePath == null) return null;
+        string[] files = System.IO.Directory.GetFiles(expansionFilePath, "main.*.obb");
+        return files.Length > 0 ? files[0] : null;
+    }
+    public static void FetchOBB() { Debug.Log("GooglePlayDownloader.FetchOBB: nothing to download from here"); }
 }
 
 public class OSNotificationOpenedResult { }
