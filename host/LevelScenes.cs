@@ -127,6 +127,7 @@ namespace Host
             l.AircraftCamera = mainCamera;
             l.Gui = gui;
             l.GUIMessage = guiMessage;
+            ReplayObjects(l, carrier);
             // The level prefab's start pose: air starts at 130 m/s, 6 km out.
             switch (box.levelName)
             {
@@ -208,6 +209,7 @@ namespace Host
             var views = new MenuView[] { start, inGame, EndView("Win", root.transform), EndView("End", root.transform), null };
             var replay = Add<MenuViewReplay>(Obj("Replay", root.transform), v => v.CameraTitle = Add<UILabel>(Obj("CameraTitle", v.transform)));
             views[4] = replay;
+            ReplayButtons(replay);
             foreach (MenuView v in views) v.gameObject.SetActive(false);
             Add<MenuMaster>(root, m => { m.Views = views; m.CrossFade = fade; });
         }

@@ -862,6 +862,7 @@ public class Aircraft : ReplayObject
     {
         base.InitReplay(Frame);
         GetComponent<Rigidbody>().isKinematic = true;
+        if (goExplosion != null) goExplosion.SetActive(false);   // the frames' "explosion" event shows it again
         Apply(Frame as ObjectFrameAircraft);
     }
 

@@ -41,9 +41,9 @@ public class MenuViewReplay : MenuView
 		Level.ActiveLevel.NextReplayCamera();
 	}
 
-	// The recording reached its end and was rewound: hold it until Play.
+	// The recording reached its end and was rewound: play it again (the replay loops).
 	public void RecStop()
 	{
-		Level.ActiveLevel.StopReplay();
+		Level.ActiveLevel.StartReplay();
 	}
 }

@@ -32,10 +32,10 @@ namespace UnityEngine
 
         public static Camera main
         {
-            get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera")); }
+            get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera")); }
         }
         public static Camera current { get { return main; } }
-        public static Camera[] allCameras { get { return FindObjectsOfType<Camera>(); } }
+        public static Camera[] allCameras { get { return FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray(); } }
         public float aspect { get { return aspectSet ?? pixelWidth / (float)pixelHeight; } set { aspectSet = value; } }
         public void ResetAspect() { aspectSet = null; }
         public float pixelWidth { get { return Screen.width * rect.width; } }
