@@ -25,7 +25,8 @@ namespace Host
             ReplayCam<ReplayCameraZoom>("Zoom", new Vector3(-200, 20, -1600), Vector3.zero);
             if (carrier)
                 ReplayCam<ReplayCameraLookAt>("Deck", new Vector3(30, 40, 160), Vector3.zero).transform.SetParent(GameObject.Find("Carrier").transform, false);
-            ReplayCam<ReplayCameraSide>("Side", Vector3.zero, Vector3.zero, c => c.AlwaysInclude = true);
+            // Placed beside the aircraft once enabled; until then clear of the ground, so its line of sight is free.
+            ReplayCam<ReplayCameraSide>("Side", new Vector3(0, 1000, 0), Vector3.zero, c => c.AlwaysInclude = true);
         }
 
         static T ReplayCam<T>(string name, Vector3 at, Vector3 angles, System.Action<T> set = null) where T : ReplayCamera
