@@ -27,6 +27,7 @@ namespace Host
                 return go;
             }));
             RegisterServices(options); // host/ServiceScenes.cs
+            RegisterRemote(); // host/RemoteScenes.cs
         }
 
         static void Config()
@@ -272,6 +273,7 @@ namespace Host
                 m.CrossFade = crossFade;
                 m.Views = new[] { tutorial, home, aircrafts, hangar, scenarios, meteo, missions, loadingView, store, moregames, profile, settings, keys, reset, exit, career };
             });
+            RemoteMenu(root, settings); // host/RemoteScenes.cs
         }
     }
 }

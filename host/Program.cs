@@ -141,6 +141,9 @@ namespace Host
             Aircraft a = level != null ? level.ActiveAircraft : null;
             if (a != null)
                 sb.AppendLine(string.Format(c, "aircraft: {0} state: {1} speed: {2:0.0} altitude: {3:0.0} position: {4} fuel: {5:0} gear: {6}", a.name, a.Stato, a.Velocita, a.Altitude, a.transform.position, a.FuelLeft, a.LandingGearState));
+            StateManager sm = StateManager.ActiveStateManager;
+            if (RemoteController.instance != null && sm != null)
+                sb.AppendLine(string.Format(c, "remote aircraft: speed: {0:0.0} altitude: {1:0.0} position: {2} fuel: {3:0%} time: {4:0.0}", sm.Speed, sm.Altitude, sm.AircraftPosition, sm.FuelLeft, sm.LevelTime));
             return sb.ToString();
         }
         static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }

@@ -86,6 +86,12 @@ public class RNetworkManager : NetworkManager
         RStopClient();
     }
 
+    // The Server view shows the controller's address.
+    public override void OnServerConnect(NetworkConnection conn)
+    {
+        clientIP = conn.address;
+    }
+
     public override void OnServerDisconnect(NetworkConnection conn)
     {
         Debug.Log("BBB");
