@@ -190,4 +190,37 @@ public class RemoteTests : Fresh, IDisposable
         Until(s => s.Contains("view: Settings") && s.Contains("scene: menu"));
         Assert.Equal("Settings", MenuMaster.instance.ActiveMenuView.name);
     }
+
+    // Rules, in this process alone.
+
+    [Fact]
+    public void On_a_client_a_mission_opens_the_controller_scene_and_the_menu_stays_the_menu()
+    {
+        Master.ActiveMenu = string.Empty; Master.SelectedPlayBox = null;
+        StartProgram();
+        Type("seconds 3");
+        new GameObject("NetworkMain").AddComponent<NetworkMain>();   // not on the network: its commands are only logged
+        NetworkMain.IsClient = true;
+        Master.SelectedPlayBox = PlayBox.PlayBoxes.Single(b => b.ID == "0101");
+        MenuMaster.PlaySceneLevel(Master.SelectedPlayBox.sceneName);
+        string shown = Type("seconds 1", "show");
+        Assert.Contains("scene: remote", shown);
+        Assert.Contains("view: LoadingRemote", shown);
+        Assert.True(Level.ActiveLevel == null);
+        MenuMaster.PlaySceneLevel("menu");
+        Assert.Contains("scene: menu", Type("seconds 1", "show"));
+    }
+
+    [Fact]
+    public void Settings_sent_to_the_server_become_its_own_and_an_unknown_aircraft_is_the_F18()
+    {
+        NetworkMain net = new GameObject("NetworkMain").AddComponent<NetworkMain>();
+        net.CmdSetSettings("F14", "real", "1", 0.25f, 0.5f, 1, 0.75f, string.Empty);
+        Assert.Equal("F14", Master.Aircraft);
+        Assert.Equal("real", Master.WeatherEngine);
+        Assert.Equal("1", PlayerPrefs.GetString("ControlModeSimulation"));
+        Assert.Equal(new[] { 0.25f, 0.5f, 1, 0.75f }, new[] { "weathertime", "weatherclouds", "weathertype", "weatherwind" }.Select(k => PlayerPrefs.GetFloat(k)));
+        net.CmdSetSettings("XX", "settings", "0", 0.5f, 0.2f, 0, 0, string.Empty);
+        Assert.Equal("F18", Master.Aircraft);
+    }
 }
