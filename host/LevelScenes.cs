@@ -173,7 +173,7 @@ namespace Host
             {
                 c.CarrierShip = ship;
                 c.CarrierCatapults = new[] { new CarrierCatapult { CatapultPosition = new Vector3(-8, 24, -100) }, new CarrierCatapult { CatapultPosition = new Vector3(8, 24, -100) } };
-                c.TaxiPosition = new Vector3(0, 24, -100);
+                c.TaxiPosition = new Vector3(0, 24, -70);   // ahead of the wires: a deck run must not catch one
                 c.LaunchAudio = Add<AudioSource>(Obj("LaunchAudio", carrier.transform));
                 c.LaunchAudio2 = Add<AudioSource>(Obj("LaunchAudio2", carrier.transform));
                 c.LaunchParticleSystems0 = new ParticleSystem[0];

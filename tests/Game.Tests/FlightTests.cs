@@ -203,4 +203,44 @@ public class FlightTests : Fresh
         Type("seconds 1");
         Assert.Equal(eGearState.DOWN, A.LandingGearState);
     }
+
+    // Each level's own steps flown to its last, free-flight step, which only the controller's Exit ends in a win (RNetworkManager.EndClient on
+    // the host); Home from the win view goes back to the mission list; Restart, then a dive into the sea ends the level in a game over.
+    static readonly string[] takeoff = { "key S down", "seconds 2", "key S up", "seconds 11", "axis Vertical -0.5", "seconds 1", "axis Vertical 0", "seconds 10" };
+    [Theory]
+    [InlineData("0111")] [InlineData("0112")] [InlineData("0113")] [InlineData("0114")] [InlineData("0115")] [InlineData("0116")]
+    [InlineData("0117")] [InlineData("0118")] [InlineData("0119")] [InlineData("0211")] [InlineData("0212")] [InlineData("0213")]
+    public void Every_level_flies_to_free_flight_wins_through_exit_and_ends_in_a_game_over_in_the_sea(string id)
+    {
+        Level l = Play(id);
+        switch (l.GetType().Name)
+        {
+            case "Level_AirportTakeoff": case "Level_StreetTakeoff": Type(takeoff); break;
+            case "Level_CarrierTakeoff": Type("key S down", "seconds 2", "key S up", "click InGame/Launch", "seconds 5", "axis Vertical -0.3", "seconds 2", "axis Vertical 0", "seconds 20"); break;
+            case "Level_CarrierTakeoffTaxi": Type("key S down", "seconds 6", "key S up", "axis Vertical -0.6", "seconds 2", "axis Vertical 0", "seconds 20"); break;
+            case "Level_CarrierFinal": case "Level_CarrierLanding":
+                Type("seconds 30");
+                Transform c = l.ActiveCarrier.transform;
+                Final(c.TransformPoint(new Vector3(0, 27, -175)), c.eulerAngles.y, c.forward * 95 + Vector3.down * 2);
+                Type("seconds 12");
+                break;
+            case "Level_AirportFinal": case "Level_AirportLanding":
+                Type("seconds 40");
+                Final(new Vector3(0, 30, -1700), 0, new Vector3(0, -2, 85));
+                Type("key V tap", "key V tap", "key V tap", "key V tap", "key X down", "seconds 15", "key B down", "seconds 30", "key B up", "key X up");
+                break;
+        }
+        Assert.Equal(l.Steps.Count - 1, l.CurrentStepIndex);
+        Assert.IsType<LevelStep_FreeFlight>(l.CurrentStep);
+        if (RNetworkManager.instance == null) new GameObject("Network").AddComponent<RNetworkManager>();
+        RNetworkManager.instance.EndClient();
+        Assert.Contains("view: Win", Type("seconds 1", "show"));
+        Assert.Contains("view: Missions", Type("click Win/Home", "seconds 3", "show"));
+        Type("click Missions/Play", "seconds 2", "click StartPanel/Play", "seconds 3", "click Start/Play", "seconds 0.5");
+        Final(new Vector3(3000, 60, -6000), 0, new Vector3(0, 0, 100), false);
+        Type("axis Vertical 0.6", "seconds 5", "axis Vertical 0");
+        Assert.Equal("msg_crash", Level.ActiveLevel.EndMessage);
+        Assert.Contains("view: End", Type("seconds 3", "show"));
+        Assert.Contains("view: Missions", Type("click End/Home", "seconds 3", "show"));
+    }
 }
