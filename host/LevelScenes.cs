@@ -127,6 +127,7 @@ namespace Host
             l.AircraftCamera = mainCamera;
             l.Gui = gui;
             l.GUIMessage = guiMessage;
+            l.Shadow = Shadow();
             // The level prefab's start pose: air starts at 130 m/s, 6 km out.
             switch (box.levelName)
             {
@@ -205,6 +206,7 @@ namespace Host
             Button("Pause", inGame.transform, () => InputManager.ActiveInputManager.SetPaused());
             Button("Resume", inGame.transform, () => InputManager.ActiveInputManager.SetResumed());
             Button("Launch", inGame.transform, () => InputManager.ActiveInputManager.SetLancio());
+            JatoButton(inGame.transform);
             var views = new MenuView[] { start, inGame, EndView("Win", root.transform), EndView("End", root.transform), null };
             var replay = Add<MenuViewReplay>(Obj("Replay", root.transform), v => v.CameraTitle = Add<UILabel>(Obj("CameraTitle", v.transform)));
             views[4] = replay;
@@ -323,6 +325,7 @@ namespace Host
             a.FuelBurnFactor = burn;
             a.InitialFuel = item.InternalFuel;
             a.CoefficienteWheelBrake = a.GetComponent<Rigidbody>().mass;
+            AircraftParts(a);
             return go;
         }
     }

@@ -8,9 +8,10 @@ public class FlightTests : Fresh
     Aircraft A { get { return Level.ActiveLevel.ActiveAircraft; } }
 
     // As MenuViewMissions/Loading: select the box, open its scene, press Play on the briefing.
-    Level Play(string id, string aircraft = "F18", string platform = "WindowsPlayer")
+    Level Play(string id, string aircraft = "F18", string platform = "WindowsPlayer", string purchase = null)
     {
         StartProgram("--platform", platform);
+        if (purchase != null) { Billing.TestPurchase(purchase); Master.StoreManager.Restore(); }
         Assert.Contains("scene: menu", Type("seconds 3", "show"));
         Master.Aircraft = aircraft;
         InputKeys.Load();   // the default keys (another test may have rebound them)
@@ -242,5 +243,40 @@ public class FlightTests : Fresh
         Assert.Equal("msg_crash", Level.ActiveLevel.EndMessage);
         Assert.Contains("view: End", Type("seconds 3", "show"));
         Assert.Contains("view: Missions", Type("click End/Home", "seconds 3", "show"));
+    }
+
+    [Theory]
+    [InlineData("F35", "aircraft.f35")] [InlineData("HAR", "aircraft.harrier")]
+    public void Hover_with_the_vertical_key(string aircraft, string purchase)
+    {
+        Play("0115", aircraft, purchase: purchase);
+        Type("key X down", "key B down", "seconds 10", "key X up", "key B up", "key G tap", "key H tap", "key S down", "seconds 1.4", "key S up", "seconds 8");
+        Assert.True(A.Vertical);
+        Assert.InRange(A.GetComponent<Rigidbody>().velocity.magnitude, 0, 6);
+        Assert.Equal(eAereoState.INVOLO, A.Stato);
+    }
+
+    [Fact]
+    public void The_F14_swings_its_wings_with_the_wings_key()
+    {
+        Play("0115", "F14", purchase: "aircraft.f14");
+        Type("key Y tap", "seconds 5");
+        Assert.Equal(eGearState.DOWN, A.WingsState);
+        Assert.Equal(-40, A.WingsAngle);
+        Type("key Y tap", "seconds 5");
+        Assert.Equal(eGearState.UP, A.WingsState);
+        Assert.Equal(0, A.WingsAngle);
+    }
+
+    [Fact]
+    public void The_C130s_JATO_fires_once_for_15_seconds()
+    {
+        Play("0111", "C130", purchase: "aircraft.c130");
+        Type("key S down", "seconds 2", "key S up", "click InGame/JATO", "seconds 1");
+        Assert.Equal(A.MaxJATOPower, A.JATOPower);
+        Assert.True(A.JATOPower > 0);
+        Type("seconds 15", "click InGame/JATO", "seconds 1");
+        Assert.Equal(0, A.JATOPower);
+        Assert.NotEqual(eAereoState.ATERRA, A.Stato);
     }
 }
