@@ -128,6 +128,7 @@ namespace Host
             l.Gui = gui;
             l.GUIMessage = guiMessage;
             ReplayObjects(l, carrier);
+            l.Shadow = Shadow();
             // The level prefab's start pose: air starts at 130 m/s, 6 km out.
             switch (box.levelName)
             {
@@ -174,7 +175,7 @@ namespace Host
             {
                 c.CarrierShip = ship;
                 c.CarrierCatapults = new[] { new CarrierCatapult { CatapultPosition = new Vector3(-8, 24, -100) }, new CarrierCatapult { CatapultPosition = new Vector3(8, 24, -100) } };
-                c.TaxiPosition = new Vector3(0, 24, -100);
+                c.TaxiPosition = new Vector3(0, 24, -70);   // ahead of the wires: a deck run must not catch one
                 c.LaunchAudio = Add<AudioSource>(Obj("LaunchAudio", carrier.transform));
                 c.LaunchAudio2 = Add<AudioSource>(Obj("LaunchAudio2", carrier.transform));
                 c.LaunchParticleSystems0 = new ParticleSystem[0];
@@ -206,6 +207,7 @@ namespace Host
             Button("Pause", inGame.transform, () => InputManager.ActiveInputManager.SetPaused());
             Button("Resume", inGame.transform, () => InputManager.ActiveInputManager.SetResumed());
             Button("Launch", inGame.transform, () => InputManager.ActiveInputManager.SetLancio());
+            JatoButton(inGame.transform);
             var views = new MenuView[] { start, inGame, EndView("Win", root.transform), EndView("End", root.transform), null };
             var replay = Add<MenuViewReplay>(Obj("Replay", root.transform), v => v.CameraTitle = Add<UILabel>(Obj("CameraTitle", v.transform)));
             views[4] = replay;
@@ -325,6 +327,7 @@ namespace Host
             a.FuelBurnFactor = burn;
             a.InitialFuel = item.InternalFuel;
             a.CoefficienteWheelBrake = a.GetComponent<Rigidbody>().mass;
+            AircraftParts(a);
             return go;
         }
     }

@@ -105,7 +105,15 @@ namespace UnityEngine
                     return list;
             }
             Type t = value.GetType();
-            if (t.IsPrimitive || t.IsEnum || engineType || typeof(Delegate).IsAssignableFrom(t)) return value;
+            // A callback bound to an object of the copied hierarchy calls the copy (as a serialized NGUI EventDelegate does).
+            if (value is Delegate d) return d.Target is Object o && map.TryGetValue(o, out Object to) ? Delegate.CreateDelegate(t, to, d.Method) : value;
+            if (t.Assembly == engine && !t.IsValueType && Array.Exists(t.GetFields(Fields), f => typeof(Delegate).IsAssignableFrom(f.FieldType)))
+            {
+                object holder = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+                foreach (FieldInfo f in t.GetFields(Fields)) f.SetValue(holder, Copy(f.GetValue(value), map, true));
+                return holder;
+            }
+            if (t.IsPrimitive || t.IsEnum || engineType) return value;
             if (!t.IsSerializable) return value;
             object copy = t.IsValueType ? value : Activator.CreateInstance(t, true);
             if (t.IsValueType) return value;
