@@ -31,6 +31,7 @@ namespace Host
             }
             Resources.Register("Controls/ControlsFull", () => EngineHost.BuildAsset(() => Controls(true)));
             Resources.Register("Controls/ControlsSimple", () => EngineHost.BuildAsset(() => Controls(false)));
+            RegisterWorld(); // host/WorldScenes.cs
         }
 
         // A box collider: ground areas are on layer 15 (the altitude ray), "over_*" areas are triggers.
@@ -57,7 +58,7 @@ namespace Host
             return arp;
         }
 
-        static void GameScene(bool carrier, bool canyon = false)
+        static void GameScene(bool carrier, bool canyon = false, bool world = false)
         {
             if (GameObject.Find("Manager") == null)
             {
@@ -77,9 +78,11 @@ namespace Host
             Add<TOD_Sky>(weather);
             RW_WeatherEvents events = Add<RW_WeatherEvents>(weather, e => { e.Rain = Obj("Rain", weather.transform); e.Snow = Obj("Snow", weather.transform); e.Storm = Obj("Storm", weather.transform); });
             Add<RW_WeatherSet>(weather, w => { w.sky = weather.GetComponent<TOD_Sky>(); w.WeatherEvents = events; w.cloud = new Material((Shader)null); });
+            Navigation();
 
             // The world: sea at height 0, an island at 2 m with the airport(s).
             GameObject ocean = Box("Ocean", null, new Vector3(0, -50, 0), new Vector3(200000, 100, 200000));
+            if (!world) { // scene6 has the real-world terrain instead (WorldObjects)
             Box("Island", null, new Vector3(0, -3, 0), new Vector3(6000, 10, 8000), false, 15);
             Airport("ARP1", new Vector3(0, 2, 0));
             if (canyon)
@@ -92,6 +95,7 @@ namespace Host
             Box("Road", street.transform, new Vector3(0, -1, 0), new Vector3(20, 2, 2000), false, 15);
             Box("over_street", street.transform, new Vector3(0, 10, 0), new Vector3(20, 20, 2000), true);
             Obj("TakeoffTag", street.transform).transform.localPosition = new Vector3(0, 1.7f, -900);
+            }
             if (carrier) Carrier();
 
             // Cameras: the chase group holding the main camera, the cockpit camera.
@@ -116,6 +120,7 @@ namespace Host
             });
             Add<AudioRadio>(Obj("AudioRadio", gui.transform));
             GameViews();
+            if (world) WorldObjects();
 
             PlayBox box = Master.SelectedPlayBox;
             GameObject level = Obj(box.levelName + "(Clone)");
@@ -208,6 +213,7 @@ namespace Host
             var views = new MenuView[] { start, inGame, EndView("Win", root.transform), EndView("End", root.transform), null };
             var replay = Add<MenuViewReplay>(Obj("Replay", root.transform), v => v.CameraTitle = Add<UILabel>(Obj("CameraTitle", v.transform)));
             views[4] = replay;
+            views = WithLoadingTerrain(root.transform, views);
             foreach (MenuView v in views) v.gameObject.SetActive(false);
             Add<MenuMaster>(root, m => { m.Views = views; m.CrossFade = fade; });
         }

@@ -270,7 +270,7 @@ namespace Host
             {
                 m.StartView = "Home";
                 m.CrossFade = crossFade;
-                m.Views = new[] { tutorial, home, aircrafts, hangar, scenarios, meteo, missions, loadingView, store, moregames, profile, settings, keys, reset, exit, career };
+                m.Views = new[] { tutorial, home, aircrafts, hangar, scenarios, meteo, missions, loadingView, store, moregames, profile, settings, keys, reset, exit, career, WorldView(root) };
             });
         }
     }
