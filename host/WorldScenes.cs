@@ -23,7 +23,7 @@ namespace Host
                 Resources.Register("rworld/prefabs/" + name, () => EngineHost.BuildAsset(() => MeshObject(name)));
             }
             Resources.Register("rworld/prefabs/ALSFII_45", () => EngineHost.BuildAsset(() => MeshObject("ALSFII_45")));
-            Resources.Register("rworld/menu/pins/Airport", () => EngineHost.BuildAsset(() => { GameObject pin = MeshObject("Airport"); Add<PinBase>(pin); return pin; }));
+            Resources.Register("rworld/menu/pins/Airport", () => EngineHost.BuildAsset(() => { GameObject pin = MeshObject("Airport"); Add<PinBase>(pin, b => b.Main = Obj("Main", pin.transform)); return pin; }));
         }
 
         static GameObject MeshObject(string name, Transform parent = null)

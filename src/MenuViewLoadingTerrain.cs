@@ -13,7 +13,7 @@ public class MenuViewLoadingTerrain : MenuView, IUpdateProgress
 
 	public void Completed()
 	{
-		if (MenuMaster.instance.ActiveMenuView == this)
+		if (MenuMaster.instance.ActiveMenuView == this && MenuMaster.instance.MenuViewToLoad == null)
 			MenuMaster.instance.Back();
 	}
 }
