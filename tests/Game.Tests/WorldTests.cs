@@ -1,7 +1,9 @@
 // The world: weather and navigation in every level; behind the flight simulator's purchase (this test's own
 // Billing.TestPurchase call), the route planned on the world map and flights over the real-world terrain.
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -26,6 +28,35 @@ public class WorldTests : Fresh
     {
         RW_Airport a = RW_Main.getAirport(ident);
         return GameObject.Find("MapCamera").GetComponent<Camera>().WorldToScreenPoint(MapManager.ActiveMapManager.CalculatePosition(a.Latitude, a.Longitude));
+    }
+
+    // The weather set on the meteo screen, then a box's scene and its briefing's Play, as in FlightTests.
+    RW_WeatherSet Weather(string box, params string[] meteo)
+    {
+        Home(false, "WindowsPlayer");
+        Type("click Home/Meteo", "seconds 1");
+        Type(meteo);
+        Type("click Meteo/Save", "seconds 1");
+        Master.SelectedPlayBox = PlayBox.PlayBoxes.Single(b => b.ID == box);
+        MenuMaster.PlaySceneLevel(Master.SelectedPlayBox.sceneName);
+        Type("seconds 1", "click Start/Play", "seconds 0.5");
+        return RW_WeatherSet.instance;
+    }
+
+    [Fact]
+    public void The_weather_chosen_by_hand_or_at_random_is_the_scene_s()
+    {
+        RW_WeatherSet set = Weather("0115", "slider Meteo/Mode 0", "slider Values/Time 0", "slider Values/Type 0.75", "slider Values/Clouds 1");
+        Assert.Equal((RW_WeatherType.Storm, RW_CloudType.Overcast, 0), (set.currentWeather.WeatherType, set.currentWeather.CloudType, set.currentWeather.Date.Hour));
+        Assert.Equal((0.8f, 1f, 0.2f), (TOD_Sky.Instance.Atmosphere.Fogginess, TOD_Sky.Instance.Clouds.Density, TOD_Sky.Instance.Clouds.Brightness));
+        Assert.True(set.isNight && set.WeatherEvents.IsStorming && GameObject.Find("WeatherSet/Storm").activeSelf);
+
+        set = Weather("0213", "slider Meteo/Mode 1");
+        Assert.Equal("scene2", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.NotSame(Master.SelectedPlayBox.weather, set.currentWeather);
+        Assert.Equal(set.currentWeather.WeatherType >= RW_WeatherType.Rain ? RW_CloudType.Overcast : set.currentWeather.CloudType, set.currentWeather.CloudType);
+        Assert.Equal(new[] { 0f, 0.3f, 0.5f, 0.7f, 1f }[(int)set.currentWeather.CloudType], TOD_Sky.Instance.Clouds.Density);
+        Assert.Equal(set.currentWeather.WeatherType == RW_WeatherType.Snow, set.WeatherEvents.IsSnowing);
     }
 
     [Fact]
@@ -103,5 +134,66 @@ public class WorldTests : Fresh
         A.Stato = eAereoState.INVOLO;
         InputManager.ActiveInputManager.setPotenza(0.4f);
         Type("frames 2");
+    }
+}
+
+// The rules the world's jobs rest on: coordinates, routes, weather draws, airport meshes.
+public class WorldRuleTests : Fresh
+{
+    [Fact]
+    public void Mercator_pixels_and_coordinates_convert_both_ways()
+    {
+        Assert.Equal((5376f, 0f, 8192f), (RW_WorldManager.CalculatePixelFromLatitude(0), RW_WorldManager.CalculatePixelFromLongitude(-180), RW_WorldManager.CalculatePixelFromLongitude(0)));
+        foreach (float lat in new[] { -60f, -23.4356f, 40.6398f, 74.9f })
+            Assert.Equal(lat, RW_WorldManager.CalculateLatitudeFromPixel(RW_WorldManager.CalculatePixelFromLatitude(lat)), 3);
+        Assert.Equal(-73.7789f, RW_WorldManager.CalculateLongitudeFromPixel(RW_WorldManager.CalculatePixelFromLongitude(-73.7789f)), 3);
+        Assert.Equal(5540, RW_Main.Distance(40.6398f, -73.7789f, 51.4706f, -0.4619f), 15f);   // JFK - Heathrow, km
+    }
+
+    [Fact]
+    public void A_route_is_written_and_read_back_in_any_culture()
+    {
+        StartProgram();
+        RW_Main.Init();
+        RW_FlightPlan plan = new RW_FlightPlan();
+        plan.Points.Add(RW_Main.getAirport("KJFK"));
+        plan.Points.Add(RW_Waypoint.Parse("41.2;-73.1;E;BDR"));
+        plan.Points.Add(RW_Main.getAirport("EGLL"));
+        CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+        Thread.CurrentThread.CurrentCulture = new CultureInfo("it-IT");
+        string data = plan.SerializeData();
+        RW_FlightPlan back = new RW_FlightPlan();
+        back.LoadData(data);
+        Thread.CurrentThread.CurrentCulture = culture;
+        Assert.Equal("40.6398;-73.7789;X;KJFK\n41.2;-73.1;E;BDR\n51.4706;-0.4619;X;EGLL\n", data);
+        Assert.Same(RW_Main.getAirport("EGLL"), back.Points[2]);
+        Assert.Equal((41.2f, -73.1f, "E", "BDR", false), (back.Points[1].Latitude, back.Points[1].Longitude, back.Points[1].Type, back.Points[1].Ident, back.Points[1].isAirport));
+    }
+
+    [Fact]
+    public void Random_weather_comes_with_overcast_clouds_when_it_rains_storms_or_snows()
+    {
+        Random.InitState(3);
+        RW_Weather[] draws = Enumerable.Range(0, 200).Select(i => RW_Weather.GetRandom()).ToArray();
+        Assert.All(draws.Where(w => w.WeatherType >= RW_WeatherType.Rain), w => Assert.Equal(RW_CloudType.Overcast, w.CloudType));
+        Assert.Equal(5, draws.Select(w => w.WeatherType).Distinct().Count());
+        Assert.All(draws, w => Assert.InRange(w.CloudsBase, 1000, 4000));
+    }
+
+    [Fact]
+    public void A_runway_mesh_covers_the_runway_facing_up()
+    {
+        RAirportCompactDefinition lga = RAirportCompactDatabase.Parse("KLGA;KLGA;0;-200,-400 -400,-200 1400,1700 1700,1400;44,2134,46,3,45,5,04,22,741.2,767.5").Airports[0];
+        GameObject go = new GameObject("Runways");
+        go.AddComponent<MeshFilter>();
+        RuntimeAirportGenerator.CreateRunways(go, lga);
+        Mesh mesh = go.GetComponent<MeshFilter>().sharedMesh;
+        Vector3[] v = mesh.vertices;
+        int[] t = mesh.triangles;
+        float[] up = Enumerable.Range(0, t.Length / 3).Select(i => Vector3.Cross(v[t[3 * i + 1]] - v[t[3 * i]], v[t[3 * i + 2]] - v[t[3 * i]]).y / 2).ToArray();
+        // The markings' zones are clipped against each other (ClipPaths through Clipper2): the asphalt is counted once,
+        // runway plus its border all round, every triangle up.
+        Assert.Equal((2134 + 2 * 5) * (45 + 2 * 5), up.Sum(), 1.0);
+        Assert.All(up, a => Assert.True(a > 0));
     }
 }
