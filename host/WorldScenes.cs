@@ -42,6 +42,16 @@ namespace Host
             Add<Camera>(pov, c => { c.enabled = false; c.fieldOfView = 10; c.nearClipPlane = 100; c.farClipPlane = 20000; });
             RW_AccurateILSCalculator ils = Add<RW_AccurateILSCalculator>(pov);
             Add<RW_NavigationManager>(nav, n => n.AccurateILSCalculator = ils);
+            // The HUD marks: one copy of the (inactive) mark per target tag.
+            GameObject marks = Obj("TargetMarks", nav.transform), mark = Obj("Mark", marks.transform);
+            GUITargetMark template = Add<GUITargetMark>(mark, m =>
+            {
+                m.Waypoint = Add<GUITexture>(Obj("Waypoint", mark.transform)).gameObject; m.Target = Add<GUITexture>(Obj("Target", mark.transform)).gameObject;
+                m.TargetAquired = Add<GUITexture>(Obj("TargetAquired", mark.transform)).gameObject;
+                m.TargetID = Add<GUIText>(Obj("TargetID", mark.transform)).gameObject; m.TargetDistance = Add<GUIText>(Obj("TargetDistance", mark.transform)).gameObject;
+            });
+            mark.SetActive(false);
+            Add<GUITargetMarks>(marks, g => g.MarkPrefab = template);
         }
 
         // The game scene's view shown while the world loads.

@@ -101,12 +101,19 @@ public class WorldTests : Fresh
         Assert.Equal(jfk.position.x, A.transform.position.x, 5.0);   // the start pose (9 km south, heading north), from the departure
         Assert.InRange(jfk.position.z - A.transform.position.z, 6000, 9000);
 
+        // The floating origin: a tile further north, the world moves back a tile under the aircraft.
+        Vector3 was = lga.position;
+        A.SetPosition(A.transform.position + Vector3.forward * world.TerrainManager.LatitudeHeight);
+        Type("seconds 1");
+        Assert.Equal(was.z - world.TerrainManager.LatitudeHeight, lga.position.z, 1.0);
+
         // Radar: the destination's bearing and distance, then its ILS on final.
         RW_NavigationState nav = RW_NavigationManager.instance.NavigationState;
         Vector3 to = lga.position - A.transform.position;
         Assert.Equal("ARP1", nav.Ident);
         Assert.Equal(to.magnitude, nav.Distance, 200.0);   // to its ILS, at the runway end
         Assert.Equal(Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg, nav.Heading, 1.0);
+        Assert.Equal(new[] { "ARP1", "KJFK" }, GameObject.Find("Navigation/TargetMarks").GetComponentsInChildren<GUIText>().Where(t => t.name == "TargetID").Select(t => t.text).OrderBy(t => t));
         Transform ils = RW_NavigationManager.instance.CurrentILS.transform;
         Assert.Equal("04", RW_NavigationManager.instance.CurrentILS.runwayIdent);
         // On the 5° glide path (the ILS camera's tilt) both deviations are nil; right of the centreline or low, they show it.
@@ -123,6 +130,12 @@ public class WorldTests : Fresh
         Type("key V tap", "key V tap", "key V tap", "key V tap", "key X down", "seconds 15", "key B down", "seconds 30");
         Assert.Equal(eAereoState.ATTERRATOBASE, A.Stato);
         Assert.Equal(("ARP1", 2), (A.AtterratoIn, Level.ActiveLevel.CurrentStepIndex));
+
+        // The radar key: the other end of the runway, then the next airport.
+        Type("key R tap");
+        Assert.Equal("22", RW_NavigationManager.instance.CurrentILS.runwayIdent);
+        Type("key R tap", "frames 1");
+        Assert.Equal(("KJFK", "13R"), (RW_NavigationManager.instance.NavigationState.Ident, RW_NavigationManager.instance.CurrentILS.runwayIdent));
     }
 
     void Final(Vector3 at, float heading, Vector3 velocity)
