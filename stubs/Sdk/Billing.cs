@@ -24,4 +24,10 @@ public static class Billing
     {
         if (!owned.Contains(productId)) owned.Add(productId);
     }
+
+    // A test takes back the purchases it recorded, so the next test meets an unpaid store.
+    public static void TestRefund(string productId)
+    {
+        owned.Remove(productId);
+    }
 }

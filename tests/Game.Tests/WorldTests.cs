@@ -7,8 +7,10 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-public class WorldTests : Fresh
+public class WorldTests : Fresh, System.IDisposable
 {
+    public new void Dispose() { Billing.TestRefund("flightsim"); base.Dispose(); }
+
     Aircraft A { get { return Level.ActiveLevel.ActiveAircraft; } }
 
     string Home(bool flightSim, string platform = "Android")
