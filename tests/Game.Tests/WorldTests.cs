@@ -52,6 +52,12 @@ public class WorldTests : Fresh, System.IDisposable
         Assert.Equal((RW_WeatherType.Storm, RW_CloudType.Overcast, 0), (set.currentWeather.WeatherType, set.currentWeather.CloudType, set.currentWeather.Date.Hour));
         Assert.Equal((0.8f, 1f, 0.2f), (TOD_Sky.Instance.Atmosphere.Fogginess, TOD_Sky.Instance.Clouds.Density, TOD_Sky.Instance.Clouds.Brightness));
         Assert.True(set.isNight && set.WeatherEvents.IsStorming && GameObject.Find("WeatherSet/Storm").activeSelf);
+        Level.ActiveLevel.ActiveAircraft.SetPosition(new Vector3(0, 4500, 0));   // above the cloud base (4000 m): no storm there
+        Type("seconds 3");
+        Assert.False(set.isUnder || set.WeatherEvents.IsStorming);
+        Level.ActiveLevel.ActiveAircraft.SetPosition(new Vector3(0, 1000, 0));
+        Type("seconds 3");
+        Assert.True(set.isUnder && set.WeatherEvents.IsStorming);
 
         set = Weather("0213", "slider Meteo/Mode 1");
         Assert.Equal("scene2", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
@@ -73,6 +79,7 @@ public class WorldTests : Fresh, System.IDisposable
         Type("click World/Departure");
         Tap(OnMap("KLGA"));
         Assert.Contains("LblRoute: KJFK - KLGA", Go("World/Destination"));
+        Assert.Equal(4 * 3, GameObject.Find("MapCamera/Route").GetComponent<MeshFilter>().sharedMesh.vertices.Length);   // one leg on each of three map copies
         Assert.Contains("view: Missions", Go("World/Save"));
         Assert.Equal(new[] { "KJFK", "KLGA" }, RW_Main.UserFlightPlan.Points.Select(p => p.Ident));
     }
