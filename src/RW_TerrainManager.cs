@@ -758,6 +758,8 @@ public class RW_TerrainManager : MonoBehaviour
 	}
 	
 	public void Unload (){
+		// Nothing to unload before the first load (a world that starts polar).
+		if(!initialized) return;
 		for(int i=0;i<3;i++){
 			for(int j=0;j<3;j++){
 				// Shifts only permute the array, so each of the nine parts is unloaded exactly
