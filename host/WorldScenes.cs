@@ -23,7 +23,14 @@ namespace Host
                 Resources.Register("rworld/prefabs/" + name, () => EngineHost.BuildAsset(() => MeshObject(name)));
             }
             Resources.Register("rworld/prefabs/ALSFII_45", () => EngineHost.BuildAsset(() => MeshObject("ALSFII_45")));
-            Resources.Register("rworld/menu/pins/Airport", () => EngineHost.BuildAsset(() => { GameObject pin = MeshObject("Airport"); Add<PinBase>(pin, b => b.Main = Obj("Main", pin.transform)); return pin; }));
+            Resources.Register("rworld/menu/pins/Airport", () => EngineHost.BuildAsset(() => Pin(null)));
+        }
+
+        static GameObject Pin(Transform parent)
+        {
+            GameObject pin = MeshObject("Airport", parent);
+            Add<PinBase>(pin, b => b.Main = Obj("Main", pin.transform));
+            return pin;
         }
 
         static GameObject MeshObject(string name, Transform parent = null)
@@ -118,7 +125,9 @@ namespace Host
                 m.MapSizePixelsX = 16384; m.MapSizePixelsY = 10752; m.MinCameraSize = 0.025f; m.MaxCameraSize = 1f;
             });
             Add<MapZoom>(cam);
-            MapManager manager = Add<MapManager>(cam, m => { m.PinsHolder = pins.transform; m.PinPool = new GameObjectPool[0]; });
+            GameObject pool = Obj("Airport", main.transform);   // a pool is named after the pins' resource
+            for (int i = 0; i < 16; i++) Pin(pool.transform).SetActive(false);
+            MapManager manager = Add<MapManager>(cam, m => { m.PinsHolder = pins.transform; m.PinPool = new[] { Add<GameObjectPool>(pool) }; });
             GameObject line = MeshObject("Route", cam.transform);
             line.transform.localPosition = new Vector3(0, 0, 5);
             RW_Route route = Add<RW_Route>(cam, r => { r.Map1 = map1.transform; r.mapManager = manager; r.lineRendererMap1 = Add<RLineRender>(line); });

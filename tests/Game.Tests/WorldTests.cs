@@ -77,6 +77,9 @@ public class WorldTests : Fresh, System.IDisposable
         Assert.Contains("view: World", Go("Home/Missions").Contains("Missions/Plan") ? Go("Missions/Plan") : "Plan hidden");
         Assert.Contains("LblSelected: KJFK", Tap(OnMap("KJFK")));
         Type("click World/Departure");
+        float x = GameObject.Find("WorldMap/Map1").transform.position.x;
+        Type("touch 0 600 300 Began", "touch 0 700 300 Moved", "touch 0 700 300 Ended", "frames 60");   // a drag pans the map
+        Assert.True(GameObject.Find("WorldMap/Map1").transform.position.x > x);
         Tap(OnMap("KLGA"));
         Assert.Contains("LblRoute: KJFK - KLGA", Go("World/Destination"));
         Assert.Equal(4 * 3, GameObject.Find("MapCamera/Route").GetComponent<MeshFilter>().sharedMesh.vertices.Length);   // one leg on each of three map copies
