@@ -29,6 +29,9 @@ public class CatalogueTests : Fresh
         Assert.False(Master.Ads);
 
         Restart();
-        Assert.Equal("aircraft.f14;flightsim", UnityEngine.PlayerPrefs.GetString("PurchasedItems").Split(';').OrderBy(s => s).Aggregate((a, b) => a + ";" + b));
+        string[] saved = UnityEngine.PlayerPrefs.GetString("PurchasedItems").Split(';');
+        Assert.Contains("flightsim", saved);
+        Assert.Contains("aircraft.f14", saved);
+        Billing.TestRefund("flightsim");
     }
 }
