@@ -21,7 +21,7 @@ namespace Host
 
         static void RegisterLevels(Options options)
         {
-            SceneManager.RegisterScene("scene0", () => GameScene(false));
+            SceneManager.RegisterScene("scene0", () => GameScene(true));
             SceneManager.RegisterScene("scene1", () => GameScene(true));
             SceneManager.RegisterScene("scene2", () => GameScene(false, true));
             foreach (var a in aircraftPrefabs)
@@ -31,6 +31,7 @@ namespace Host
             }
             Resources.Register("Controls/ControlsFull", () => EngineHost.BuildAsset(() => Controls(true)));
             Resources.Register("Controls/ControlsSimple", () => EngineHost.BuildAsset(() => Controls(false)));
+            RegisterChallenges();
         }
 
         // A box collider: ground areas are on layer 15 (the altitude ray), "over_*" areas are triggers.
@@ -135,6 +136,7 @@ namespace Host
                 case "Level_AirportFinal": case "Level_CarrierFinal": Start(l, new Vector3(0, 400, 0)); break;
                 case "Level_FlyOver": Start(l, new Vector3(0, 400, -9000)); ((Level_FlyOver)l).TargetName = "ARP1"; break;
             }
+            ChallengeObjects(l, box);
         }
 
         static void Start(Level l, Vector3 at)
@@ -284,6 +286,7 @@ namespace Host
                 Add<SingleControlManager>(go);
                 Add<GUI_Rudder_NGUI>(go, r => r.Value = name == "LeftRudder" ? -1 : 1);
             }
+            CockpitGauges(panel);
             return panel;
         }
 
