@@ -57,7 +57,7 @@ public class TutorialTests : Fresh
         Transform c = Level.ActiveLevel.ActiveCarrier.transform;
         A.transform.eulerAngles = new Vector3(0, c.eulerAngles.y, 0);
         A.GetComponent<Rigidbody>().velocity = c.forward * 95 + Vector3.down * 2;
-        A.SetPosition(c.TransformPoint(new Vector3(0, 27, -175)));
+        A.SetPosition(c.TransformPoint(new Vector3(0, 26, -200)));
         A.Stato = eAereoState.INVOLO;
         InputManager.ActiveInputManager.setPotenza(0.4f);
     }
@@ -145,15 +145,17 @@ public class TutorialTests : Fresh
         Type("axis Vertical 0");
         UntilStep(4, 40);
         Type("axis Vertical -0.3");
-        UntilStep(5, 40);
+        Until(() => A.Altitude > 1790, 40);
         Type("axis Vertical 0");
         UntilStep(6, 60);
         Type("axis Vertical 0");
         UntilStep(7, 20);
         Type("axis Horizontal 0.5");
+        Until(() => A.transform.eulerAngles.y > 30, 40);
+        Type("axis Horizontal 0");
         UntilStep(9, 60);
         Type("axis Horizontal -0.5");
-        UntilStep(11, 60);
+        Until(() => A.transform.eulerAngles.y > 180 && A.transform.eulerAngles.y < 358, 40);
         Type("axis Horizontal 0");
         UntilStep(12, 30);
         for (int i = 12; i <= 14; i++)
