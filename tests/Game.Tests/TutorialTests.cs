@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class TutorialTests : Fresh
+public abstract class LevelJobs : Fresh
 {
     protected Aircraft A { get { return Level.ActiveLevel.ActiveAircraft; } }
     protected int Step { get { return Level.ActiveLevel.CurrentStepIndex; } }
@@ -33,6 +33,7 @@ public class TutorialTests : Fresh
     // On the glide to ARP1's runway, gear and flaps down, throttle back, then the brakes once down.
     protected void LandAtArp1()
     {
+        if (A.LandingGearState != eGearState.DOWN) { A.AnimLandingGear(true); Type("seconds 4.5"); }
         A.transform.eulerAngles = Vector3.zero;
         A.GetComponent<Rigidbody>().velocity = new Vector3(0, -2, 85);
         A.SetPosition(new Vector3(0, 30, -1700));
@@ -62,15 +63,21 @@ public class TutorialTests : Fresh
         InputManager.ActiveInputManager.setPotenza(0.4f);
     }
 
+}
+
+public class TutorialTests : LevelJobs
+{
     [Fact]
     public void Tutorial0_from_the_start_offer_crash_restart_then_launch_fly_and_land()
     {
-        StartProgram("--platform", "WindowsPlayer");
         Master.ActiveMenu = null;
-        Assert.Contains("view: TutorialStart", Type("seconds 3", "show"));
+        Master.SelectedPlayBox = null;
+        StartProgram("--platform", "WindowsPlayer");
+        string menu = Type("seconds 3", "show");
+        Assert.True(menu.Contains("view: TutorialStart"), menu);
         Type("click TutorialStart/Play", "seconds 1", "click StartPanel/Play", "seconds 1", "click Start/Play", "frames 1");
         Assert.Equal("Level_Tutorial0", Master.SelectedPlayBox.levelName);
-        Assert.Contains("You are on the catapult", Type("seconds 2", "show"));
+        Assert.Contains(Localization.Get("msg_tutorial00_10").Substring(0, 10), Type("seconds 2", "show"));
         UntilStep(1);
         Type("key S down", "seconds 5", "key S up");
         UntilStep(2, 2);
@@ -151,7 +158,7 @@ public class TutorialTests : Fresh
         Type("axis Vertical 0");
         UntilStep(7, 20);
         Type("axis Horizontal 0.5");
-        Until(() => A.transform.eulerAngles.y > 30, 40);
+        Until(() => A.transform.eulerAngles.y > 30 && A.transform.eulerAngles.y < 180, 40);
         Type("axis Horizontal 0");
         UntilStep(9, 60);
         Type("axis Horizontal -0.5");
