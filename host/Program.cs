@@ -140,7 +140,8 @@ namespace Host
                 sb.AppendLine(string.Format(c, "level: {0} state: {1} step: {2} time: {3:0.0} score: {4:0.##} {5}", level.GetType().Name, Master.GameState, level.CurrentStepIndex, level.LevelTime, level.Score, level.EndMessage));
             Aircraft a = level != null ? level.ActiveAircraft : null;
             if (a != null)
-                sb.AppendLine(string.Format(c, "aircraft: {0} state: {1} speed: {2:0.0} altitude: {3:0.0} position: {4} fuel: {5:0} gear: {6}", a.name, a.Stato, a.Velocita, a.Altitude, a.transform.position, a.FuelLeft, a.LandingGearState));
+                sb.AppendLine(string.Format(c, "aircraft: {0} state: {1} speed: {2:0.0} altitude: {3:0.0} position: {4} fuel: {5:0} gear: {6} throttle: {7:0%} flaps: {8:0} stall speed: {9:0} airbrake: {10:0%}{11}{12}", a.name, a.Stato, a.Velocita, a.Altitude, a.transform.position, a.FuelLeft, a.LandingGearState,
+                    a.Potenza, a.Flaps, a.StallSpeed, a.AirBrake, a.Stallo ? " STALL" : "", a.WireNumber > 0 ? " wire: " + a.WireNumber : ""));
             StateManager sm = StateManager.ActiveStateManager;
             if (RemoteController.instance != null && sm != null)
                 sb.AppendLine(string.Format(c, "remote aircraft: speed: {0:0.0} altitude: {1:0.0} position: {2} fuel: {3:0%} time: {4:0.0}", sm.Speed, sm.Altitude, sm.AircraftPosition, sm.FuelLeft, sm.LevelTime));

@@ -355,9 +355,11 @@ public class Aircraft : ReplayObject
         float authority = Mathf.Clamp01(Velocita / StallSpeed);
         if (steer)
         {
+            // The controls bite with the airspeed, so a stalled aircraft sinking nose-high can still lower its nose.
+            float control = Mathf.Clamp01(rb.velocity.magnitude / StallSpeed);
             float roll = transform.eulerAngles.z * Mathf.Deg2Rad;
-            float yaw = (-Mathf.Sin(roll) * 20 + InputManager.ActiveInputManager.Rudder * 10) * authority;
-            transform.Rotate(AsseV * 45 * SpeedFactorV * authority * Time.deltaTime, 0, -AsseH * 90 * SpeedFactorH * authority * Time.deltaTime, Space.Self);
+            float yaw = (-Mathf.Sin(roll) * 20 + InputManager.ActiveInputManager.Rudder * 10) * control;
+            transform.Rotate(AsseV * 45 * SpeedFactorV * control * Time.deltaTime, 0, -AsseH * 90 * SpeedFactorH * control * Time.deltaTime, Space.Self);
             transform.Rotate(0, yaw * Time.deltaTime, 0, Space.World);
             if (NoLoop)
             {

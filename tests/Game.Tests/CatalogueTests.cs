@@ -29,6 +29,7 @@ public class CatalogueTests : Fresh
         Assert.False(Master.Ads);
 
         Restart();
-        Assert.Equal("aircraft.f14;flightsim", UnityEngine.PlayerPrefs.GetString("PurchasedItems").Split(';').OrderBy(s => s).Aggregate((a, b) => a + ";" + b));
+        // Billing remembers other tests' purchases too (statics persist in one process).
+        Assert.Subset(new HashSet<string>(UnityEngine.PlayerPrefs.GetString("PurchasedItems").Split(';')), new HashSet<string> { "aircraft.f14", "flightsim" });
     }
 }

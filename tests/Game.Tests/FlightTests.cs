@@ -151,12 +151,18 @@ public class FlightTests : Fresh
     }
 
     [Fact]
-    public void Idle_with_the_airbrake_out_stalls()
+    public void Flaps_lower_the_stall_speed_the_airbrake_slows_idle_stalls_and_the_nose_down_recovers()
     {
         Play("0115");
-        Type("key X down", "key B down", "axis Vertical -0.2", "seconds 8");
-        Assert.True(A.Stallo);
-        Assert.True(A.Velocita < A.StallSpeed);
+        Assert.Contains("flaps: 20 stall speed: 74 airbrake: 0%", Type("key V tap", "key V tap", "seconds 1", "show"));
+        float v = A.Velocita;
+        Assert.Contains("flaps: 0 stall speed: 80 airbrake: 100%", Type("key F tap", "key F tap", "key B down", "seconds 3", "show"));
+        Assert.True(A.Velocita < v - 30);
+        Assert.Contains("throttle: 0% flaps: 0 stall speed: 80 airbrake: 100% STALL", Type("key X down", "axis Vertical -0.2", "seconds 8", "show"));
+        string shown = Type("key B up", "key X up", "key S down", "axis Vertical 0.5", "seconds 5", "axis Vertical 0", "seconds 8", "show");
+        Assert.DoesNotContain("STALL", shown);
+        Assert.Contains("state: INVOLO", shown);
+        Assert.True(A.Velocita > A.StallSpeed);
     }
 
     [Fact]
