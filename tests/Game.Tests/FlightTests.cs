@@ -253,13 +253,26 @@ public class FlightTests : Fresh
 
     [Theory]
     [InlineData("F35", "aircraft.f35")] [InlineData("HAR", "aircraft.harrier")]
-    public void Hover_with_the_vertical_key(string aircraft, string purchase)
+    public void Hover_with_the_vertical_key_then_descend_on_the_throttle_slider_to_a_vertical_landing(string aircraft, string purchase)
     {
         Play("0115", aircraft, purchase: purchase);
         Type("key X down", "key B down", "seconds 10", "key X up", "key B up", "key G tap", "key H tap", "key S down", "seconds 1.4", "key S up", "seconds 8");
         Assert.True(A.Vertical);
         Assert.InRange(A.GetComponent<Rigidbody>().velocity.magnitude, 0, 6);
         Assert.Equal(eAereoState.INVOLO, A.Stato);
+        A.SetPosition(new Vector3(0, 40, 0));   // the hover carried over the runway
+        Type("seconds 2");
+        // Sinks at 1.5 to 3 m/s, the pilot's hand on the throttle slider.
+        for (float t = A.Potenza; A.Stato == eAereoState.INVOLO && Level.ActiveLevel.LevelTime < 100; )
+        {
+            float vy = A.GetComponent<Rigidbody>().velocity.y;
+            t += vy > -1.5f ? -0.005f : vy < -3 ? 0.005f : 0;
+            Type("slider Throttle " + t.ToString(System.Globalization.CultureInfo.InvariantCulture), "seconds 0.25");
+        }
+        Assert.Equal(eAereoState.ATERRA, A.Stato);
+        Assert.InRange(Level.ActiveLevel.LandingVerticalSpeed, 0.5f, 6);
+        Assert.Equal("ARP1", A.AtterratoIn);
+        Assert.Contains("state: ATERRA speed: 0.0", Type("slider Throttle 0", "seconds 4", "show"));
     }
 
     [Fact]
