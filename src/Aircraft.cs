@@ -538,8 +538,6 @@ public class Aircraft : ReplayObject
             transform.Rotate(Mathf.Min(0, AsseV) * 10 * Time.deltaTime, 0, 0, Space.Self);
         if (rb.velocity.magnitude < 2.0f)
             Stato = eAereoState.APPONTATO;
-        else if (Stato == eAereoState.APPONTATO && rb.velocity.magnitude > 3.0f)
-            Stato = eAereoState.INPONTE;
         // Slow on deck: pinned to the spot on the carrier.
         if (rb.velocity.magnitude < 1.0f)
             transform.position = goCarrier.transform.TransformPoint(lastOnCarrierLocalPos);

@@ -80,6 +80,9 @@ public class FlightTests : Fresh
         Type("seconds 12");
         Assert.InRange(A.WireNumber, 1, 4);
         Assert.Equal(2, Level.ActiveLevel.CurrentStepIndex);
+        string shown = Type("seconds 3", "show");   // stopped on deck it stays so while the wire pulls it back
+        Assert.Contains("state: APPONTATO", shown);
+        Assert.Contains("wire: " + A.WireNumber, shown);
     }
 
     [Fact]
