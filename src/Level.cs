@@ -85,6 +85,9 @@ public class Level : MonoBehaviour
 		ActiveAircraft.Velocita = StartSpeed;
 		if (aircraft.GetComponent<Rigidbody>() != null)
 			aircraft.GetComponent<Rigidbody>().velocity = aircraft.transform.forward * StartSpeed;
+		// Held at its start pose through the briefing (its FixedUpdate idles in INTRO); StartMission lets it go.
+		if (aircraft.GetComponent<Rigidbody>() != null)
+			aircraft.GetComponent<Rigidbody>().isKinematic = true;
 	}
 
 	protected virtual void Start()
@@ -171,6 +174,8 @@ public class Level : MonoBehaviour
 	public void StartMission()
 	{
 		Master.GameState = eGameState.PLAYING;
+		if (ActiveAircraft != null && ActiveAircraft.GetComponent<Rigidbody>() != null && !Master.Replay)
+			ActiveAircraft.GetComponent<Rigidbody>().isKinematic = false;
 		MenuMaster.instance.LoadView("InGame");
 		SetStep(0);
 	}

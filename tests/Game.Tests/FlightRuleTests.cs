@@ -9,13 +9,13 @@ public class FlightRuleTests : Fresh
     Aircraft a;
     Rigidbody rb;
 
-    void Air(string id)
+    void Air(string id, string briefing = "frames 2")
     {
         StartProgram("--platform", "WindowsPlayer");
         Master.Aircraft = "F18";
         Master.SelectedPlayBox = PlayBox.PlayBoxes.Single(b => b.ID == id);
         SceneManager.LoadNow(Master.SelectedPlayBox.sceneName);
-        Type("frames 2");
+        Type(briefing);
         Level.ActiveLevel.StartMission();
         a = Level.ActiveLevel.ActiveAircraft;
         rb = a.GetComponent<Rigidbody>();
@@ -35,6 +35,17 @@ public class FlightRuleTests : Fresh
     }
 
     static void Near(double expected, double actual) { Assert.InRange(actual, expected - System.Math.Abs(expected) * 0.01 - 1e-3, expected + System.Math.Abs(expected) * 0.01 + 1e-3); }
+
+    [Fact]
+    public void The_aircraft_waits_at_its_start_pose_through_the_briefing_and_leaves_it_at_its_start_speed()
+    {
+        Air("0115", "seconds 3");
+        Level l = Level.ActiveLevel;
+        Assert.Equal(new Vector3(l.StartX, l.StartY, l.StartZ), a.transform.position);
+        Type("frames 1");
+        Near(l.StartSpeed, rb.velocity.magnitude);
+        Assert.Equal(eAereoState.INVOLO, a.Stato);
+    }
 
     [Fact]
     public void Thrust_falls_off_with_height_and_drag_is_v2_C_plus_mass_over_2v_with_airbrake_and_gear_terms()

@@ -272,6 +272,7 @@ public class FlightTests : Fresh
             t += vy > -1.5f ? -0.005f : vy < -3 ? 0.005f : 0;
             Type("slider Throttle " + t.ToString(System.Globalization.CultureInfo.InvariantCulture), "seconds 0.25");
         }
+        Type("frames 2");   // the touch-down handler's frame
         Assert.Equal(eAereoState.ATERRA, A.Stato);
         Assert.InRange(Level.ActiveLevel.LandingVerticalSpeed, 0.5f, 6);
         Assert.Equal("ARP1", A.AtterratoIn);
