@@ -80,6 +80,9 @@ public class FlightTests : Fresh
         Type("seconds 12");
         Assert.InRange(A.WireNumber, 1, 4);
         Assert.Equal(2, Level.ActiveLevel.CurrentStepIndex);
+        string shown = Type("seconds 3", "show");   // stopped on deck it stays so while the wire pulls it back
+        Assert.Contains("state: APPONTATO", shown);
+        Assert.Contains("wire: " + A.WireNumber, shown);
     }
 
     [Fact]
@@ -151,12 +154,18 @@ public class FlightTests : Fresh
     }
 
     [Fact]
-    public void Idle_with_the_airbrake_out_stalls()
+    public void Flaps_lower_the_stall_speed_the_airbrake_slows_idle_stalls_and_the_nose_down_recovers()
     {
         Play("0115");
-        Type("key X down", "key B down", "axis Vertical -0.2", "seconds 8");
-        Assert.True(A.Stallo);
-        Assert.True(A.Velocita < A.StallSpeed);
+        Assert.Contains("flaps: 20 stall speed: 74 airbrake: 0%", Type("key V tap", "key V tap", "seconds 1", "show"));
+        float v = A.Velocita;
+        Assert.Contains("flaps: 0 stall speed: 80 airbrake: 100%", Type("key F tap", "key F tap", "key B down", "seconds 3", "show"));
+        Assert.True(A.Velocita < v - 30);
+        Assert.Contains("throttle: 0% flaps: 0 stall speed: 80 airbrake: 100% STALL", Type("key X down", "axis Vertical -0.2", "seconds 8", "show"));
+        string shown = Type("key B up", "key X up", "key S down", "axis Vertical 0.5", "seconds 5", "axis Vertical 0", "seconds 8", "show");
+        Assert.DoesNotContain("STALL", shown);
+        Assert.Contains("state: INVOLO", shown);
+        Assert.True(A.Velocita > A.StallSpeed);
     }
 
     [Fact]
@@ -247,13 +256,27 @@ public class FlightTests : Fresh
 
     [Theory]
     [InlineData("F35", "aircraft.f35")] [InlineData("HAR", "aircraft.harrier")]
-    public void Hover_with_the_vertical_key(string aircraft, string purchase)
+    public void Hover_with_the_vertical_key_then_descend_on_the_throttle_slider_to_a_vertical_landing(string aircraft, string purchase)
     {
         Play("0115", aircraft, purchase: purchase);
         Type("key X down", "key B down", "seconds 10", "key X up", "key B up", "key G tap", "key H tap", "key S down", "seconds 1.4", "key S up", "seconds 8");
         Assert.True(A.Vertical);
         Assert.InRange(A.GetComponent<Rigidbody>().velocity.magnitude, 0, 6);
         Assert.Equal(eAereoState.INVOLO, A.Stato);
+        A.SetPosition(new Vector3(0, 40, 0));   // the hover carried over the runway
+        Type("seconds 2");
+        // Sinks at 1.5 to 3 m/s, the pilot's hand on the throttle slider.
+        for (float t = A.Potenza; A.Stato == eAereoState.INVOLO && Level.ActiveLevel.LevelTime < 100; )
+        {
+            float vy = A.GetComponent<Rigidbody>().velocity.y;
+            t += vy > -1.5f ? -0.005f : vy < -3 ? 0.005f : 0;
+            Type("slider Throttle " + t.ToString(System.Globalization.CultureInfo.InvariantCulture), "seconds 0.25");
+        }
+        Type("frames 2");   // the touch-down handler's frame
+        Assert.Equal(eAereoState.ATERRA, A.Stato);
+        Assert.InRange(Level.ActiveLevel.LandingVerticalSpeed, 0.5f, 6);
+        Assert.Equal("ARP1", A.AtterratoIn);
+        Assert.Contains("state: ATERRA speed: 0.0", Type("slider Throttle 0", "seconds 4", "show"));
     }
 
     [Fact]

@@ -55,7 +55,8 @@ public class RemoteTests : Fresh, IDisposable
     string Until(Func<string, bool> done, int steps = 150)
     {
         string shown = "";
-        for (int i = 0; i < steps; i++)
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        for (int i = 0; i < steps || clock.Elapsed.TotalSeconds < 20; i++)
         {
             Type("seconds 0.1");
             shown = controller.Type("seconds 0.1", "show");
