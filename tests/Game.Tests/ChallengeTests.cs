@@ -67,3 +67,67 @@ public class ChallengeTests : LevelJobs
         Assert.EndsWith(Master.FormatTime(75), PlayBox.PlayBoxes.First(b => b.ID == "0102").GetRecord());
     }
 }
+
+public class CompetitionTests : LevelJobs
+{
+    // Lands on whichever the level picked: the carrier (step target "CAR") or the airport ARP1.
+    void LandAsBriefed()
+    {
+        if (Level.ActiveLevel.Steps[1].TargetName == "CAR")
+        {
+            A.AnimLandingGear(true);
+            Type("seconds 4.5");
+            LandOnCarrier();
+        }
+        else LandAtArp1();
+        Until(() => Master.GameState == eGameState.WIN, 60);
+    }
+
+    [Theory]
+    [InlineData("1", false)]   // the seed that draws the airport
+    [InlineData("3", true)]    // the seed that draws the carrier
+    public void Landing_competition_rounds_keep_the_score_history_and_the_statistics_and_medals_show_in_Profile(string seed, bool carrier)
+    {
+        Master.ActiveMenu = "Home";
+        StartProgram("--platform", "WindowsPlayer", "--seed", seed);
+        Type("seconds 3", "click Home/Competition", "seconds 1", "click StartPanel/Play", "seconds 1", "click Start/Play", "frames 1");
+        Assert.Equal("9902", Master.SelectedPlayBox.ID);
+        Assert.Contains(Master.Aircraft, Master.AircraftsAvailable.Select(a => a.ID));
+        Assert.Equal(carrier, Level.ActiveLevel.Steps[1].TargetName == "CAR");
+        LandAsBriefed();
+        var level = (Level_LandingCompetition)Level.ActiveLevel;
+        int wire = A.WireNumber;
+        int[] bases = { 3500, 5000, 7500, 10000, 5000 };
+        int score = bases[wire] - Mathf.FloorToInt(level.LevelTime) * 10;
+        Assert.Equal(score, PlayerPrefs.GetInt("LandScore1" + Social.localUser.id));
+        Assert.True(level.NewRecord);
+        string end = Type("seconds 3", "show");
+        Assert.True(end.Contains("view: WinA") && end.Contains(string.Format(Master.AppCulture, "01: [b]{0:#,##0}[/b] pts", score)), end);
+
+        // Round 2: the briefing lists round 1; a dive into the sea after 10 s scores 0 and counts a landing.
+        Type("click WinA/Restart", "seconds 1");
+        Assert.Contains(string.Format(Master.AppCulture, "01: [b]{0:#,##0}[/b] pts", score), Type("show"));
+        Type("click Start/Play", "seconds 11", "axis Vertical 0.6");
+        Until(() => Master.GameState == eGameState.GAMEOVER, 30);
+        Type("axis Vertical 0");
+        Assert.Equal(0, PlayerPrefs.GetInt("LandScore2" + Social.localUser.id));
+        Assert.Equal(2, PlayerPrefs.GetInt("StatTotalLandings" + Social.localUser.id));
+        Assert.Equal(score, PlayerPrefs.GetInt("StatBestScore" + Social.localUser.id));
+        Assert.False(Level.ActiveLevel.NewRecord);
+        // A full history of ten rolls over: the oldest drops, the best score is the sum of the ten kept.
+        for (int i = 1; i <= 10; i++) PlayerPrefs.SetInt("LandScore" + i + Social.localUser.id, i * 1000);
+        ((Level_LandingCompetition)Level.ActiveLevel).UpdateScore();
+        Assert.Equal(new[] { 2000, 0 }, new[] { 1, 10 }.Select(i => PlayerPrefs.GetInt("LandScore" + i + Social.localUser.id)));
+        Assert.Equal(54000, PlayerPrefs.GetInt("StatBestScore" + Social.localUser.id));
+        Assert.True(Level.ActiveLevel.NewRecord);
+
+        Type("seconds 4", "click End/Home", "seconds 2", "click Home/Profile", "seconds 1");
+        var profile = (MenuViewProfile)MenuMaster.instance.Views.First(v => v.name == "Profile");
+        string[] rows = profile.LabelResult.text.Split('\n');
+        Assert.Equal(new[] { "50", "1", "1" }, rows.Take(3));
+        Assert.Equal("1", rows[wire == 0 ? 7 : new[] { 0, 5, 4, 3, 6 }[wire]]);
+        Assert.Equal(wire == 0, profile.Medal1.enabled);
+        Assert.Equal(wire != 0, profile.Medal5.enabled);
+        Assert.False(profile.Medal2.enabled || profile.Medal6.enabled);
+    }
+}
