@@ -34,6 +34,68 @@ public class ChallengeTests : LevelJobs
         Assert.True(shown.Contains(box.GetRecord()), shown);
     }
 
+    [Theory]
+    [InlineData("0101")]   // TakeoffLanding: time from the runway up to 10,000 ft and back down
+    [InlineData("0106")]   // RefuelChallenge: time to fill the tanks behind the tanker
+    [InlineData("0201")]   // Transfert: time from ARP1 to ARP2
+    [InlineData("0202")]   // FlyNear: the closest pass to WPT within the time limit
+    public void Challenge_lost_saves_nothing_then_won_its_score_is_the_record_in_Profile(string id)
+    {
+        Play(id);
+        PlayBox box = Master.SelectedPlayBox;
+        Place(new Vector3(3000, 300, -9000), new Vector3(0, -40, 100));
+        Type("axis Vertical 0.5");
+        Until(() => Master.GameState == eGameState.GAMEOVER, 30);
+        Type("axis Vertical 0");
+        Assert.False(PlayerPrefs.HasKey("Record" + id));
+        Type("seconds 4", "click End/Restart", "seconds 1", "click Start/Play", "frames 1");
+        Level level = Level.ActiveLevel;
+        switch (box.levelName)
+        {
+            case "Level_TakeoffLanding":
+            case "Level_Transfert":
+                Assert.Equal(eAereoState.ATERRA, A.Stato);   // on the runway's takeoff spot
+                Place(new Vector3(0, 500, -1000), new Vector3(0, 0, 130));
+                UntilStep(1, 5);
+                if (level is Level_TakeoffLanding) { Place(new Vector3(0, 3100, -1000), new Vector3(0, 0, 130)); UntilStep(2, 5); }
+                Vector3 arp = GameObject.Find((level as Level_Transfert)?.Destination ?? "ARP1").transform.position - new Vector3(0, 2, 0);
+                Place(arp + new Vector3(0, 400, -4500), new Vector3(0, 0, 130));
+                UntilStep(Level.ActiveLevel.Steps.Count - 1, 5);
+                LandAtArp1(arp);
+                break;
+            case "Level_RefuelChallenge":
+                Type("seconds 1.5");
+                Assert.InRange(A.FuelLeft, 3200, 3300);
+                Assert.Equal("WR", RW_NavigationManager.instance.CurrentIdent);
+                Transform wr = ((Level_RefuelChallenge)level).WR.transform;
+                while (Master.GameState == eGameState.PLAYING && level.LevelTime < 60)
+                {
+                    Place(wr.position - wr.forward * 20, wr.GetComponent<Rigidbody>().velocity);
+                    Type("seconds 0.5");
+                }
+                Assert.InRange(A.FuelLeft, A.InitialFuel - 50, A.InitialFuel);
+                break;
+            case "Level_FlyNear":
+                Place(new Vector3(250, 400, -500), new Vector3(0, 0, 130));
+                Type("seconds 8");
+                while (Master.GameState == eGameState.PLAYING)
+                {
+                    Place(new Vector3(5000, 600, -5000), new Vector3(0, 0, 130));
+                    Type("seconds 2");
+                }
+                break;
+        }
+        Until(() => Master.GameState == eGameState.WIN, 150);
+        float score = box.levelName == "Level_FlyNear" ? level.Score : level.LevelTime;
+        Assert.InRange(score, 1, box.levelName == "Level_FlyNear" ? 60 : 100);
+        Assert.Equal(score, PlayerPrefs.GetFloat("Record" + id), 2);
+        Assert.True(level.NewRecord);
+        Type("seconds 4", "click Win/Home", "seconds 2");
+        MenuMaster.instance.LoadViewImmediate("Profile");
+        string shown = Type("seconds 1", "show");
+        Assert.True(shown.Contains(box.GetRecord()), shown);
+    }
+
     [Fact]
     public void Fast_carrier_landing_scores_its_time_and_a_crash_saves_nothing()
     {
@@ -90,6 +152,7 @@ public class CompetitionTests : LevelJobs
     {
         Master.ActiveMenu = "Home";
         StartProgram("--platform", "WindowsPlayer", "--seed", seed);
+        InputKeys.Load();   // the default keys (another test may have rebound them)
         Type("seconds 3", "click Home/Competition", "seconds 1", "click StartPanel/Play", "seconds 1", "click Start/Play", "frames 1");
         Assert.Equal("9902", Master.SelectedPlayBox.ID);
         Assert.Contains(Master.Aircraft, Master.AircraftsAvailable.Select(a => a.ID));

@@ -30,15 +30,21 @@ public abstract class LevelJobs : Fresh
 
     protected void UntilStep(int step, float seconds = 30) { Until(() => Step >= step, seconds); }
 
-    // On the glide to ARP1's runway, gear and flaps down, throttle back, then the brakes once down.
-    protected void LandAtArp1()
+    // On the glide to ARP1's runway (or the airport at arp), gear and flaps down, throttle back, then the brakes once down.
+    protected void LandAtArp1(Vector3 arp = default)
     {
         if (A.LandingGearState != eGearState.DOWN) { A.AnimLandingGear(true); Type("seconds 4.5"); }
-        A.transform.eulerAngles = Vector3.zero;
-        A.GetComponent<Rigidbody>().velocity = new Vector3(0, -2, 85);
-        A.SetPosition(new Vector3(0, 30, -1700));
-        A.Stato = eAereoState.INVOLO;
+        Place(arp + new Vector3(0, 30, -1700), new Vector3(0, -2, 85));
         Type("key X down", "seconds 15", "key B down");
+    }
+
+    // Puts the aircraft in flight, wings level, heading along its velocity's ground track.
+    protected void Place(Vector3 at, Vector3 velocity)
+    {
+        A.transform.eulerAngles = new Vector3(0, Mathf.Atan2(velocity.x, velocity.z) * Mathf.Rad2Deg, 0);
+        A.GetComponent<Rigidbody>().velocity = velocity;
+        A.SetPosition(at);
+        A.Stato = eAereoState.INVOLO;
     }
 
     // Keeps the aircraft flying level at a point (a holding pattern by hand) until the step is reached.
@@ -180,7 +186,7 @@ public class TutorialTests : LevelJobs
     public void Tutorial4_radar_to_the_airbase_approach_setup_and_landing()
     {
         Play("0005");
-        Assert.Equal("ARP1", RW_NavigationManager.instance == null ? "ARP1" : RW_NavigationManager.instance.CurrentIdent);
+        Assert.Equal("ARP1", RW_NavigationManager.instance.CurrentIdent);   // the radar points at the step's target
         UntilStep(4, 60);
         Type("key X down", "seconds 3", "key X up");
         UntilStep(5, 2);
@@ -196,6 +202,7 @@ public class TutorialTests : LevelJobs
     public void Tutorial5_carrier_landing_then_back_to_the_menu_on_Islands()
     {
         Play("0006");
+        Assert.Equal("CAR", RW_NavigationManager.instance.CurrentIdent);
         UntilStep(4, 80);
         Type("key X down", "seconds 3", "key X up");
         UntilStep(5, 2);
