@@ -151,11 +151,13 @@ public class CompetitionTests : LevelJobs
     public void Landing_competition_rounds_keep_the_score_history_and_the_statistics_and_medals_show_in_Profile(string seed, bool carrier)
     {
         Master.ActiveMenu = "Home";
+        Master.PurchasedItems = new System.Collections.Generic.List<string> { string.Empty };   // nothing bought: the F18 alone is owned
+        Master.InitAircrafts(); Master.LoadPrefs();
         StartProgram("--platform", "WindowsPlayer", "--seed", seed);
         InputKeys.Load();   // the default keys (another test may have rebound them)
         Type("seconds 3", "click Home/Competition", "seconds 1", "click StartPanel/Play", "seconds 1", "click Start/Play", "frames 1");
         Assert.Equal("9902", Master.SelectedPlayBox.ID);
-        Assert.Contains(Master.Aircraft, Master.AircraftsAvailable.Select(a => a.ID));
+        Assert.Equal("F18", Master.Aircraft);
         Assert.Equal(carrier, Level.ActiveLevel.Steps[1].TargetName == "CAR");
         LandAsBriefed();
         var level = (Level_LandingCompetition)Level.ActiveLevel;
