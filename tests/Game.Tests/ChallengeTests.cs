@@ -34,6 +34,68 @@ public class ChallengeTests : LevelJobs
         Assert.True(shown.Contains(box.GetRecord()), shown);
     }
 
+    [Theory]
+    [InlineData("0101")]   // TakeoffLanding: time from the runway up to 10,000 ft and back down
+    [InlineData("0106")]   // RefuelChallenge: time to fill the tanks behind the tanker
+    [InlineData("0201")]   // Transfert: time from ARP1 to ARP2
+    [InlineData("0202")]   // FlyNear: the closest pass to WPT within the time limit
+    public void Challenge_lost_saves_nothing_then_won_its_score_is_the_record_in_Profile(string id)
+    {
+        Play(id);
+        PlayBox box = Master.SelectedPlayBox;
+        Place(new Vector3(3000, 300, -9000), new Vector3(0, -40, 100));
+        Type("axis Vertical 0.5");
+        Until(() => Master.GameState == eGameState.GAMEOVER, 30);
+        Type("axis Vertical 0");
+        Assert.False(PlayerPrefs.HasKey("Record" + id));
+        Type("seconds 4", "click End/Restart", "seconds 1", "click Start/Play", "frames 1");
+        Level level = Level.ActiveLevel;
+        switch (box.levelName)
+        {
+            case "Level_TakeoffLanding":
+            case "Level_Transfert":
+                Assert.Equal(eAereoState.ATERRA, A.Stato);   // on the runway's takeoff spot
+                Place(new Vector3(0, 500, -1000), new Vector3(0, 0, 130));
+                UntilStep(1, 5);
+                if (level is Level_TakeoffLanding) { Place(new Vector3(0, 3100, -1000), new Vector3(0, 0, 130)); UntilStep(2, 5); }
+                Vector3 arp = GameObject.Find((level as Level_Transfert)?.Destination ?? "ARP1").transform.position - new Vector3(0, 2, 0);
+                Place(arp + new Vector3(0, 400, -4500), new Vector3(0, 0, 130));
+                UntilStep(Level.ActiveLevel.Steps.Count - 1, 5);
+                LandAtArp1(arp);
+                break;
+            case "Level_RefuelChallenge":
+                Type("seconds 1.5");
+                Assert.InRange(A.FuelLeft, 3200, 3300);
+                Assert.Equal("WR", RW_NavigationManager.instance.CurrentIdent);
+                Transform wr = ((Level_RefuelChallenge)level).WR.transform;
+                while (Master.GameState == eGameState.PLAYING && level.LevelTime < 60)
+                {
+                    Place(wr.position - wr.forward * 20, wr.GetComponent<Rigidbody>().velocity);
+                    Type("seconds 0.5");
+                }
+                Assert.InRange(A.FuelLeft, A.InitialFuel - 50, A.InitialFuel);
+                break;
+            case "Level_FlyNear":
+                Place(new Vector3(250, 400, -500), new Vector3(0, 0, 130));
+                Type("seconds 8");
+                while (Master.GameState == eGameState.PLAYING)
+                {
+                    Place(new Vector3(5000, 600, -5000), new Vector3(0, 0, 130));
+                    Type("seconds 2");
+                }
+                break;
+        }
+        Until(() => Master.GameState == eGameState.WIN, 150);
+        float score = box.levelName == "Level_FlyNear" ? level.Score : level.LevelTime;
+        Assert.InRange(score, 1, box.levelName == "Level_FlyNear" ? 60 : 100);
+        Assert.Equal(score, PlayerPrefs.GetFloat("Record" + id), 2);
+        Assert.True(level.NewRecord);
+        Type("seconds 4", "click Win/Home", "seconds 2");
+        MenuMaster.instance.LoadViewImmediate("Profile");
+        string shown = Type("seconds 1", "show");
+        Assert.True(shown.Contains(box.GetRecord()), shown);
+    }
+
     [Fact]
     public void Fast_carrier_landing_scores_its_time_and_a_crash_saves_nothing()
     {
@@ -65,5 +127,72 @@ public class ChallengeTests : LevelJobs
         Assert.EndsWith("90.50 m", box.GetRecord());
         PlayBox.PlayBoxes.First(b => b.ID == "0102").SaveScore(75);
         Assert.EndsWith(Master.FormatTime(75), PlayBox.PlayBoxes.First(b => b.ID == "0102").GetRecord());
+    }
+}
+
+public class CompetitionTests : LevelJobs
+{
+    // Lands on whichever the level picked: the carrier (step target "CAR") or the airport ARP1.
+    void LandAsBriefed()
+    {
+        if (Level.ActiveLevel.Steps[1].TargetName == "CAR")
+        {
+            A.AnimLandingGear(true);
+            Type("seconds 4.5");
+            LandOnCarrier();
+        }
+        else LandAtArp1();
+        Until(() => Master.GameState == eGameState.WIN, 60);
+    }
+
+    [Theory]
+    [InlineData("1", false)]   // the seed that draws the airport
+    [InlineData("3", true)]    // the seed that draws the carrier
+    public void Landing_competition_rounds_keep_the_score_history_and_the_statistics_and_medals_show_in_Profile(string seed, bool carrier)
+    {
+        Master.ActiveMenu = "Home";
+        Master.PurchasedItems = new System.Collections.Generic.List<string> { string.Empty };   // nothing bought: the F18 alone is owned
+        Master.InitAircrafts(); Master.LoadPrefs();
+        StartProgram("--platform", "WindowsPlayer", "--seed", seed);
+        InputKeys.Load();   // the default keys (another test may have rebound them)
+        Type("seconds 3", "click Home/Competition", "seconds 1", "click StartPanel/Play", "seconds 1", "click Start/Play", "frames 1");
+        Assert.Equal("9902", Master.SelectedPlayBox.ID);
+        Assert.Equal("F18", Master.Aircraft);
+        Assert.Equal(carrier, Level.ActiveLevel.Steps[1].TargetName == "CAR");
+        LandAsBriefed();
+        var level = (Level_LandingCompetition)Level.ActiveLevel;
+        int wire = A.WireNumber;
+        int[] bases = { 3500, 5000, 7500, 10000, 5000 };
+        int score = bases[wire] - Mathf.FloorToInt(level.LevelTime) * 10;
+        Assert.Equal(score, PlayerPrefs.GetInt("LandScore1" + Social.localUser.id));
+        Assert.True(level.NewRecord);
+        string end = Type("seconds 3", "show");
+        Assert.True(end.Contains("view: WinA") && end.Contains(string.Format(Master.AppCulture, "01: [b]{0:#,##0}[/b] pts", score)), end);
+
+        // Round 2: the briefing lists round 1; a dive into the sea after 10 s scores 0 and counts a landing.
+        Type("click WinA/Restart", "seconds 1");
+        Assert.Contains(string.Format(Master.AppCulture, "01: [b]{0:#,##0}[/b] pts", score), Type("show"));
+        Type("click Start/Play", "seconds 11", "axis Vertical 0.6");
+        Until(() => Master.GameState == eGameState.GAMEOVER, 30);
+        Type("axis Vertical 0");
+        Assert.Equal(0, PlayerPrefs.GetInt("LandScore2" + Social.localUser.id));
+        Assert.Equal(2, PlayerPrefs.GetInt("StatTotalLandings" + Social.localUser.id));
+        Assert.Equal(score, PlayerPrefs.GetInt("StatBestScore" + Social.localUser.id));
+        Assert.False(Level.ActiveLevel.NewRecord);
+        // A full history of ten rolls over: the oldest drops, the best score is the sum of the ten kept.
+        for (int i = 1; i <= 10; i++) PlayerPrefs.SetInt("LandScore" + i + Social.localUser.id, i * 1000);
+        ((Level_LandingCompetition)Level.ActiveLevel).UpdateScore();
+        Assert.Equal(new[] { 2000, 0 }, new[] { 1, 10 }.Select(i => PlayerPrefs.GetInt("LandScore" + i + Social.localUser.id)));
+        Assert.Equal(54000, PlayerPrefs.GetInt("StatBestScore" + Social.localUser.id));
+        Assert.True(Level.ActiveLevel.NewRecord);
+
+        Type("seconds 4", "click End/Home", "seconds 2", "click Home/Profile", "seconds 1");
+        var profile = (MenuViewProfile)MenuMaster.instance.Views.First(v => v.name == "Profile");
+        string[] rows = profile.LabelResult.text.Split('\n');
+        Assert.Equal(new[] { "50", "1", "1" }, rows.Take(3));
+        Assert.Equal("1", rows[wire == 0 ? 7 : new[] { 0, 5, 4, 3, 6 }[wire]]);
+        Assert.Equal(wire == 0, profile.Medal1.enabled);
+        Assert.Equal(wire != 0, profile.Medal5.enabled);
+        Assert.False(profile.Medal2.enabled || profile.Medal6.enabled);
     }
 }
