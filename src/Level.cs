@@ -85,8 +85,8 @@ public class Level : MonoBehaviour
 		ActiveAircraft.Velocita = StartSpeed;
 		if (aircraft.GetComponent<Rigidbody>() != null)
 			aircraft.GetComponent<Rigidbody>().velocity = aircraft.transform.forward * StartSpeed;
-		// Held at its start pose through the briefing (its FixedUpdate idles in INTRO); StartMission lets it go.
-		if (aircraft.GetComponent<Rigidbody>() != null)
+		// An air start is held at its start pose through the briefing (its FixedUpdate idles in INTRO); StartMission lets it go.
+		if (StartSpeed > 0 && aircraft.GetComponent<Rigidbody>() != null)
 			aircraft.GetComponent<Rigidbody>().isKinematic = true;
 	}
 

@@ -29,6 +29,7 @@ public abstract class Fresh : IDisposable
         Host.Options options = Host.Options.Parse(args);
         options.Prefs = prefsFile;
         options.Start();
+        Master.LoadPrefs();   // Master's settings as a new process reads them (its statics outlive a test)
     }
 
     // Types commands into the program; returns what they print.
