@@ -540,7 +540,10 @@ public class Aircraft : ReplayObject
             Stato = eAereoState.APPONTATO;
         // Slow on deck: pinned to the spot on the carrier.
         if (rb.velocity.magnitude < 1.0f)
+        {
             transform.position = goCarrier.transform.TransformPoint(lastOnCarrierLocalPos);
+            if (Agganciato) rb.velocity = Vector3.zero;   // the wire holds a stopped aircraft
+        }
         else
             lastOnCarrierLocalPos = goCarrier.transform.InverseTransformPoint(transform.position);
     }
@@ -743,9 +746,9 @@ public class Aircraft : ReplayObject
             SpringJoint springJoint = gameObject.AddComponent<SpringJoint>();
             springJoint.connectedBody = cavo.GetComponent<Rigidbody>();
             springJoint.anchor = new Vector3(0.0f, -1f, -6f);
-            // Sized to the aircraft: about 3 g at 80 m/s.
-            springJoint.spring = GetComponent<Rigidbody>().mass * 0.1f;
-            springJoint.damper = GetComponent<Rigidbody>().mass * 0.4f;
+            // Sized to the aircraft: from 85 m/s it stops about 65 m past the slack and holds full power.
+            springJoint.spring = GetComponent<Rigidbody>().mass * 0.2f;
+            springJoint.damper = GetComponent<Rigidbody>().mass * 1.0f;
             springJoint.maxDistance = 40f;
         }
         Agganciato = true;

@@ -59,8 +59,7 @@ public class ChallengeTests : LevelJobs
                 UntilStep(1, 5);
                 if (level is Level_TakeoffLanding) { Place(new Vector3(0, 3100, -1000), new Vector3(0, 0, 130)); UntilStep(2, 5); }
                 Vector3 arp = GameObject.Find((level as Level_Transfert)?.Destination ?? "ARP1").transform.position - new Vector3(0, 2, 0);
-                Place(arp + new Vector3(0, 400, -4500), new Vector3(0, 0, 130));
-                UntilStep(Level.ActiveLevel.Steps.Count - 1, 5);
+                Place(arp + new Vector3(0, 400, -9000), new Vector3(0, 0, 130));
                 LandAtArp1(arp);
                 break;
             case "Level_RefuelChallenge":
@@ -100,9 +99,6 @@ public class ChallengeTests : LevelJobs
     public void Fast_carrier_landing_scores_its_time_and_a_crash_saves_nothing()
     {
         Play("0102");
-        UntilStep(1, 60);
-        A.AnimLandingGear(true);
-        Type("seconds 4.5");
         LandOnCarrier();
         Until(() => Master.GameState == eGameState.WIN, 30);
         Assert.Equal(Level.ActiveLevel.LevelTime, PlayerPrefs.GetFloat("Record0102"), 1);
@@ -135,12 +131,7 @@ public class CompetitionTests : LevelJobs
     // Lands on whichever the level picked: the carrier (step target "CAR") or the airport ARP1.
     void LandAsBriefed()
     {
-        if (Level.ActiveLevel.Steps[1].TargetName == "CAR")
-        {
-            A.AnimLandingGear(true);
-            Type("seconds 4.5");
-            LandOnCarrier();
-        }
+        if (Level.ActiveLevel.Steps[1].TargetName == "CAR") LandOnCarrier();
         else LandAtArp1();
         Until(() => Master.GameState == eGameState.WIN, 60);
     }

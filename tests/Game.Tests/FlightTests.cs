@@ -72,17 +72,20 @@ public class FlightTests : Fresh
     }
 
     [Fact]
-    public void Carrier_landing_catches_a_wire_and_stops_on_deck()
+    public void Carrier_approach_flown_by_hand_catches_a_wire_and_is_held_on_deck()
     {
-        Play("0116");
-        Transform c = Level.ActiveLevel.ActiveCarrier.transform;
-        Final(c.TransformPoint(new Vector3(0, 27, -175)), c.eulerAngles.y, c.forward * 95 + Vector3.down * 2);
-        Type("seconds 12");
+        Transform c = Play("0114").ActiveCarrier.transform;
+        FlyApproach(() => c.TransformPoint(new Vector3(0, 22.3f, -150)), c.eulerAngles.y);
+        Assert.Equal(eAereoState.INPONTE, A.Stato);
+        Type("seconds 8");
         Assert.InRange(A.WireNumber, 1, 4);
         Assert.Equal(2, Level.ActiveLevel.CurrentStepIndex);
-        string shown = Type("seconds 3", "show");   // stopped on deck it stays so while the wire pulls it back
+        Vector3 stopped = c.InverseTransformPoint(A.transform.position);
+        string shown = Type("seconds 5", "show");   // the wire holds it where it stopped
         Assert.Contains("state: APPONTATO", shown);
         Assert.Contains("wire: " + A.WireNumber, shown);
+        Assert.InRange(Vector3.Distance(stopped, c.InverseTransformPoint(A.transform.position)), 0, 1);
+        Assert.InRange(stopped.z, -80, 165);
     }
 
     [Fact]
@@ -107,12 +110,12 @@ public class FlightTests : Fresh
     }
 
     [Fact]
-    public void Airport_landing_stops_at_the_base()
+    public void Airport_approach_flown_by_hand_lands_and_stops_at_the_base()
     {
         Play("0112");
-        Final(new Vector3(0, 30, -1700), 0, new Vector3(0, -2, 85));
-        Type("key V tap", "key V tap", "key V tap", "key V tap", "key X down", "seconds 15", "key B down");
-        Type("seconds 30");
+        FlyApproach(() => new Vector3(0, 2, 1300), 180, true);   // the start faces the runway from its north end
+        Assert.Equal(eAereoState.ATERRA, A.Stato);
+        Type("key B down", "seconds 25");
         Assert.Equal(eAereoState.ATTERRATOBASE, A.Stato);
         Assert.Equal("ARP1", A.AtterratoIn);
         Assert.Equal(2, Level.ActiveLevel.CurrentStepIndex);

@@ -30,12 +30,11 @@ public abstract class LevelJobs : Fresh
 
     protected void UntilStep(int step, float seconds = 30) { Until(() => Step >= step, seconds); }
 
-    // On the glide to ARP1's runway (or the airport at arp), gear and flaps down, throttle back, then the brakes once down.
+    // Flown by hand to ARP1's runway (or the airport at arp), northbound, then the brakes once down.
     protected void LandAtArp1(Vector3 arp = default)
     {
-        if (A.LandingGearState != eGearState.DOWN) { A.AnimLandingGear(true); Type("seconds 4.5"); }
-        Place(arp + new Vector3(0, 30, -1700), new Vector3(0, -2, 85));
-        Type("key X down", "seconds 15", "key B down");
+        FlyApproach(() => arp + new Vector3(0, 2, -1300), 0, true);
+        Type("key B down");
     }
 
     // Puts the aircraft in flight, wings level, heading along its velocity's ground track.
@@ -62,13 +61,8 @@ public abstract class LevelJobs : Fresh
     protected void LandOnCarrier()
     {
         Transform c = Level.ActiveLevel.ActiveCarrier.transform;
-        A.transform.eulerAngles = new Vector3(0, c.eulerAngles.y, 0);
-        A.GetComponent<Rigidbody>().velocity = c.forward * 95 + Vector3.down * 2;
-        A.SetPosition(c.TransformPoint(new Vector3(0, 26, -200)));
-        A.Stato = eAereoState.INVOLO;
-        InputManager.ActiveInputManager.setPotenza(0.4f);
+        FlyApproach(() => c.TransformPoint(new Vector3(0, 22.3f, -150)), c.eulerAngles.y);
     }
-
 }
 
 public class TutorialTests : LevelJobs
