@@ -73,10 +73,11 @@ public class MenuViewEnd : MenuView {
             SummaryGo.SetActive(true);
             SummaryPanel.gameObject.SetActive(true);
             
+            string newRecord = Level.ActiveLevel.NewRecord ? "\n" + Localization.Get("msg_newrecord") : string.Empty;
             if (string.IsNullOrEmpty(Level.ActiveLevel.EndMessage)) {
-                briefingText.setText(Localization.Get("MissionIncomplete"), false);
+                briefingText.setText(Localization.Get("MissionIncomplete") + newRecord, false);
             } else {
-                briefingText.setText(Localization.Get(Level.ActiveLevel.EndMessage), false);
+                briefingText.setText(Localization.Get(Level.ActiveLevel.EndMessage) + newRecord, false);
             }
 
             FullTitleAndNumber.text = "[b]BRIEFING[/b] " + Master.SelectedPlayBox.FullTitleAndNumber;

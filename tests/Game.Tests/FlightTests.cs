@@ -280,6 +280,7 @@ public class FlightTests : Fresh
         Assert.InRange(Level.ActiveLevel.LandingVerticalSpeed, 0.5f, 6);
         Assert.Equal("ARP1", A.AtterratoIn);
         Assert.Contains("state: ATERRA speed: 0.0", Type("slider Throttle 0", "seconds 4", "show"));
+        Assert.Contains("state: ATTERRATOBASE", Type("key H tap", "seconds 2", "show"));   // the vertical mode off, the base's ground rule
     }
 
     [Fact]
