@@ -140,10 +140,10 @@ namespace Host
                 sb.AppendLine(string.Format(c, "level: {0} state: {1} step: {2} time: {3:0.0} score: {4:0.##} {5}", level.GetType().Name, Master.GameState, level.CurrentStepIndex, level.LevelTime, level.Score, level.EndMessage));
             Aircraft a = level != null ? level.ActiveAircraft : null;
             if (a != null)
+            {
                 sb.AppendLine(string.Format(c, "aircraft: {0} state: {1} speed: {2:0.0} altitude: {3:0.0} position: {4} fuel: {5:0} gear: {6} throttle: {7:0%} flaps: {8:0} stall speed: {9:0} airbrake: {10:0%}{11}{12}", a.name, a.Stato, a.Velocita, a.Altitude, a.transform.position, a.FuelLeft, a.LandingGearState,
                     a.Potenza, a.Flaps, a.StallSpeed, a.AirBrake, a.Stallo ? " STALL" : "", a.WireNumber > 0 ? " wire: " + a.WireNumber : ""));
-            if (a != null)   // the HUD: attitude, climb rate and the radar target's bearing and distance
-            {
+                // The HUD: attitude, climb rate and the radar target's bearing and distance.
                 Vector3 e = a.transform.eulerAngles;
                 RW_NavigationState n = RW_NavigationManager.instance != null ? RW_NavigationManager.instance.NavigationState : default(RW_NavigationState);
                 sb.AppendLine(string.Format(c, "hud: heading: {0:0} pitch: {1:0} roll: {2:0} climb: {3:0.0} target: {4} bearing: {5:0.0} distance: {6:0}", e.y, -Mathf.DeltaAngle(0, e.x), -Mathf.DeltaAngle(0, e.z), a.Velocity.y, n.Ident, (n.Heading + 360) % 360, n.Distance));

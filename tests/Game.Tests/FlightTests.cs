@@ -75,7 +75,7 @@ public class FlightTests : Fresh
     public void Carrier_approach_flown_by_hand_catches_a_wire_and_is_held_on_deck()
     {
         Transform c = Play("0114").ActiveCarrier.transform;
-        FlyApproach(() => c.TransformPoint(new Vector3(0, 22.3f, -150)), c.eulerAngles.y);
+        LandOnCarrier();
         Assert.Equal(eAereoState.INPONTE, A.Stato);
         Type("seconds 8");
         Assert.InRange(A.WireNumber, 1, 4);

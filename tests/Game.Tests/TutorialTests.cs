@@ -57,16 +57,21 @@ public abstract class LevelJobs : Fresh
             Type("seconds 1");
         }
     }
-
-    protected void LandOnCarrier()
-    {
-        Transform c = Level.ActiveLevel.ActiveCarrier.transform;
-        FlyApproach(() => c.TransformPoint(new Vector3(0, 22.3f, -150)), c.eulerAngles.y);
-    }
 }
 
 public class TutorialTests : LevelJobs
 {
+    // Tutorials 4 and 5, steps 4-6: throttle back, gear down, two notches of flaps, each as its message asks.
+    void AnswerApproachSetup()
+    {
+        Type("key X down", "seconds 3", "key X up");
+        UntilStep(5, 2);
+        Type("key G tap");
+        UntilStep(6, 10);
+        Type("key V tap", "key V tap");
+        UntilStep(7, 5);
+    }
+
     [Fact]
     public void Tutorial0_from_the_start_offer_crash_restart_then_launch_fly_and_land()
     {
@@ -182,12 +187,7 @@ public class TutorialTests : LevelJobs
         Play("0005");
         Assert.Equal("ARP1", RW_NavigationManager.instance.CurrentIdent);   // the radar points at the step's target
         UntilStep(4, 60);
-        Type("key X down", "seconds 3", "key X up");
-        UntilStep(5, 2);
-        Type("key G tap");
-        UntilStep(6, 10);
-        Type("key V tap", "key V tap");
-        UntilStep(7, 5);
+        AnswerApproachSetup();
         LandAtArp1();
         Until(() => Master.GameState == eGameState.WIN, 60);
     }
@@ -198,12 +198,7 @@ public class TutorialTests : LevelJobs
         Play("0006");
         Assert.Equal("CAR", RW_NavigationManager.instance.CurrentIdent);
         UntilStep(4, 80);
-        Type("key X down", "seconds 3", "key X up");
-        UntilStep(5, 2);
-        Type("key G tap");
-        UntilStep(6, 10);
-        Type("key V tap", "key V tap");
-        UntilStep(7, 5);
+        AnswerApproachSetup();
         Hold(() => Level.ActiveLevel.ActiveCarrier.transform.position + new Vector3(0, 600, -8000), 11);
         Type("key F tap", "key F tap");
         LandOnCarrier();
