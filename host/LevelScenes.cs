@@ -211,11 +211,10 @@ namespace Host
             Button("Play", start.transform, start.StartLevel);
             Button("Home", start.transform, start.Home);
             var inGame = Add<MenuViewInGame>(Obj("InGame", root.transform));
-            Button("Pause", inGame.transform, () => InputManager.ActiveInputManager.SetPaused());
-            Button("Resume", inGame.transform, () => InputManager.ActiveInputManager.SetResumed());
+            Button("Pause", inGame.transform, () => { InputManager.ActiveInputManager.SetPaused(); MenuMaster.instance.LoadView("Pause"); });
             Button("Launch", inGame.transform, () => InputManager.ActiveInputManager.SetLancio());
             JatoButton(inGame.transform);
-            var views = new MenuView[] { start, inGame, EndView("Win", root.transform), EndView("End", root.transform), null };
+            var views = new MenuView[] { start, inGame, EndView("Win", root.transform), EndView("End", root.transform), null, PauseView("Pause", root.transform) };
             var replay = Add<MenuViewReplay>(Obj("Replay", root.transform), v => v.CameraTitle = Add<UILabel>(Obj("CameraTitle", v.transform)));
             views[4] = replay;
             ReplayButtons(replay);

@@ -58,11 +58,8 @@ namespace Host
             Button("View", inGame.transform, () => InputManager.ActiveInputManager.SetViewChanged());
             Button("Radar", inGame.transform, () => InputManager.ActiveInputManager.NextRadarTarget());
             Button("Launch", inGame.transform, () => InputManager.ActiveInputManager.SetLancio());
-            var pause = Add<MenuViewPauseRemote>(Obj("PauseRemote", root.transform));
-            pause.GoRestart = Button("Restart", pause.transform, pause.Restart);
-            Button("Resume", pause.transform, () => { pause.Resume(); load("InGame"); });
+            MenuViewPauseRemote pause = PauseView("PauseRemote", root.transform);
             Button("Calibrate", pause.transform, () => { pause.Calibrate(); load("InGame"); });
-            Button("Exit", pause.transform, pause.Exit);
             var end = Add<MenuViewEndRemote>(Obj("EndRemote", root.transform));
             Button("Home", end.transform, end.Home);
             Button("Restart", end.transform, end.Restart);
@@ -75,6 +72,17 @@ namespace Host
             var views = new MenuView[] { loading, start, inGame, pause, end, replay };
             foreach (MenuView v in views) v.gameObject.SetActive(false);
             Add<MenuMaster>(root, m => { m.Views = views; m.CrossFade = fade; m.StartView = "LoadingRemote"; });
+        }
+
+        // The pause view of the controller and of a level scene: Resume, Restart, Exit (RNetworkManager.EndClient, run
+        // on the game: the free-flight step is won, any other step is lost).
+        static MenuViewPauseRemote PauseView(string name, Transform root)
+        {
+            var pause = Add<MenuViewPauseRemote>(Obj(name, root));
+            pause.GoRestart = Button("Restart", pause.transform, pause.Restart);
+            Button("Resume", pause.transform, () => { pause.Resume(); MenuMaster.instance.LoadView("InGame"); });
+            Button("Exit", pause.transform, pause.Exit);
+            return pause;
         }
     }
 }

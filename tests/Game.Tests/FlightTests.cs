@@ -122,7 +122,7 @@ public class FlightTests : Fresh
     }
 
     [Fact]
-    public void Pause_and_resume_stop_and_restart_the_clock()
+    public void Pause_and_resume_stop_and_restart_the_clock_and_Restart_reloads_the_level_at_the_briefing()
     {
         Play("0115");
         Type("click InGame/Pause", "seconds 1");
@@ -130,8 +130,11 @@ public class FlightTests : Fresh
         Type("seconds 1");
         Assert.True(Master.Paused);
         Assert.Equal(t, Level.ActiveLevel.LevelTime);
-        Type("click InGame/Resume", "seconds 1");
+        Assert.Contains("view: InGame", Type("click Pause/Resume", "seconds 1", "show"));
         Assert.True(Level.ActiveLevel.LevelTime > t);
+        Assert.Contains("view: Start", Type("click InGame/Pause", "seconds 0.5", "click Pause/Restart", "seconds 1", "show"));
+        Assert.Equal(eGameState.INTRO, Master.GameState);
+        Assert.Equal(0, Level.ActiveLevel.LevelTime);
     }
 
     [Fact]
@@ -145,15 +148,18 @@ public class FlightTests : Fresh
         Assert.Equal(-1, Level.ActiveLevel.CurrentStepIndex);
     }
 
+    // Pause, then Exit on the pause view; returns what show prints once the summary is in.
+    string Exit() { return Type("click InGame/Pause", "seconds 0.5", "click Pause/Exit", "seconds 3", "show"); }
+
     [Fact]
-    public void Free_flight_ends_in_a_win_through_the_controllers_exit()
+    public void Exit_from_the_pause_view_wins_the_free_flight_step_and_loses_a_step_before_it()
     {
         Play("0115");
-        new GameObject("Network").AddComponent<RNetworkManager>();
-        Type("frames 1");
-        RNetworkManager.instance.EndClient();
+        Assert.Contains("label MenuMaster/Win/Summary/Text: Mission complete!", Exit());
         Assert.Equal(eGameState.WIN, Master.GameState);
-        Assert.Contains("view: Win", Type("seconds 1", "show"));
+        Play("0111");
+        Assert.Contains("view: End", Exit());
+        Assert.Equal(eGameState.GAMEOVER, Master.GameState);
     }
 
     [Fact]
@@ -217,8 +223,8 @@ public class FlightTests : Fresh
         Assert.Equal(eGearState.DOWN, A.LandingGearState);
     }
 
-    // Each level's own steps flown to its last, free-flight step, which only the controller's Exit ends in a win (RNetworkManager.EndClient on
-    // the host); Home from the win view goes back to the mission list; Restart, then a dive into the sea ends the level in a game over.
+    // Each level's own steps flown to its last, free-flight step, which Exit on the pause view ends in a win; Home from the win view goes
+    // back to the mission list; Restart, then a dive into the sea ends the level in a game over.
     static readonly string[] takeoff = { "key S down", "seconds 2", "key S up", "seconds 11", "axis Vertical -0.5", "seconds 1", "axis Vertical 0", "seconds 10" };
     [Theory]
     [InlineData("0111")] [InlineData("0112")] [InlineData("0113")] [InlineData("0114")] [InlineData("0115")] [InlineData("0116")]
@@ -245,9 +251,7 @@ public class FlightTests : Fresh
         }
         Assert.Equal(l.Steps.Count - 1, l.CurrentStepIndex);
         Assert.IsType<LevelStep_FreeFlight>(l.CurrentStep);
-        if (RNetworkManager.instance == null) new GameObject("Network").AddComponent<RNetworkManager>();
-        RNetworkManager.instance.EndClient();
-        Assert.Contains("view: Win", Type("seconds 1", "show"));
+        Assert.Contains("view: Win", Exit());
         Assert.Contains("view: Missions", Type("click Win/Home", "seconds 3", "show"));
         Type("click Missions/Play", "seconds 2", "click StartPanel/Play", "seconds 3", "click Start/Play", "seconds 0.5");
         Final(new Vector3(3000, 60, -6000), 0, new Vector3(0, 0, 100), false);
