@@ -36,7 +36,6 @@ namespace UnityEngine
         public float time { get { return playing ? Time.time - startedAt : 0f; } set { startedAt = Time.time - value; } }
         public void Play() { playing = true; paused = false; startedAt = Time.time; }
         public void Play(ulong delay) { Play(); }
-        public void PlayDelayed(float delay) { Play(); startedAt += delay; }
         public void PlayOneShot(AudioClip c) { }
         public void PlayOneShot(AudioClip c, float volumeScale) { }
         public void Stop() { playing = false; paused = false; }

@@ -53,7 +53,6 @@ namespace UnityEngine
                     Messages.Send(mb, value ? "OnEnable" : "OnDisable", null);
             }
         }
-        public bool isActiveAndEnabled { get { return enabledFlag && gameObjectRef != null && gameObjectRef.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -61,7 +60,6 @@ namespace UnityEngine
         internal bool awoken, started;
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
-        public bool useGUILayout { get; set; } = true;
 
         public static void print(object message) { Debug.Log(message); }
 

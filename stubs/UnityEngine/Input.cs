@@ -4,7 +4,6 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
 
     public struct Touch
     {
@@ -12,7 +11,6 @@ namespace UnityEngine
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -25,11 +23,7 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; set; }
         public static Vector3 acceleration { get; set; } = new Vector3(0f, 0f, -1f);
-        public static bool multiTouchEnabled { get; set; } = true;
-        public static bool anyKey { get { return held.Count > 0 || heldButtons.Count > 0; } }
         public static bool anyKeyDown { get { return down.Count > 0; } }
-        public static DeviceOrientation deviceOrientation { get; set; } = DeviceOrientation.LandscapeLeft;
-        public static bool touchSupported { get; set; } = true;
 
         // The host's side: press or release a key or a named button, set an axis, the touches of this frame.
         public static void SetKey(KeyCode key, bool pressed)
@@ -73,13 +67,9 @@ namespace UnityEngine
         public static bool GetButtonUp(string name) { return upButtons.Contains(name); }
         public static float GetAxis(string name) { return axes.TryGetValue(name, out float v) ? v : 0f; }
         public static float GetAxisRaw(string name) { return GetAxis(name); }
-        public static bool GetMouseButton(int button) { return held.Contains(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return down.Contains(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return up.Contains(KeyCode.Mouse0 + button); }
         public static Touch[] touches { get { return touchList.ToArray(); } }
-        public static int touchCount { get { return touchList.Count; } }
-        public static Touch GetTouch(int index) { return touchList[index]; }
-        public static void ResetInputAxes() { axes.Clear(); }
     }
 
     public enum KeyCode

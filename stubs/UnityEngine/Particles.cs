@@ -4,8 +4,8 @@ namespace UnityEngine
     public class ParticleEmitter : Component
     {
         public bool emit = true, enabled = true, useWorldSpace = true;
-        public float minEmission, maxEmission, minSize, maxSize, minEnergy, maxEnergy;
-        public Vector3 worldVelocity, localVelocity;
+        public float minEmission, maxEmission, minSize, maxSize, minEnergy;
+        public Vector3 worldVelocity;
         public int particleCount { get; private set; }
         public void Emit() { particleCount++; }
         public void Emit(int count) { particleCount += count; }
@@ -20,14 +20,11 @@ namespace UnityEngine
         {
             internal ParticleSystem owner;
             public bool enabled { get { return owner.enableEmission; } set { owner.enableEmission = value; } }
-            public float rateOverTimeMultiplier { get { return owner.emissionRate; } set { owner.emissionRate = value; } }
         }
         public struct MainModule
         {
             internal ParticleSystem owner;
             public Color startColor { get { return owner.startColor; } set { owner.startColor = value; } }
-            public float startSizeMultiplier { get { return owner.startSize; } set { owner.startSize = value; } }
-            public float startSpeedMultiplier { get { return owner.startSpeed; } set { owner.startSpeed = value; } }
             public bool loop { get { return owner.loop; } set { owner.loop = value; } }
         }
         public bool enableEmission = true, loop = true, playOnAwake = true;
@@ -39,8 +36,6 @@ namespace UnityEngine
         public EmissionModule emission { get { return new EmissionModule { owner = this }; } }
         public MainModule main { get { return new MainModule { owner = this }; } }
         public bool isPlaying { get { return playing && !paused; } }
-        public bool isPaused { get { return paused; } }
-        public bool isStopped { get { return !playing; } }
         public void Play() { Play(true); }
         public void Play(bool withChildren) { playing = true; paused = false; if (withChildren) foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true)) if (p != this) p.Play(false); }
         public void Stop() { Stop(true); }

@@ -2,26 +2,17 @@
 namespace UnityEngine
 {
     public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
-    public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
-    public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
-    [System.Flags] public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
 
     public class Rigidbody : Component
     {
-        public Vector3 velocity, angularVelocity, centerOfMass, inertiaTensor = Vector3.one;
+        public Vector3 velocity, angularVelocity, centerOfMass;
         public float mass = 1f, drag, angularDrag = 0.05f, maxAngularVelocity = 7f, sleepThreshold = 0.005f;
         public bool useGravity = true, isKinematic, detectCollisions = true, freezeRotation;
-        public RigidbodyInterpolation interpolation;
-        public CollisionDetectionMode collisionDetectionMode;
-        public RigidbodyConstraints constraints;
         internal Vector3 force, torque;
 
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
         public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
         public Vector3 worldCenterOfMass { get { return transform.TransformPoint(centerOfMass); } }
-        public void MovePosition(Vector3 p) { transform.position = p; }
-        public void MoveRotation(Quaternion q) { transform.rotation = q; }
-        public bool IsSleeping() { return false; }
         public void WakeUp() { }
         public void Sleep() { }
 
@@ -51,13 +42,7 @@ namespace UnityEngine
             AddForce(f, mode);
             AddTorque(Vector3.Cross(p - worldCenterOfMass, f), mode);
         }
-        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)
-        {
-            Vector3 d = transform.position - explosionPosition;
-            if (d.magnitude < explosionRadius) AddForce(d.normalized * explosionForce * (1f - d.magnitude / explosionRadius), ForceMode.Impulse);
-        }
         public Vector3 GetPointVelocity(Vector3 p) { return velocity + Vector3.Cross(angularVelocity, p - worldCenterOfMass); }
-        public Vector3 GetRelativePointVelocity(Vector3 p) { return GetPointVelocity(transform.TransformPoint(p)); }
 
         internal void Integrate(float dt)
         {
@@ -142,8 +127,6 @@ namespace UnityEngine
     {
         public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
         public const int DefaultRaycastLayers = -5;
-        public const int AllLayers = -1;
-        public const int IgnoreRaycastLayer = 4;
         // One fixed step: wheel and joint forces, integration, then trigger messages from the new overlaps.
         internal static void Step()
         {
@@ -190,7 +173,5 @@ namespace UnityEngine
         public static implicit operator int(LayerMask m) { return m.value; }
         public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
         public static int NameToLayer(string layerName) { return System.Array.IndexOf(builtIn, layerName); }
-        public static string LayerToName(int layer) { return layer >= 0 && layer < builtIn.Length ? builtIn[layer] : string.Empty; }
-        public static int GetMask(params string[] names) { int m = 0; foreach (string n in names) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; } return m; }
     }
 }

@@ -11,13 +11,10 @@ namespace UnityEngine.Rendering
 namespace UnityEngine
 {
     public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp }
     public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7 }
     public enum RenderTextureFormat { ARGB32, Depth, Default = 7 }
     public enum LightType { Spot, Directional, Point, Area }
     public enum LightShadows { None, Hard, Soft }
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-    public enum FogMode { Linear = 1, Exponential, ExponentialSquared }
 
     public class Camera : Behaviour
     {
@@ -25,8 +22,6 @@ namespace UnityEngine
         public bool orthographic;
         public int cullingMask = -1;
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
-        public Color backgroundColor = Color.black;
-        public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public RenderTexture targetTexture;
         float? aspectSet;
 
@@ -35,9 +30,7 @@ namespace UnityEngine
             get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera")); }
         }
         public static Camera current { get { return main; } }
-        public static Camera[] allCameras { get { return FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray(); } }
         public float aspect { get { return aspectSet ?? pixelWidth / (float)pixelHeight; } set { aspectSet = value; } }
-        public void ResetAspect() { aspectSet = null; }
         public float pixelWidth { get { return Screen.width * rect.width; } }
         public float pixelHeight { get { return Screen.height * rect.height; } }
         public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, pixelWidth, pixelHeight); } }
@@ -78,14 +71,6 @@ namespace UnityEngine
         }
         public Vector3 ScreenToWorldPoint(Vector3 p) { return ViewportToWorldPoint(ScreenToViewportPoint(p)); }
         public Vector3 ScreenToViewportPoint(Vector3 p) { Rect r = pixelRect; return new Vector3((p.x - r.x) / r.width, (p.y - r.y) / r.height, p.z); }
-        public Vector3 ViewportToScreenPoint(Vector3 p) { Rect r = pixelRect; return new Vector3(r.x + p.x * r.width, r.y + p.y * r.height, p.z); }
-        public Ray ViewportPointToRay(Vector3 p)
-        {
-            Vector3 a = ViewportToWorldPoint(new Vector3(p.x, p.y, nearClipPlane));
-            Vector3 b = ViewportToWorldPoint(new Vector3(p.x, p.y, nearClipPlane + 1f));
-            return new Ray(a, b - a);
-        }
-        public Ray ScreenPointToRay(Vector3 p) { return ViewportPointToRay(ScreenToViewportPoint(p)); }
     }
 
     public class Light : Behaviour
@@ -102,8 +87,7 @@ namespace UnityEngine
         public bool enabled = true, receiveShadows = true, useLightProbes = true;
         public Rendering.ShadowCastingMode shadowCastingMode = Rendering.ShadowCastingMode.On;
         public Rendering.ReflectionProbeUsage reflectionProbeUsage = Rendering.ReflectionProbeUsage.BlendProbes;
-        public int sortingOrder, lightmapIndex = -1;
-        public string sortingLayerName = "Default";
+        public int sortingOrder;
         Material[] shared = new Material[0];
         bool instanced;
 
@@ -134,18 +118,14 @@ namespace UnityEngine
         public float startWidth = 1f, endWidth = 1f;
         public Color startColor = Color.white, endColor = Color.white;
         readonly List<Vector3> points = new List<Vector3>();
-        public int positionCount { get { return points.Count; } set { SetVertexCount(value); } }
-        public int numPositions { get { return points.Count; } set { SetVertexCount(value); } }
         public void SetVertexCount(int count) { while (points.Count < count) points.Add(Vector3.zero); if (points.Count > count) points.RemoveRange(count, points.Count - count); }
         public void SetPosition(int index, Vector3 position) { points[index] = position; }
         public Vector3 GetPosition(int index) { return points[index]; }
-        public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
         public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
     }
     public class TrailRenderer : Renderer
     {
         public float time = 5f, startWidth = 1f, endWidth = 1f;
-        public bool emitting = true;
         public void Clear() { }
     }
 
@@ -177,11 +157,8 @@ namespace UnityEngine
         }
         public void SetTriangles(int[] tris, int submesh) { if (submesh >= subMeshes.Length) subMeshCount = submesh + 1; subMeshes[submesh] = (int[])tris.Clone(); }
         public void SetTriangles(List<int> tris, int submesh) { SetTriangles(tris.ToArray(), submesh); }
-        public int[] GetTriangles(int submesh) { return (int[])subMeshes[submesh].Clone(); }
-        public void SetVertices(List<Vector3> v) { vertices = v.ToArray(); }
         public void SetUVs(int channel, List<Vector2> uvs) { if (channel == 0) uv = uvs.ToArray(); else if (channel == 1) uv2 = uvs.ToArray(); else uv3 = uvs.ToArray(); }
         public void SetColors(List<Color> c) { colors = c.ToArray(); }
-        public void SetNormals(List<Vector3> n) { normals = n.ToArray(); }
         public Bounds bounds
         {
             get
@@ -206,9 +183,6 @@ namespace UnityEngine
                 }
             normals = n.Select(v => v.normalized).ToArray();
         }
-        public void RecalculateTangents() { }
-        public void Optimize() { }
-        public void MarkDynamic() { }
         public void UploadMeshData(bool markNoLongerReadable) { if (markNoLongerReadable) isReadable = false; }
         public void Clear() { Clear(true); }
         public void Clear(bool keepVertexLayout)
@@ -228,11 +202,6 @@ namespace UnityEngine
         public static void DisableKeyword(string keyword) { keywords.Remove(keyword); }
         public static bool IsKeywordEnabled(string keyword) { return keywords.Contains(keyword); }
         public static void SetGlobalMatrix(string name, Matrix4x4 value) { globals[name] = value; }
-        public static void SetGlobalVector(string name, Vector4 value) { globals[name] = value; }
-        public static void SetGlobalFloat(string name, float value) { globals[name] = value; }
-        public static void SetGlobalColor(string name, Color value) { globals[name] = value; }
-        public static void SetGlobalTexture(string name, Texture value) { globals[name] = value; }
-        public static int PropertyToID(string name) { return name.GetHashCode(); }
     }
 
     public class Material : Object
@@ -255,7 +224,6 @@ namespace UnityEngine
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
         public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
         public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
-        public bool HasProperty(string name) { return props.ContainsKey(name) || name == "_Color" || name == "_MainTex"; }
         public void SetColor(string name, Color value) { props[name] = value; }
         public Color GetColor(string name) { return Get(name, Color.white); }
         public void SetFloat(string name, float value) { props[name] = value; }
@@ -265,7 +233,6 @@ namespace UnityEngine
         public void SetVector(string name, Vector4 value) { props[name] = value; }
         public Vector4 GetVector(string name) { return Get(name, Vector4.zero); }
         public void SetMatrix(string name, Matrix4x4 value) { props[name] = value; }
-        public Matrix4x4 GetMatrix(string name) { return Get(name, Matrix4x4.identity); }
         public void SetTexture(string name, Texture value) { props[name] = value; }
         public Texture GetTexture(string name) { return Get<Texture>(name, null); }
         public void SetTextureOffset(string name, Vector2 value) { props[name + "_ST_offset"] = value; }
@@ -282,8 +249,6 @@ namespace UnityEngine
         public virtual int width { get; set; }
         public virtual int height { get; set; }
         public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-        public TextureWrapMode wrapMode { get; set; }
-        public int anisoLevel { get; set; } = 1;
     }
 
     public class Texture2D : Texture
@@ -298,15 +263,12 @@ namespace UnityEngine
         }
         public Color32[] GetPixels32() { return (Color32[])pixels.Clone(); }
         public void SetPixels32(Color32[] colors) { pixels = (Color32[])colors.Clone(); }
-        public Color[] GetPixels() { return pixels.Select(p => (Color)p).ToArray(); }
-        public void SetPixels(Color[] colors) { pixels = colors.Select(c => (Color32)c).ToArray(); }
         public Color GetPixel(int x, int y)
         {
             x = Mathf.Clamp(x, 0, width - 1); y = Mathf.Clamp(y, 0, height - 1);
             return pixels.Length == 0 ? Color.clear : (Color)pixels[y * width + x];
         }
         public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = color; }
-        public Color GetPixelBilinear(float u, float v) { return GetPixel(Mathf.FloorToInt(u * width), Mathf.FloorToInt(v * height)); }
         // Reads from the active render target; nothing is drawn here, so the area reads as black.
         public void ReadPixels(Rect source, int destX, int destY)
         {
@@ -317,10 +279,6 @@ namespace UnityEngine
         public void Apply(bool updateMipmaps) { }
         public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
         public bool Resize(int w, int h) { width = w; height = h; pixels = new Color32[w * h]; return true; }
-        public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
-        public byte[] EncodeToPNG() { return new byte[0]; }
-        public static Texture2D whiteTexture { get { var t = new Texture2D(4, 4); t.SetPixels32(Enumerable.Repeat((Color32)Color.white, 16).ToArray()); return t; } }
-        public static Texture2D blackTexture { get { return new Texture2D(4, 4); } }
     }
 
     public class RenderTexture : Texture
@@ -330,9 +288,6 @@ namespace UnityEngine
         public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
         public RenderTexture(int width, int height, int depth, RenderTextureFormat format) : this(width, height, depth) { }
         public bool Create() { return true; }
-        public void Release() { }
-        public static RenderTexture GetTemporary(int width, int height, int depth = 0) { return new RenderTexture(width, height, depth); }
-        public static void ReleaseTemporary(RenderTexture temp) { }
     }
 
     public class Sprite : Object { public Texture2D texture; public Rect rect; }
@@ -341,14 +296,6 @@ namespace UnityEngine
     {
         public static bool fog { get; set; }
         public static float fogDensity { get; set; } = 0.01f;
-        public static Color fogColor { get; set; } = Color.gray;
-        public static FogMode fogMode { get; set; } = FogMode.ExponentialSquared;
-        public static float fogStartDistance { get; set; }
-        public static float fogEndDistance { get; set; } = 300f;
-        public static Color ambientLight { get; set; } = Color.gray;
-        public static Color ambientSkyColor { get; set; } = Color.gray;
-        public static float ambientIntensity { get; set; } = 1f;
-        public static Material skybox { get; set; }
         public static Light sun { get; set; }
     }
 
@@ -360,10 +307,5 @@ namespace UnityEngine
         public static void SetQualityLevel(int index) { level = Mathf.Clamp(index, 0, names.Length - 1); }
         public static void SetQualityLevel(int index, bool applyExpensiveChanges) { SetQualityLevel(index); }
         public static float shadowDistance { get; set; } = 150f;
-        public static int antiAliasing { get; set; }
-        public static int vSyncCount { get; set; } = 1;
-        public static int pixelLightCount { get; set; } = 4;
-        public static int masterTextureLimit { get; set; }
-        public static float lodBias { get; set; } = 1f;
     }
 }

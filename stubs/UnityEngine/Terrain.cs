@@ -6,16 +6,6 @@ namespace UnityEngine
         float[,] heights = new float[33, 33];
         public Vector3 size { get; set; } = new Vector3(1000f, 600f, 1000f);
         public int heightmapResolution { get { return heights.GetLength(0); } set { heights = new float[value, value]; } }
-        public float[,] GetHeights(int xBase, int yBase, int width, int height)
-        {
-            var r = new float[height, width];
-            for (int y = 0; y < height; y++) for (int x = 0; x < width; x++) r[y, x] = heights[yBase + y, xBase + x];
-            return r;
-        }
-        public void SetHeights(int xBase, int yBase, float[,] values)
-        {
-            for (int y = 0; y < values.GetLength(0); y++) for (int x = 0; x < values.GetLength(1); x++) heights[yBase + y, xBase + x] = Mathf.Clamp01(values[y, x]);
-        }
         // Height in world units over the terrain's base at the given 0..1 position, between the four nearest samples.
         public float GetInterpolatedHeight(float u, float v)
         {
@@ -36,7 +26,6 @@ namespace UnityEngine
         public Terrain rightNeighbor { get; private set; }
         public Terrain bottomNeighbor { get; private set; }
         public void SetNeighbors(Terrain left, Terrain top, Terrain right, Terrain bottom) { leftNeighbor = left; topNeighbor = top; rightNeighbor = right; bottomNeighbor = bottom; }
-        public float SampleHeight(Vector3 worldPosition) { return Height(terrainData, transform, worldPosition); }
         internal static float Height(TerrainData data, Transform t, Vector3 p)
         {
             Vector3 l = p - t.position;

@@ -13,11 +13,8 @@ namespace UnityEngine
         public static int frameCount { get; internal set; }
         public static float deltaTime { get { return inFixed ? fixedStep : scaledDelta; } }
         public static float unscaledDeltaTime { get { return unscaledDelta; } }
-        public static float smoothDeltaTime { get { return scaledDelta; } }
         public static float fixedDeltaTime { get { return fixedStep; } set { fixedStep = value; } }
-        public static float fixedUnscaledDeltaTime { get { return fixedStep; } }
         public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static float timeScale { get; set; } = 1f;
-        public static int captureFramerate { get; set; }
     }
 }

@@ -22,8 +22,6 @@ namespace UnityEngine
         public WWW(string url, WWWForm form) : this(url) { }
         public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
         public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) { return new WWW(url); }
-        public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
-        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
 
         static async Task<byte[]> Fetch(string url)
         {
@@ -46,7 +44,6 @@ namespace UnityEngine
         public byte[] bytes { get { return fetch.IsCompletedSuccessfully ? fetch.Result : new byte[0]; } }
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
         public Texture2D texture { get { return new Texture2D(8, 8); } }
-        public AudioClip GetAudioClip(bool threeD) { return new AudioClip(); }
         public void Dispose() { }
     }
 

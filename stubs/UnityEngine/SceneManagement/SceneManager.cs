@@ -10,7 +10,6 @@ namespace UnityEngine.SceneManagement
     {
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-        public bool isLoaded { get { return name != null; } }
         public bool IsValid() { return name != null; }
     }
 
@@ -25,7 +24,6 @@ namespace UnityEngine.SceneManagement
 
         // The host's side: the builder creates the scene's objects when the scene is loaded.
         public static void RegisterScene(string name, Action build) { if (!builders.ContainsKey(name)) order.Add(name); builders[name] = build; }
-        public static int sceneCountInBuildSettings { get { return order.Count; } }
         public static Scene GetActiveScene() { return active; }
 
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
