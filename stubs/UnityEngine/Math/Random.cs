@@ -56,26 +56,6 @@ namespace UnityEngine
             return (int)(maxExclusive > minInclusive ? minInclusive + pick : minInclusive - pick);
         }
 
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                float z = Range(-1f, 1f);
-                float phi = Range(0f, 2f * Mathf.PI);
-                float r = Mathf.Sqrt(Mathf.Max(0f, 1f - z * z));
-                return new Vector3(r * Mathf.Cos(phi), r * Mathf.Sin(phi), z);
-            }
-        }
-        public static Vector3 insideUnitSphere => onUnitSphere * Mathf.Pow(value, 1f / 3f);
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                float phi = Range(0f, 2f * Mathf.PI);
-                float r = Mathf.Sqrt(value);
-                return new Vector2(r * Mathf.Cos(phi), r * Mathf.Sin(phi));
-            }
-        }
         public static Quaternion rotationUniform
         {
             get
