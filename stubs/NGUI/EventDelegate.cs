@@ -15,6 +15,5 @@ public class EventDelegate
     public static void Execute(List<EventDelegate> list) { if (list == null) return; foreach (EventDelegate d in list.ToArray()) if (list.Contains(d)) d.Execute(); }
     public static bool IsValid(List<EventDelegate> list) { return list != null && list.Exists(d => d != null && d.isValid); }
     public static void Set(List<EventDelegate> list, EventDelegate del) { list.Clear(); list.Add(del); }
-    public static void Add(List<EventDelegate> list, EventDelegate del) { if (!list.Contains(del)) list.Add(del); }
     public static bool Remove(List<EventDelegate> list, EventDelegate del) { return list != null && list.Remove(del); }
 }

@@ -9,7 +9,6 @@ public static class Localization
     static string[] languages = new string[0];
     static string current;
 
-    public static string[] knownLanguages { get { Load(); return languages; } }
     public static string language
     {
         get { Load(); return current; }
@@ -73,6 +72,4 @@ public static class Localization
         return key;
     }
     public static string Format(string key, params object[] parameters) { return string.Format(Get(key), parameters); }
-    // Forgets the loaded table, so the next Get reads the resource again.
-    public static void Reload() { table = null; }
 }

@@ -53,7 +53,6 @@ public abstract class UITweener : MonoBehaviour
     }
     public void ResetToBeginning() { started = false; factor = direction < 0f ? 1f : 0f; Sample(factor, false); }
     public void SetOnFinished(EventDelegate del) { EventDelegate.Set(onFinished, del); }
-    public void AddOnFinished(EventDelegate del) { EventDelegate.Add(onFinished, del); }
     public void RemoveOnFinished(EventDelegate del) { EventDelegate.Remove(onFinished, del); }
 }
 

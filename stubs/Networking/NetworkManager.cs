@@ -18,7 +18,6 @@ namespace UnityEngine.Networking
         public string networkAddress = "localhost";
         public int networkPort = 7777;
         public GameObject playerPrefab;
-        public bool isNetworkActive { get { return listener != null || client != null; } }
 
         class Spawned { public GameObject go; public NetworkBehaviour[] behaviours; public NetworkConnection owner; public bool server; }
         readonly ConcurrentQueue<Action> inbox = new ConcurrentQueue<Action>();

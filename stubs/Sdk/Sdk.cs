@@ -10,14 +10,11 @@ namespace ChartboostSDK
         readonly string name;
         CBLocation(string name) { this.name = name; }
         public override string ToString() { return name; }
-        public static readonly CBLocation Default = new CBLocation("Default");
         public static readonly CBLocation HomeScreen = new CBLocation("Home Screen");
-        public static readonly CBLocation GameOver = new CBLocation("Game Over");
     }
     public static class Chartboost
     {
         public static void cacheInterstitial(CBLocation location) { Debug.Log("Chartboost.cacheInterstitial " + location); }
-        public static bool hasInterstitial(CBLocation location) { return false; }
         public static void showInterstitial(CBLocation location) { Debug.Log("Chartboost.showInterstitial " + location + ": no ad"); }
     }
 }
@@ -28,8 +25,6 @@ namespace Fabric.Crashlytics
     {
         public static void RecordCustomException(string name, string reason, string stackTrace) { Debug.Log("Crashlytics.RecordCustomException " + name + " " + reason); }
         public static void Log(string message) { Debug.Log("Crashlytics.Log " + message); }
-        public static void SetUserIdentifier(string identifier) { }
-        public static void SetKeyValue(string key, string value) { }
     }
 }
 
