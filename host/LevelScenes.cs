@@ -139,7 +139,7 @@ namespace Host
             switch (box.levelName)
             {
                 case "Level_CarrierLanding": Start(l, new Vector3(-4000, 400, 0)); break;
-                case "Level_AirportLanding": case "Level_FreeFlight": case "Level_Scenario": case "Level_LandingCompetition": Start(l, new Vector3(0, 400, -9000)); break;
+                case "Level_AirportLanding": case "Level_FreeFlight": case "Level_LandingCompetition": Start(l, new Vector3(0, 400, -9000)); break;
                 case "Level_AirportFinal": case "Level_CarrierFinal": Start(l, new Vector3(0, 400, 0)); break;
                 case "Level_FlyOver": Start(l, new Vector3(0, 400, -9000)); ((Level_FlyOver)l).TargetName = "ARP1"; break;
             }

@@ -110,14 +110,12 @@ public class NetworkMain : NetworkBehaviour
     public void CallCmdSetViewChanged() { SendCommand("CmdSetViewChanged"); }
     public void CallCmdSetVertical(bool Vertical) { SendCommand("CmdSetVertical", Vertical); }
     public void CallRpcLoadView(string ViewName) { SendRpc("RpcLoadView", ViewName); }
-    public void CallRpcLoadViewImmediate(string ViewName) { SendRpc("RpcLoadViewImmediate", ViewName); }
     public void CallRpcSetAircraft(Vector3 position, Vector3 eulerangles, float speed, float altitude, int ilsState, bool vertical, float fuelLeft, float levelTime) { SendRpc("RpcSetAircraft", position, eulerangles, speed, altitude, ilsState, vertical, fuelLeft, levelTime); }
     public void CallRpcSetTarget(string Ident, float Distance, float Heading, float VAngle, float HAngle) { SendRpc("RpcSetTarget", Ident, Distance, Heading, VAngle, HAngle); }
     public void CallRpcSetStatoAereo(int v) { SendRpc("RpcSetStatoAereo", v); }
     public void CallRpcSetStatoLandingGear(int v) { SendRpc("RpcSetStatoLandingGear", v); }
     public void CallRpcSetStatoWings(int v) { SendRpc("RpcSetStatoWings", v); }
     public void CallRpcInitializeInputGUI(int StartCarrello, float StartPotenza) { SendRpc("RpcInitializeInputGUI", StartCarrello, StartPotenza); }
-    public void CallRpcResetView() { SendRpc("RpcResetView"); }
     public void CallRpcForceVertical() { SendRpc("RpcForceVertical"); }
     public void CallRpcSetClientResumed() { SendRpc("RpcSetClientResumed"); }
 
