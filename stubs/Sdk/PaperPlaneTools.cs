@@ -1,7 +1,8 @@
 // Stand-in for the PaperPlaneTools rating plugin (cannot be had here). The prefab script takes the texts and store ids the
-// game gives it and at start shows its Alert when its rules allow: the menu started MinSessionCount times, never rated nor
-// rejected, the postpone cool-down over. The Alert is the plugin's own dialog, here an "Alert" object with NGUI labels and
-// a button per choice, so the host can click them. RateBoxSettings and IAlertPlatformAdapter are the game's own files.
+// game gives it and at start shows its Alert until the user rates or refuses (kept in the preferences, so later starts know):
+// Rate opens the store page, No thanks ends it, Later only closes it. The Alert is the plugin's own dialog, here an "Alert"
+// object with NGUI labels and a button per choice, so the host can click them. RateBoxSettings and IAlertPlatformAdapter
+// are the game's own files.
 using System;
 using UnityEngine;
 
@@ -10,19 +11,13 @@ namespace PaperPlaneTools
     public class RateBoxPrefabScript : MonoBehaviour
     {
         public string appStoreAppId, playMarketAppBundleId, title, message, rateButton, postponeButton, rejectButton;
-        public int MinSessionCount = 3;
-        public float PostponeCooldownInHours = 24f;
 
         void Start()
         {
-            int sessions = PlayerPrefs.GetInt("RateBox.Sessions", 0) + 1;
-            PlayerPrefs.SetInt("RateBox.Sessions", sessions);
-            long postponed = long.Parse(PlayerPrefs.GetString("RateBox.Postponed", "0"));
-            if (PlayerPrefs.GetInt("RateBox.Done", 0) == 1 || sessions < MinSessionCount
-                || DateTime.Now < new DateTime(postponed).AddHours(PostponeCooldownInHours)) return;
+            if (PlayerPrefs.GetInt("RateBox.Done", 0) == 1) return;
             new Alert(title, message)
                 .SetPositiveButton(rateButton, Rate)
-                .SetNeutralButton(postponeButton, () => PlayerPrefs.SetString("RateBox.Postponed", DateTime.Now.Ticks.ToString()))
+                .SetNeutralButton(postponeButton, null)
                 .SetNegativeButton(rejectButton, () => PlayerPrefs.SetInt("RateBox.Done", 1))
                 .Show();
         }

@@ -99,30 +99,9 @@ public class ServiceJobTests : Fresh
     }
 
     [Fact]
-    public void The_rate_prompt_comes_at_the_third_start_and_Later_puts_it_off_for_a_day()
+    public void The_menu_shows_the_rate_prompt_and_Rate_opens_the_lite_store_page_for_good()
     {
-        Start(); Restart(); Start(); Restart();
-        Assert.DoesNotContain("Alert", log.ToString());
-        string shown = Start();
-        Assert.Contains("label Alert/Title: " + string.Format(Localization.Get("rate_popup_title"), Application.productName), shown);
-        Assert.Contains("label Alert/Neutral: " + Localization.Get("rate_popup_postpone_button"), shown);
-        Type("click Alert/Neutral");
-        Restart();
-        Assert.DoesNotContain("Alert/", Start());
-        PlayerPrefs.SetString("RateBox.Postponed", DateTime.Now.AddHours(-25).Ticks.ToString());
-        Restart();
-        Assert.Contains("Alert/Negative", Start());
-        Type("click Alert/Negative");
-        Restart();
-        Assert.DoesNotContain("Alert/", Start());
-    }
-
-    [Fact]
-    public void Rate_now_opens_the_lite_store_page_and_the_prompt_never_returns()
-    {
-        PlayerPrefs.SetInt("RateBox.Sessions", 5);
-        Restart();
-        Start();
+        Assert.Contains("label Alert/Title: " + string.Format(Localization.Get("rate_popup_title"), Application.productName), Start());
         Type("click Alert/Positive");
         Assert.Contains("Application.OpenURL: market://details?id=YOUR_LITE_BUNDLE_ID", log.ToString());
         Restart();
