@@ -86,10 +86,12 @@ public class MenuJobTests : Fresh
     }
 
     [Fact]
-    public void The_hangar_shows_the_chosen_aircraft()
+    public void The_hangar_takes_the_place_of_Home_and_shows_the_chosen_aircraft()
     {
         Home();
-        Assert.Contains("view: Hangar", Go("Home/Aircraft"));
+        string hangar = Go("Home/Aircraft");
+        Assert.Contains("view: Hangar", hangar);
+        Assert.DoesNotContain("Menu/Home/", hangar);
         Assert.NotNull(GameObject.Find("HangarScene/Container/F18"));
         Assert.Contains("view: Home", Go("Hangar/Back"));
     }
@@ -168,7 +170,7 @@ public class MenuJobTests : Fresh
         Home();
         string profile = Go("Home/Profile");
         Assert.Contains("input Menu/Profile/Profile/Pilot: pilot", profile);
-        Assert.Contains("LblIslandsRecords: " + PlayBox.PlayBoxes.First(b => b.ID == "0101").GetRecord(), profile);
+        Assert.Contains("LblIslandsRecords: " + PlayBox.PlayBoxes.First(b => b.ID == "0101").Title + ": -", profile);
         Assert.Contains("LblStats: 0\n", profile);
 
         string[] names = { "Maverick", "Cyvavan Ace", "" };
