@@ -32,6 +32,5 @@ public class CatalogueTests : Fresh
         string[] saved = UnityEngine.PlayerPrefs.GetString("PurchasedItems").Split(';');
         Assert.Contains("flightsim", saved);
         Assert.Contains("aircraft.f14", saved);
-        Billing.TestRefund("flightsim");
     }
 }

@@ -1,4 +1,4 @@
-// Every test starts from a fresh engine and an empty preferences file of its own.
+// Every test starts from a fresh engine, an empty preferences file of its own, an unpaid store and an ad service without fill.
 using System;
 using System.Globalization;
 using System.IO;
@@ -15,6 +15,8 @@ public abstract class Fresh : IDisposable
     {
         EngineHost.Reset();
         PlayerPrefs.FilePath = prefsFile;
+        foreach (string bought in Billing.Restore()) Billing.TestRefund(bought);
+        GoogleMobileAds.Api.AdStandIn.TestFill = false;
     }
 
     // Reads the preferences file afresh, as a second start of the program would.

@@ -17,7 +17,6 @@ public class ServiceJobTests : Fresh
     public ServiceJobTests()
     {
         log.Clear();
-        AdStandIn.TestFill = false;
         NoController();
         Master.Ads = true;
         Master.PurchasedItems = new List<string> { string.Empty };

@@ -7,10 +7,8 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-public class WorldTests : Fresh, System.IDisposable
+public class WorldTests : Fresh
 {
-    public new void Dispose() { Billing.TestRefund("flightsim"); base.Dispose(); }
-
     Aircraft A { get { return Level.ActiveLevel.ActiveAircraft; } }
 
     string Home(bool flightSim, string platform = "Android")
