@@ -266,7 +266,7 @@ namespace Host
                 GameObject go = Obj(name, panel.transform);
                 Add<UISprite>(go);
                 Add<BoxCollider>(go);
-                Add<UISlider>(go);
+                Add<UISlider>(go, s => s.value = 0);   // the levers down, as the flaps and brake are at the start
                 Add<UISprite>(Obj("Foreground", go.transform));
                 GameObject thumb = Obj("Thumb", go.transform);
                 Add<UISprite>(thumb);

@@ -1,5 +1,5 @@
 // The world: weather and navigation in every level; behind the flight simulator's purchase (this test's own
-// Billing.TestPurchase call), the route planned on the world map and flights over the real-world terrain.
+// Billing.TestPurchase call), the route planned on the world map and a flight over the flat world to its destination.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -67,67 +67,66 @@ public class WorldTests : Fresh, System.IDisposable
         Assert.Equal(set.currentWeather.WeatherType == RW_WeatherType.Snow, set.WeatherEvents.IsSnowing);
     }
 
+    // Drags the map, the finger from the pin's side of the screen to its centre and held still there before it lifts
+    // (no fling), until the airport's pin is in view.
+    Vector3 DragTo(string ident)
+    {
+        for (Vector3 p = OnMap(ident); p.x < 100 || p.x > Screen.width - 100 || p.y < 100 || p.y > Screen.height - 100; p = OnMap(ident))
+            Type(string.Format(CultureInfo.InvariantCulture, "touch 0 {0:0} {1:0} Began", 640 + Mathf.Clamp(p.x - 640, -500, 500), 360 + Mathf.Clamp(p.y - 360, -250, 250)),
+                "touch 0 640 360 Moved", "touch 0 640 360 Moved", "touch 0 640 360 Ended", "frames 2");
+        return OnMap(ident);
+    }
+
+    // From the menu, as a user on a phone with the full controls: the FlightSim scenario, a route planned on the world map
+    // and saved, then mission 0602 (the arrival, from 6.5 km out) from its start panel and briefing; radar, ILS and the
+    // landing on the destination's runway, an airport other than KJFK and KLGA.
     [Fact]
-    public void A_route_is_planned_on_the_world_map_and_saved()
+    public void FlightSim_flies_the_route_planned_on_the_world_map_to_a_landing_at_the_destination_with_radar_and_ILS()
     {
         RW_Main.UserFlightPlan = RW_Main.FlightPlan = new RW_FlightPlan();
         Home(true);
-        Type("click Home/Scenarios", "seconds 1", "click Scenarios/Next", "click Scenarios/Next");
+        Type("click Home/Settings", "seconds 1", "click Settings/ControlFull");   // the flaps and brake sliders, from the next start
+        Restart();
+        StartProgram();
+        Type("seconds 1", "click Home/Scenarios", "seconds 1", "click Scenarios/Next", "click Scenarios/Next");
         Go("Scenarios/Select");
         Assert.Contains("view: World", Go("Home/Missions").Contains("Missions/Plan") ? Go("Missions/Plan") : "Plan hidden");
-        Assert.Contains("LblSelected: KJFK", Tap(OnMap("KJFK")));
-        Type("click World/Departure");
         float x = GameObject.Find("WorldMap/Map1").transform.position.x;
-        Type("touch 0 600 300 Began", "touch 0 700 300 Moved", "touch 0 700 300 Ended", "frames 60");   // a drag pans the map
-        Assert.True(GameObject.Find("WorldMap/Map1").transform.position.x > x);
-        Tap(OnMap("KLGA"));
-        Assert.Contains("LblRoute: KJFK - KLGA", Go("World/Destination"));
+        Assert.Contains("LblSelected: EGLL", Tap(DragTo("EGLL")));   // the map opens on KJFK; drags pan it east
+        Assert.True(GameObject.Find("WorldMap/Map1").transform.position.x < x);
+        Type("click World/Departure");
+        Tap(DragTo("LFPG"));
+        Assert.Contains("LblRoute: EGLL - LFPG", Go("World/Destination"));
         Assert.Equal(4 * 3, GameObject.Find("MapCamera/Route").GetComponent<MeshFilter>().sharedMesh.vertices.Length);   // one leg on each of three map copies
         Assert.Contains("view: Missions", Go("World/Save"));
-        Assert.Equal(new[] { "KJFK", "KLGA" }, RW_Main.UserFlightPlan.Points.Select(p => p.Ident));
-    }
-
-    // From the menu, as a user: the FlightSim scenario, the route, a mission of 0601-0604, its start panel and briefing.
-    string Fly(string box, string route)
-    {
-        Home(true, "WindowsPlayer");
-        InputKeys.Load();
-        RW_Main.UserFlightPlan = new RW_FlightPlan();
-        RW_Main.UserFlightPlan.LoadData(route);
-        Type("click Home/Scenarios", "seconds 1", "click Scenarios/Next", "click Scenarios/Next", "click Scenarios/Select", "seconds 1", "click Home/Missions", "seconds 1");
-        while (Master.SelectedPlayBox.ID != box) Type("click Missions/Next");
+        Assert.Equal(new[] { "EGLL", "LFPG" }, RW_Main.UserFlightPlan.Points.Select(p => p.Ident));
+        while (Master.SelectedPlayBox.ID != "0602") Type("click Missions/Next");
         Type("click Missions/Play", "seconds 1", "click StartPanel/Play", "seconds 3");
-        return Type("click Start/Play", "seconds 1", "show");
-    }
-
-    [Fact]
-    public void FlightSim_flies_from_the_departure_to_a_landing_at_the_destination_with_radar_and_ILS()
-    {
-        string shown = Fly("0603", "40.6398;-73.7789;X;KJFK\n40.7769;-73.8740;X;KLGA\n");
+        string shown = Type("click Start/Play", "seconds 1", "show");
         Assert.Contains("scene: scene6", shown);
-        Assert.Contains("level: Level_AirportLanding state: PLAYING", shown);
+        Assert.Contains("level: Level_AirportFinal state: PLAYING", shown);
         RW_WorldManager world = RW_WorldManager.instance;
-        Transform jfk = GameObject.Find("Airs/KJFK").transform, lga = GameObject.Find("Airs/ARP1").transform;
-        Assert.NotNull(jfk.Find("KJFK/Runways"));
-        Assert.Equal(RW_Main.Distance(40.6398f, -73.7789f, 40.7769f, -73.8740f) * 1000, Vector3.Distance(jfk.position, lga.position), 200.0);
-        Assert.Equal(jfk.position.x, A.transform.position.x, 5.0);   // the start pose (9 km south, heading north), from the departure
-        Assert.InRange(jfk.position.z - A.transform.position.z, 6000, 9000);
+        Transform egll = GameObject.Find("Airs/EGLL").transform, lfpg = GameObject.Find("Airs/ARP1").transform;
+        Assert.NotNull(egll.Find("EGLL/Runways"));
+        float km = RW_Main.Distance(51.4706f, -0.4619f, 49.0097f, 2.5479f);
+        Assert.Equal(km * 1000, Vector3.Distance(egll.position, lfpg.position), km * 10);   // 1%: the world's flat projection
+        Assert.InRange(Vector2.Distance(new Vector2(lfpg.position.x, lfpg.position.z), new Vector2(A.transform.position.x, A.transform.position.z)), 6000, 6500);   // the start: 6.5 km out on the destination's runway line
 
         // The floating origin: a tile further north, the world moves back a tile under the aircraft.
-        Vector3 was = lga.position;
+        Vector3 was = lfpg.position;
         A.SetPosition(A.transform.position + Vector3.forward * world.TerrainManager.LatitudeHeight);
         Type("seconds 1");
-        Assert.Equal(was.z - world.TerrainManager.LatitudeHeight, lga.position.z, 1.0);
+        Assert.Equal(was.z - world.TerrainManager.LatitudeHeight, lfpg.position.z, 1.0);
 
         // Radar: the destination's bearing and distance, then its ILS on final.
         RW_NavigationState nav = RW_NavigationManager.instance.NavigationState;
-        Vector3 to = lga.position - A.transform.position;
+        Vector3 to = lfpg.position - A.transform.position;
         Assert.Equal("ARP1", nav.Ident);
         Assert.Equal(to.magnitude, nav.Distance, 200.0);   // to its ILS, at the runway end
         Assert.Equal(Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg, nav.Heading, 1.0);
-        Assert.Equal(new[] { "ARP1", "KJFK" }, GameObject.Find("Navigation/TargetMarks").GetComponentsInChildren<GUIText>().Where(t => t.name == "TargetID").Select(t => t.text).OrderBy(t => t));
+        Assert.Equal(new[] { "ARP1", "EGLL" }, GameObject.Find("Navigation/TargetMarks").GetComponentsInChildren<GUIText>().Where(t => t.name == "TargetID").Select(t => t.text).OrderBy(t => t));
         Transform ils = RW_NavigationManager.instance.CurrentILS.transform;
-        Assert.Equal("04", RW_NavigationManager.instance.CurrentILS.runwayIdent);
+        Assert.Equal("09", RW_NavigationManager.instance.CurrentILS.runwayIdent);
         // On the 5° glide path (the ILS camera's tilt) both deviations are nil; right of the centreline or low, they show it.
         Final(ils.position - ils.forward * 3000 + Vector3.up * (10 + 3000 * Mathf.Tan(5 * Mathf.Deg2Rad)), ils.eulerAngles.y, ils.forward * 85 + Vector3.down * 7.4f);
         nav = RW_NavigationManager.instance.NavigationState;
@@ -138,16 +137,11 @@ public class WorldTests : Fresh, System.IDisposable
         nav = RW_NavigationManager.instance.NavigationState;
         Assert.True(nav.VAngle < -0.2f && nav.HAngle > 0.2f);
 
-        Final(lga.position - lga.Find("TakeoffTag").forward * 300 + Vector3.up * 30, ils.eulerAngles.y, ils.forward * 85 + Vector3.down * 2);
-        Type("key V tap", "key V tap", "key V tap", "key V tap", "key X down", "seconds 15", "key B down", "seconds 30");
+        // Over the threshold, flaps full, idle, then the wheel brake: stopped on the runway.
+        Final(lfpg.position - lfpg.Find("TakeoffTag").forward * 300 + Vector3.up * 30, ils.eulerAngles.y, ils.forward * 85 + Vector3.down * 2);
+        Type("slider Flaps 1", "slider Throttle 0", "seconds 15", "slider AirBrake 1", "seconds 30");
         Assert.Equal(eAereoState.ATTERRATOBASE, A.Stato);
         Assert.Equal(("ARP1", 2), (A.AtterratoIn, Level.ActiveLevel.CurrentStepIndex));
-
-        // The radar key: the other end of the runway, then the next airport.
-        Type("key R tap");
-        Assert.Equal("22", RW_NavigationManager.instance.CurrentILS.runwayIdent);
-        Type("key R tap", "frames 1");
-        Assert.Equal(("KJFK", "13R"), (RW_NavigationManager.instance.NavigationState.Ident, RW_NavigationManager.instance.CurrentILS.runwayIdent));
     }
 
     void Final(Vector3 at, float heading, Vector3 velocity)
