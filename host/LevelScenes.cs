@@ -56,7 +56,16 @@ namespace Host
             Box("over_stradahangar", arp.transform, new Vector3(100, 10, 0), new Vector3(40, 20, 100), true);
             GameObject tag = Obj("TakeoffTag", arp.transform);
             tag.transform.localPosition = new Vector3(0, 1.7f, -1400);
+            Lights(arp.transform);
             return arp;
+        }
+
+        // Night lights: a group the weather set switches on at night, with one light (art is blank).
+        static void Lights(Transform parent)
+        {
+            GameObject group = Obj("Lights", parent);
+            Add<Light>(Obj("Light", group.transform));
+            Add<LightsGroup>(group);
         }
 
         static void GameScene(bool carrier, bool canyon = false, bool world = false)
@@ -163,6 +172,7 @@ namespace Host
             Add<Rigidbody>(carrier, r => { r.useGravity = false; r.mass = 100000; });
             Add<TrajectoryControllerSimple>(carrier, t => { t.Trajectory = path.transform; t.RandomStart = false; t.TargetSpeed = 15; });
             Add<TargetTag>(carrier, t => t.Name = "CAR");
+            Lights(carrier.transform);
             GameObject ship = Obj("CarrierShip", carrier.transform);
             Add<Rigidbody>(ship, r => r.isKinematic = true);
             Add<RollioBeccheggio>(ship, r => { r.RollAngle = 0; r.BeccAngle = 0; r.BeccAngleVariation = 0; });

@@ -148,6 +148,13 @@ namespace Host
                 RW_NavigationState n = RW_NavigationManager.instance != null ? RW_NavigationManager.instance.NavigationState : default(RW_NavigationState);
                 sb.AppendLine(string.Format(c, "hud: heading: {0:0} pitch: {1:0} roll: {2:0} climb: {3:0.0} target: {4} bearing: {5:0.0} distance: {6:0}", e.y, -Mathf.DeltaAngle(0, e.x), -Mathf.DeltaAngle(0, e.z), a.Velocity.y, n.Ident, (n.Heading + 360) % 360, n.Distance));
             }
+            // The weather set's weather (time of day, cloud cover and type, fog) and its night switch; the Profile view's medals that are on.
+            RW_WeatherSet w = RW_WeatherSet.instance;
+            if (w != null && w.currentWeather != null)
+                sb.AppendLine(string.Format(c, "weather: time: {0:HH:mm} clouds: {1} type: {2} fog: {3:0.##} night: {4}", w.currentWeather.Date, w.currentWeather.CloudType, w.currentWeather.WeatherType, w.atmosphereFog, w.isNight));
+            MenuViewProfile profile = UnityEngine.Object.FindObjectOfType<MenuViewProfile>();
+            string medals = profile == null ? null : string.Join(" ", profile.GetComponentsInChildren<UISprite>().Where(m => m.enabled && m.name.StartsWith("Medal")).Select(m => m.name));
+            if (profile != null) sb.AppendLine("medals: " + (medals.Length > 0 ? medals : "none"));
             StateManager sm = StateManager.ActiveStateManager;
             if (RemoteController.instance != null && sm != null)
                 sb.AppendLine(string.Format(c, "remote aircraft: speed: {0:0.0} altitude: {1:0.0} position: {2} fuel: {3:0%} time: {4:0.0}", sm.Speed, sm.Altitude, sm.AircraftPosition, sm.FuelLeft, sm.LevelTime));

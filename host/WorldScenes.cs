@@ -20,7 +20,7 @@ namespace Host
             foreach (string w in new[] { "30", "45", "60" })
             {
                 string name = "HaloDirectional_" + w;
-                Resources.Register("rworld/prefabs/" + name, () => EngineHost.BuildAsset(() => MeshObject(name)));
+                Resources.Register("rworld/prefabs/" + name, () => EngineHost.BuildAsset(() => { GameObject go = MeshObject(name); Lights(go.transform); return go; }));   // a runway end's lights
             }
             Resources.Register("rworld/prefabs/ALSFII_45", () => EngineHost.BuildAsset(() => MeshObject("ALSFII_45")));
             Resources.Register("rworld/menu/pins/Airport", () => EngineHost.BuildAsset(() => Pin(null)));

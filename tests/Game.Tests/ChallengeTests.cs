@@ -184,8 +184,6 @@ public class CompetitionTests : LevelJobs
         string[] rows = profile.LabelResult.text.Split('\n');
         Assert.Equal(new[] { "50", "1", "1" }, rows.Take(3));
         Assert.Equal("1", rows[wire == 0 ? 7 : new[] { 0, 5, 4, 3, 6 }[wire]]);
-        Assert.Equal(wire == 0, profile.Medal1.enabled);
-        Assert.Equal(wire != 0, profile.Medal5.enabled);
-        Assert.False(profile.Medal2.enabled || profile.Medal6.enabled);
+        Assert.Contains("medals: " + (wire == 0 ? "Medal1" : "Medal5") + "\n", Type("show"));
     }
 }

@@ -49,7 +49,8 @@ public class WorldTests : Fresh, System.IDisposable
     public void The_weather_chosen_by_hand_or_at_random_is_the_scene_s()
     {
         RW_WeatherSet set = Weather("0115", "slider Meteo/Mode 0", "slider Values/Time 0", "slider Values/Type 0.75", "slider Values/Clouds 1");
-        Assert.Equal((RW_WeatherType.Storm, RW_CloudType.Overcast, 0), (set.currentWeather.WeatherType, set.currentWeather.CloudType, set.currentWeather.Date.Hour));
+        Assert.Contains("weather: time: 00:00 clouds: Overcast type: Storm fog: 0.8 night: True", Type("show"));
+        Assert.True(GameObject.Find("ARP1/Lights/Light") != null && GameObject.Find("Carrier/Lights/Light") != null);   // the night lights on
         Assert.Equal((0.8f, 1f, 0.2f), (TOD_Sky.Instance.Atmosphere.Fogginess, TOD_Sky.Instance.Clouds.Density, TOD_Sky.Instance.Clouds.Brightness));
         Assert.True(set.isNight && set.WeatherEvents.IsStorming && GameObject.Find("WeatherSet/Storm").activeSelf);
         Level.ActiveLevel.ActiveAircraft.SetPosition(new Vector3(0, 4500, 0));   // above the cloud base (4000 m): no storm there
@@ -65,6 +66,7 @@ public class WorldTests : Fresh, System.IDisposable
         Assert.Equal(set.currentWeather.WeatherType >= RW_WeatherType.Rain ? RW_CloudType.Overcast : set.currentWeather.CloudType, set.currentWeather.CloudType);
         Assert.Equal(new[] { 0f, 0.3f, 0.5f, 0.7f, 1f }[(int)set.currentWeather.CloudType], TOD_Sky.Instance.Clouds.Density);
         Assert.Equal(set.currentWeather.WeatherType == RW_WeatherType.Snow, set.WeatherEvents.IsSnowing);
+        Assert.Equal(set.isNight, GameObject.Find("ARP1/Lights/Light") != null);   // by day (this draw) the lights off
     }
 
     // Drags the map, the finger from the pin's side of the screen to its centre and held still there before it lifts
