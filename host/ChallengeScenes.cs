@@ -22,6 +22,7 @@ namespace Host
             {
                 GameObject go = Obj("FlyingRect");
                 GameObject frame = Box("Frame", go.transform, Vector3.zero, new Vector3(300, 300, 40), true);
+                frame.tag = "Trajectory";   // a trigger to fly through, which Collisione passes by
                 Add<FlyingRect>(frame);
                 Add<TargetTag>(Obj("Tag", frame.transform), t => t.Name = "RECT");
                 return go;

@@ -163,6 +163,7 @@ namespace Host
             Add<Rigidbody>(carrier, r => { r.useGravity = false; r.mass = 100000; });
             Add<TrajectoryControllerSimple>(carrier, t => { t.Trajectory = path.transform; t.RandomStart = false; t.TargetSpeed = 15; });
             Add<TargetTag>(carrier, t => t.Name = "CAR");
+            Obj("CAR", carrier.transform);   // tutorial 0's steps measure from it
             GameObject ship = Obj("CarrierShip", carrier.transform);
             Add<Rigidbody>(ship, r => r.isKinematic = true);
             Add<RollioBeccheggio>(ship, r => { r.RollAngle = 0; r.BeccAngle = 0; r.BeccAngleVariation = 0; });

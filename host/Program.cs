@@ -90,7 +90,7 @@ namespace Host
                         EngineHost.Frame();
                         break;
                     case "axis": Input.SetAxis(w[1], float.Parse(w[2], CultureInfo.InvariantCulture)); break;
-                    case "tilt": Input.acceleration = new Vector3(F(w[1]), F(w[2]), F(w[3])); break;
+                    case "tilt": Input.acceleration = new Vector3(F(w[1]), F(w[2]), F(w[3])); EngineHost.Frame(); break;
                     case "touch":
                         Input.SetTouches(new[] { new Touch { fingerId = int.Parse(w[1], CultureInfo.InvariantCulture), position = new Vector2(F(w[2]), F(w[3])), phase = Enum.Parse<TouchPhase>(w[4], true) } });
                         EngineHost.Frame();

@@ -77,6 +77,8 @@ public class Level : MonoBehaviour
 		ActiveLevel = this;
 		Master.Replay = false;
 		ActiveCarrier = GameObject.Find("Carrier");
+		// Each level starts from the player's control mode; a tutorial sets its own in InstantiateControls.
+		if (StateManager.ActiveStateManager != null) StateManager.ActiveStateManager.ControlModeFull = Master.ControlModeFull;
 
 		GameObject aircraft = (GameObject)Instantiate(Resources.Load(string.Format("Aircrafts/{0}/Aircraft", AircraftModel)), new Vector3(StartX, StartY, StartZ), Quaternion.Euler(0, StartRotationY, 0));
 		ActiveAircraft = aircraft.GetComponent<Aircraft>();

@@ -18,6 +18,7 @@ public class FlightTests : Fresh
         Master.SelectedPlayBox = PlayBox.PlayBoxes.Single(b => b.ID == id);
         MenuMaster.PlaySceneLevel(Master.SelectedPlayBox.sceneName);
         Assert.Contains("view: Start", Type("seconds 1", "show"));
+        if (platform == "Android") Type("tilt 0 0 -0.5");   // the phone held as it is flown: Start/Play calibrates there
         Type("click Start/Play", "seconds 0.5");
         Assert.Equal(eGameState.PLAYING, Master.GameState);
         return Level.ActiveLevel;
@@ -50,8 +51,6 @@ public class FlightTests : Fresh
     public void Climb_and_turn_with_the_touch_throttle_and_tilt()
     {
         Play("0115", "F18", "Android");
-        Type("tilt 0 0 -0.5", "frames 1");
-        InputManager.ActiveInputManager.SetCalibration();
         Type("slider Throttle 1", "tilt 0 0 -0.65", "seconds 2", "tilt 0 0 -0.5", "seconds 3");
         Assert.True(A.Potenza > 0.99f);
         Assert.True(A.transform.position.y > 450);

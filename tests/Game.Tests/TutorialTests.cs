@@ -1,5 +1,6 @@
 // Tutorials 0-5 in scene0: each from its first message to its end, as the briefing starts it and the player answers each step.
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -86,7 +87,8 @@ public class TutorialTests : LevelJobs
         UntilStep(1);
         Type("key S down", "seconds 5", "key S up");
         UntilStep(2, 2);
-        Type("click InGame/Launch");            // launched, no pull-up: into the sea
+        Type("click InGame/Launch", "seconds 3");   // launched, no pull-up: into the sea
+        Assert.Equal(2, Step);                  // still on the catapult: no "Good launch!" yet
         Until(() => Master.GameState == eGameState.GAMEOVER, 30);
         Type("seconds 4", "click End/Restart", "seconds 1", "click Start/Play", "frames 1");
         Assert.Equal(0, Step);
@@ -106,6 +108,10 @@ public class TutorialTests : LevelJobs
         LandAtArp1();
         Until(() => Master.GameState == eGameState.WIN, 60);
         Assert.Contains("view: Win", Type("seconds 1", "show"));
+        // Full controls chosen in Settings reach the next level in the same run, not the tutorial's simple ones.
+        Type("click Win/Home", "seconds 3", "click Missions/Back", "seconds 1", "click Home/Settings", "seconds 1", "click Settings/ControlFull", "click Settings/Back",
+            "seconds 1", "click Home/Competition", "seconds 1", "click StartPanel/Play", "seconds 2");
+        Assert.Contains("ControlsFull(Clone)", Type("show"));
     }
 
     [Fact]
@@ -170,13 +176,15 @@ public class TutorialTests : LevelJobs
         Until(() => A.transform.eulerAngles.y > 180 && A.transform.eulerAngles.y < 358, 40);
         Type("axis Horizontal 0");
         UntilStep(12, 30);
-        for (int i = 12; i <= 14; i++)
+        Transform frame = Level.ActiveLevel.GetComponentInChildren<FlyingRect>().transform;
+        for (int i = 0; i < 400 && Master.GameState == eGameState.PLAYING; i++)
         {
-            Transform frame = Level.ActiveLevel.GetComponentInChildren<FlyingRect>().transform;
-            A.SetPosition(frame.position - A.transform.forward * 100);
-            A.transform.LookAt(frame.position);
-            A.GetComponent<Rigidbody>().velocity = A.transform.forward * 130;
-            Until(() => Step > i || Master.GameState == eGameState.WIN, 5);
+            // The stick by what the HUD shows: the nose toward the frame's centre, wings banked toward its bearing.
+            Vector3 to = frame.position - A.transform.position, e = A.transform.eulerAngles;
+            float pitch = Mathf.Atan2(to.y, new Vector2(to.x, to.z).magnitude) * Mathf.Rad2Deg;
+            float roll = Mathf.Clamp(Mathf.DeltaAngle(e.y, Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg) * 3, -35, 35);
+            Type(string.Format(CultureInfo.InvariantCulture, "axis Vertical {0}", Mathf.Clamp((pitch + Mathf.DeltaAngle(0, e.x)) * -0.15f, -1, 1)),
+                string.Format(CultureInfo.InvariantCulture, "axis Horizontal {0}", Mathf.Clamp((roll + Mathf.DeltaAngle(0, e.z)) * 0.04f, -1, 1)), "frames 15");
         }
         Assert.Equal(eGameState.WIN, Master.GameState);
     }
