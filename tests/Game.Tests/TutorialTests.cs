@@ -74,7 +74,7 @@ public class TutorialTests : LevelJobs
     }
 
     [Fact]
-    public void Tutorial0_from_the_start_offer_crash_restart_then_launch_fly_and_land()
+    public void Tutorial0_from_the_start_offer_crash_restart_then_launch_fly_and_land_and_the_next_level_has_the_controls_set_in_Settings()
     {
         Master.ActiveMenu = null;
         Master.SelectedPlayBox = null;
