@@ -71,9 +71,12 @@ public class FlightTests : Fresh
     }
 
     [Fact]
-    public void Carrier_approach_flown_by_hand_catches_a_wire_and_is_held_on_deck()
+    public void Carrier_approach_flown_by_hand_with_the_radar_key_catches_a_wire_and_is_held_on_deck()
     {
         Transform c = Play("0114").ActiveCarrier.transform;
+        Type("key R tap");   // the radar key: the airport, then back to the carrier
+        Assert.Equal("ARP1", RW_NavigationManager.instance.CurrentIdent);
+        Type("key R tap");
         LandOnCarrier();
         Assert.Equal(eAereoState.INPONTE, A.Stato);
         Type("seconds 8");
