@@ -352,7 +352,7 @@ public class Aircraft : ReplayObject
     {
         Rigidbody rb = GetComponent<Rigidbody>();
         Trails(g > 2);
-        float authority = Mathf.Clamp01(Velocita / StallSpeed);
+        float authority = Velocita < StallSpeed ? 0 : 1;
         if (steer)
         {
             // The controls bite with the airspeed, so a stalled aircraft sinking nose-high can still lower its nose.
@@ -379,7 +379,7 @@ public class Aircraft : ReplayObject
 
         Portanza = CalcPortanza();
         rb.AddForce(transform.up * Mathf.Max(0, Portanza), ForceMode.Acceleration);
-        // The airflow turns the velocity toward the nose, less so near the stall.
+        // The airflow turns the velocity toward the nose; below the stall speed there is no lift and nothing turns it.
         rb.velocity = Vector3.Lerp(rb.velocity, transform.forward * rb.velocity.magnitude, Time.deltaTime * 2 * authority);
         rb.drag = 0;
 
@@ -413,7 +413,7 @@ public class Aircraft : ReplayObject
             Agganciato = false;
             GetComponent<Rigidbody>().angularDrag = 0.05f;
         }
-        UpdateVolo();
+        if (Vertical) SendMessage("UpdateVoloVerticale"); else UpdateVolo();   // a vertical lift-off rises on the aircraft's own hover thrust
         if (Altitude > 10)
             Stato = eAereoState.INVOLO;
     }

@@ -1,4 +1,6 @@
 // Stand-in for UnityEngine's physics: rigid bodies integrate velocity and spin each fixed step; colliders are boxes and spheres in world space (the engine cannot be had here).
+using System.Linq;
+
 namespace UnityEngine
 {
     public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
@@ -70,6 +72,7 @@ namespace UnityEngine
                 if (angularVelocity.magnitude > maxAngularVelocity) angularVelocity = angularVelocity.normalized * maxAngularVelocity;
             }
             force = torque = Vector3.zero;
+            if (Physics.Touches(this)) velocity = angularVelocity = Vector3.zero;
             transform.position += velocity * dt;
             float w = angularVelocity.magnitude * Mathf.Rad2Deg * dt;
             if (w > 0f && !freezeRotation) transform.rotation = Quaternion.AngleAxis(w, angularVelocity) * transform.rotation;
@@ -87,8 +90,8 @@ namespace UnityEngine
         {
             Bounds b = bounds;
             normal = -ray.direction;
-            if (!b.IntersectRay(ray, out distance)) return false;
-            Vector3 q = ray.GetPoint(Mathf.Max(distance, 0f)) - b.center, e = b.extents;
+            if (!b.IntersectRay(ray, out distance) || distance < 0f) return false;   // as the engine: no hit on a collider the ray starts inside
+            Vector3 q = ray.GetPoint(distance) - b.center, e = b.extents;
             int axis = 0; float best = -1f;
             for (int i = 0; i < 3; i++) { float f = e[i] > 0f ? Mathf.Abs(q[i]) / e[i] : 1f; if (f > best) { best = f; axis = i; } }
             normal = Vector3.zero; normal[axis] = q[axis] >= 0f ? 1f : -1f;
@@ -153,6 +156,13 @@ namespace UnityEngine
             foreach (Rigidbody rb in Object.FindObjectsOfType<Rigidbody>()) rb.Integrate(dt);
             foreach (FixedJoint j in Object.FindObjectsOfType<FixedJoint>()) j.Step();
             Contacts.Step();
+        }
+        // Whether the body's own colliders touch a solid one (not a trigger, of no moving body): a body that ran into one stays there, as a wreck where it hit.
+        internal static bool Touches(Rigidbody rb)
+        {
+            Collider[] all = Object.FindObjectsOfType<Collider>();
+            return all.Any(c => c.enabled && !(c is WheelCollider) && c.attachedRigidbody == rb
+                && all.Any(o => o.enabled && !o.isTrigger && !(o is WheelCollider) && (o.attachedRigidbody == null || o.attachedRigidbody.isKinematic) && c.Overlaps(o) && o.Overlaps(c)));
         }
         public static bool Raycast(Vector3 origin, Vector3 direction) { return Raycast(new Ray(origin, direction), out RaycastHit _, Mathf.Infinity, DefaultRaycastLayers); }
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return Raycast(new Ray(origin, direction), out RaycastHit _, maxDistance, DefaultRaycastLayers); }

@@ -63,7 +63,7 @@ public class FlightRuleTests : Fresh
     }
 
     [Fact]
-    public void Lift_is_full_from_1_4_stall_speeds_nil_at_stall_speed_and_none_below_where_the_stall_is_flagged()
+    public void Lift_is_full_from_1_4_stall_speeds_nil_at_stall_speed_and_none_below_where_the_stall_is_flagged_and_the_path_sinks()
     {
         Air("0115");
         float vs = a.StallSpeed, full = 9.81f + a.CoefficientePortanzaFlap;
@@ -81,6 +81,10 @@ public class FlightRuleTests : Fresh
         Frame(vs * 0.8f, 0);
         Assert.True(a.Portanza < 0);
         Assert.True(a.Stallo);
+        InputManager.ActiveInputManager.setPotenza(0);
+        a.transform.eulerAngles = new Vector3(-30, 0, 0);   // nose up at idle: nothing turns the flight path, it sinks
+        Type("seconds 1");
+        Assert.True(rb.velocity.y < -5);
     }
 
     [Fact]

@@ -101,12 +101,15 @@ public class FlightTests : Fresh
     }
 
     [Fact]
-    public void Diving_into_the_sea_crashes()
+    public void Diving_into_the_sea_crashes_and_the_wreck_stays_where_it_hit()
     {
         Play("0115");
-        Type("axis Vertical 0.4", "seconds 2", "axis Vertical 0", "seconds 15");
-        Assert.Equal(eAereoState.ESPLOSO, A.Stato);
-        Assert.Contains("view: End", Type("seconds 3", "show"));
+        Type("axis Vertical 0.4", "seconds 2", "axis Vertical 0");
+        for (int i = 0; i < 900 && A.Stato != eAereoState.ESPLOSO; i++) Type("frames 1");
+        Vector3 hit = A.transform.position;
+        Assert.InRange(hit.y, -5, 5);
+        Assert.Contains("view: End", Type("seconds 5", "show"));
+        Assert.InRange(Vector3.Distance(hit, A.transform.position), 0, 1);
     }
 
     [Fact]
@@ -164,8 +167,9 @@ public class FlightTests : Fresh
         float v = A.Velocita;
         Assert.Contains("flaps: 0 stall speed: 80 airbrake: 100%", Type("key F tap", "key F tap", "key B down", "seconds 3", "show"));
         Assert.True(A.Velocita < v - 30);
-        Assert.Contains("throttle: 0% flaps: 0 stall speed: 80 airbrake: 100% STALL", Type("key X down", "axis Vertical -0.2", "seconds 8", "show"));
-        string shown = Type("key B up", "key X up", "key S down", "axis Vertical 0.5", "seconds 5", "axis Vertical 0", "seconds 8", "show");
+        Assert.Contains("throttle: 0% flaps: 0 stall speed: 80 airbrake: 100% STALL", Type("key X down", "axis Vertical -0.2", "seconds 3", "show"));
+        Assert.True(A.Velocity.y < 0);   // nose up, it sinks
+        string shown = Type("key B up", "key X up", "key S down", "axis Vertical 0.5", "seconds 2", "axis Vertical 0", "seconds 3", "axis Vertical -0.3", "seconds 2", "axis Vertical 0", "seconds 3", "show");
         Assert.DoesNotContain("STALL", shown);
         Assert.Contains("state: INVOLO", shown);
         Assert.True(A.Velocita > A.StallSpeed);
@@ -259,15 +263,13 @@ public class FlightTests : Fresh
 
     [Theory]
     [InlineData("F35", "aircraft.f35")] [InlineData("HAR", "aircraft.harrier")]
-    public void Hover_with_the_vertical_key_then_descend_on_the_throttle_slider_to_a_vertical_landing(string aircraft, string purchase)
+    public void Vertical_take_off_from_the_runway_to_a_hover_then_descend_on_the_throttle_slider_to_a_vertical_landing(string aircraft, string purchase)
     {
-        Play("0115", aircraft, purchase: purchase);
-        Type("key X down", "key B down", "seconds 10", "key X up", "key B up", "key G tap", "key H tap", "key S down", "seconds 1.4", "key S up", "seconds 8");
+        Play("0111", aircraft, purchase: purchase);
+        Type("key H tap", "slider Throttle 0.8", "seconds 8");
         Assert.True(A.Vertical);
-        Assert.InRange(A.GetComponent<Rigidbody>().velocity.magnitude, 0, 6);
         Assert.Equal(eAereoState.INVOLO, A.Stato);
-        A.SetPosition(new Vector3(0, 40, 0));   // the hover carried over the runway
-        Type("seconds 2");
+        Assert.True(A.Altitude > 10);
         // Sinks at 1.5 to 3 m/s, the pilot's hand on the throttle slider.
         for (float t = A.Potenza; A.Stato == eAereoState.INVOLO && Level.ActiveLevel.LevelTime < 100; )
         {
@@ -279,7 +281,7 @@ public class FlightTests : Fresh
         Assert.Equal(eAereoState.ATERRA, A.Stato);
         Assert.InRange(Level.ActiveLevel.LandingVerticalSpeed, 0.5f, 6);
         Assert.Equal("ARP1", A.AtterratoIn);
-        Assert.Contains("state: ATERRA speed: 0.0", Type("slider Throttle 0", "seconds 4", "show"));
+        Assert.Contains("state: ATERRA speed: 0.0", Type("slider Throttle 0", "key B down", "seconds 4", "show"));
         Assert.Contains("state: ATTERRATOBASE", Type("key H tap", "seconds 2", "show"));   // the vertical mode off, the base's ground rule
     }
 
