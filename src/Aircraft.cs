@@ -413,7 +413,7 @@ public class Aircraft : ReplayObject
             Agganciato = false;
             GetComponent<Rigidbody>().angularDrag = 0.05f;
         }
-        if (Vertical) SendMessage("UpdateVoloVerticale"); else UpdateVolo();   // a vertical lift-off rises on the aircraft's own hover thrust
+        if (Vertical && (this is Aircraft_F35 || this is Aircraft_HAR)) SendMessage("UpdateVoloVerticale"); else UpdateVolo();   // a vertical lift-off rises on the aircraft's own hover thrust
         if (Altitude > 10)
             Stato = eAereoState.INVOLO;
     }
