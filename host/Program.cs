@@ -38,7 +38,8 @@ namespace Host
             return o;
         }
 
-        // Sets the engine up as the device would be, registers the scenes and loads the first one.
+        // Sets the engine up as the device would be, registers the scenes, loads the first one and runs its first frame
+        // (Awake, Start) before any input, as a device does.
         public void Start()
         {
             EngineHost.Reset();
@@ -49,6 +50,7 @@ namespace Host
             UnityEngine.Random.InitState(Seed);
             Scenes.Register(this);
             SceneManager.LoadNow(Scenes.FirstScene);
+            EngineHost.Frame();
         }
     }
 

@@ -5,8 +5,8 @@ using UnityEngine;
 
 /// <summary>
 /// Finds the remote-control server on the network: the server announces itself over UDP every
-/// second, a client listens until it hears one (onFound with the sender's address) or times out
-/// (onNone).
+/// second, a client listens until it hears one (onFound with the sender's address) or is stopped,
+/// calling onNone each time SearchTimeout passes without one.
 /// </summary>
 public class LANBroadcastService : MonoBehaviour
 {
@@ -81,9 +81,8 @@ public class LANBroadcastService : MonoBehaviour
 		}
 		else if (Time.realtimeSinceStartup > nextTime)
 		{
-			delStartServer none = onNone;
-			StopBroadCasting();
-			none();
+			nextTime = Time.realtimeSinceStartup + SearchTimeout;
+			onNone();
 		}
 	}
 

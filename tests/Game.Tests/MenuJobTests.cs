@@ -10,12 +10,16 @@ public class MenuJobTests : Fresh
     // A start as a new process would see it: Master's state read from this test's preferences, nothing bought.
     string Start(params string[] args)
     {
+        Launch(args);
+        return Type("frames 10", "show");
+    }
+    void Launch(params string[] args)
+    {
         Master.PurchasedItems = new List<string> { string.Empty };
         Master.ActiveMenu = string.Empty;
         Master.SelectedPlayBox = null;
         Master.InitScenarios(); Master.InitAircrafts(); Master.LoadStoreItems(); Master.LoadPrefs();
         StartProgram(args);
-        return Type("frames 10", "show");
     }
     string Home() { Start(); return Go("TutorialStart/Skip"); }
     string Go(string name) { return Type("click " + name, "seconds 1", "show"); }
@@ -25,7 +29,8 @@ public class MenuJobTests : Fresh
     {
         string dir = Directory.CreateTempSubdirectory().FullName;
         File.WriteAllText(Path.Combine(dir, "cfg_google.txt"), "PRIVACY_SHOW=YES\nPRIVACY_REMOTE_VER=3\nPRIVACY_TEXT_EN=Your data stays here.\n");
-        string shown = Start("--config-url", dir);
+        Launch("--config-url", dir);
+        string shown = Type("show");   // no frame run by hand: the scene's first frame has run before any input
         Assert.Contains("scene: config", shown);
         Assert.Contains("label UI/PrivacyText: Your data stays here.", shown);
 

@@ -66,8 +66,8 @@ public class RemoteTests : Fresh, IDisposable
         throw new Xunit.Sdk.XunitException("timed out; game: " + Type("show") + "controller: " + shown);
     }
 
-    // Both programs started; the game opens Settings/Server, the controller Settings/Remote.
-    string Connect()
+    // Both programs started; the controller opens Settings/Remote and searches for `late` seconds, then the game opens Settings/Server.
+    string Connect(int late = 0)
     {
         NetworkMain.IsClient = NetworkMain.IsServer = false;
         Master.RemoteControlled = false; Master.Replay = false; Master.Paused = false;
@@ -75,8 +75,8 @@ public class RemoteTests : Fresh, IDisposable
         controller = new Device();
         StartProgram();
         string[] settings = { "seconds 3", "click TutorialStart/Skip", "seconds 0.5", "click Home/Settings", "seconds 0.5" };
+        controller.Type(settings.Append("click Settings/Remote").Append("seconds " + late).ToArray());
         Type(settings.Append("click Settings/Server").ToArray());
-        controller.Type(settings.Append("click Settings/Remote").ToArray());
         Until(s => s.Contains("view: Home") && Master.RemoteControlled);
         return controller.Type("seconds 1.5", "show");   // the Remote view's own move to Home comes a second later
     }
@@ -111,6 +111,12 @@ public class RemoteTests : Fresh, IDisposable
         Assert.Contains("label Menu/Server/Text: " + string.Format(Localization.Get("serverhelp"), "127.0.0.1"), Type("show"));
         Assert.Equal("127.0.0.1", RNetworkManager.instance.clientIP);
         Assert.False(Master.Ads);
+    }
+
+    [Fact]
+    public void The_controller_keeps_searching_past_its_time_out_and_finds_a_late_server()
+    {
+        Assert.Contains("view: Home", Connect(12));
     }
 
     [Fact]
