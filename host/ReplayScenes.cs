@@ -41,7 +41,7 @@ namespace Host
         {
             Button("Back", replay.transform, replay.Back);
             Button("Restart", replay.transform, replay.Restart);
-            Button("PlayPause", replay.transform, replay.PlayPause);
+            replay.PlayPauseTitle = Add<UILabel>(Obj("Title", Button("PlayPause", replay.transform, replay.PlayPause).transform));
             Button("View", replay.transform, replay.View);
         }
     }

@@ -74,7 +74,7 @@ public class Level_Replay : Level
                 }
 
                 // On the last frame, playback rewinds to the start, and InitReplay pauses it by
-                // setting timeScale to 0. The replay menu is then told (RecStop) and plays it again.
+                // setting timeScale to 0. The replay menu is then told to show the stopped state.
                 if (replayIndex == replayFrames.Count - 1)
                 {
                     InitReplay(0);

@@ -73,11 +73,10 @@ public class MenuViewEnd : MenuView {
             SummaryGo.SetActive(true);
             SummaryPanel.gameObject.SetActive(true);
             
-            string newRecord = Level.ActiveLevel.NewRecord ? "\n" + Localization.Get("msg_newrecord") : string.Empty;
             if (string.IsNullOrEmpty(Level.ActiveLevel.EndMessage)) {
-                briefingText.setText(Localization.Get("MissionIncomplete") + newRecord, false);
+                briefingText.setText(Localization.Get("MissionIncomplete"), false);
             } else {
-                briefingText.setText(Localization.Get(Level.ActiveLevel.EndMessage) + newRecord, false);
+                briefingText.setText(Localization.Get(Level.ActiveLevel.EndMessage), false);
             }
 
             FullTitleAndNumber.text = "[b]BRIEFING[/b] " + Master.SelectedPlayBox.FullTitleAndNumber;
@@ -163,6 +162,7 @@ public class MenuViewEnd : MenuView {
         activate();
         // Replay skips the fade, so force the summary fully visible.
         SummaryPanel.alpha = 1;
+        AdController.Instance.CloseBanner("game_end");
         MenuMaster.instance.LoadView("Replay");
     }
 }

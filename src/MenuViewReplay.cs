@@ -6,6 +6,8 @@ using UnityEngine;
 public class MenuViewReplay : MenuView
 {
 	public UILabel CameraTitle;
+	// The PlayPause button's title: PLAY while the replay stands still, PAUSE while it plays.
+	public UILabel PlayPauseTitle;
 
 	public override void InitView()
 	{
@@ -13,6 +15,7 @@ public class MenuViewReplay : MenuView
 		Master.Replay = true;
 		Level.ActiveLevel.InitReplay(0);
 		Level.ActiveLevel.StartReplay();
+		ShowPlayPause();
 		if (NetworkMain.IsServer && NetworkMain.instance != null)
 			NetworkMain.instance.CallRpcLoadView("ReplayRemote");
 	}
@@ -29,11 +32,13 @@ public class MenuViewReplay : MenuView
 	{
 		Level.ActiveLevel.InitReplay(0);
 		Level.ActiveLevel.StartReplay();
+		ShowPlayPause();
 	}
 
 	public void PlayPause()
 	{
 		Level.ActiveLevel.PlayPauseReplay();
+		ShowPlayPause();
 	}
 
 	public void View()
@@ -41,9 +46,15 @@ public class MenuViewReplay : MenuView
 		Level.ActiveLevel.NextReplayCamera();
 	}
 
-	// The recording reached its end and was rewound: play it again (the replay loops).
+	// The recording reached its end and was rewound: it stays stopped at its start until PlayPause.
 	public void RecStop()
 	{
-		Level.ActiveLevel.StartReplay();
+		Level.ActiveLevel.StopReplay();
+		ShowPlayPause();
+	}
+
+	void ShowPlayPause()
+	{
+		PlayPauseTitle.text = Time.timeScale == 0 ? "PLAY" : "PAUSE";
 	}
 }

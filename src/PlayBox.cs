@@ -24,7 +24,13 @@ public class PlayBox
 	public string sceneName;
 	// Name of the level prefab the scene loads.
 	public string levelName;
-	public string aircraft = string.Empty;
+	// Career boxes fly the aircraft the player has chosen, as their briefing names it.
+	public string aircraft
+	{
+		get { return playBoxType == PlayBoxType.Career ? Master.Aircraft : boxAircraft; }
+		set { boxAircraft = value; }
+	}
+	private string boxAircraft = string.Empty;
 	public bool randomAircraft;
 	public bool Continue;
 	public string Title;
@@ -60,9 +66,9 @@ public class PlayBox
 		string[] islands = { "Level_TakeoffLanding", "Level_FastCarrierLanding", "Level_HitPoint", "Level_ShortLanding", "Level_SoftLanding", "Level_RefuelChallenge" };
 		string[] canyon = { "Level_Transfert", "Level_FlyNear", "Level_Hangar", "Level_HitPoint", "Level_ShortLanding", "Level_SoftLanding" };
 		for (int i = 0; i < 6; i++)
-			Add("010" + (i + 1), PlayBoxType.Career, "scene1", islands[i], "F18", fixedWeather);
+			Add("010" + (i + 1), PlayBoxType.Career, "scene1", islands[i], string.Empty, fixedWeather);
 		for (int i = 0; i < 6; i++)
-			Add("020" + (i + 1), PlayBoxType.Career, "scene2", canyon[i], "F18", fixedWeather);
+			Add("020" + (i + 1), PlayBoxType.Career, "scene2", canyon[i], string.Empty, fixedWeather);
 
 		Add("0111", PlayBoxType.FreeFlight, "scene1", "Level_AirportTakeoff", string.Empty, null);
 		Add("0112", PlayBoxType.FreeFlight, "scene1", "Level_AirportFinal", string.Empty, null);
@@ -120,8 +126,6 @@ public class PlayBox
 		{
 			PlayerPrefs.SetFloat("Record" + ID, score);
 			PlayerPrefs.Save();
-			if (Level.ActiveLevel != null)
-				Level.ActiveLevel.NewRecord = true;
 		}
 	}
 

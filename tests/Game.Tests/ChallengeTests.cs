@@ -26,9 +26,7 @@ public class ChallengeTests : LevelJobs
         Assert.True(PlayerPrefs.HasKey("Record" + id));
         float record = PlayerPrefs.GetFloat("Record" + id);
         Assert.True(record > 0);
-        Assert.True(Level.ActiveLevel.NewRecord);
-        Assert.Contains(Localization.Get("msg_newrecord"), Type("seconds 4", "show"));
-        Type("click Win/Home", "seconds 2");
+        Type("seconds 4", "click Win/Home", "seconds 2");
         MenuMaster.instance.LoadViewImmediate("Profile");
         string shown = Type("seconds 1", "show");
         Assert.Contains("view: Profile", shown);
@@ -89,7 +87,6 @@ public class ChallengeTests : LevelJobs
         float score = box.levelName == "Level_FlyNear" ? level.Score : level.LevelTime;
         Assert.InRange(score, 1, box.levelName == "Level_FlyNear" ? 60 : 100);
         Assert.Equal(score, PlayerPrefs.GetFloat("Record" + id), 2);
-        Assert.True(level.NewRecord);
         Type("seconds 4", "click Win/Home", "seconds 2");
         MenuMaster.instance.LoadViewImmediate("Profile");
         string shown = Type("seconds 1", "show");
@@ -159,7 +156,7 @@ public class CompetitionTests : LevelJobs
         Assert.Equal(score, PlayerPrefs.GetInt("LandScore1" + Social.localUser.id));
         Assert.True(level.NewRecord);
         string end = Type("seconds 3", "show");
-        Assert.True(end.Contains("view: WinA") && end.Contains(string.Format(Master.AppCulture, "01: [b]{0:#,##0}[/b] pts", score)) && end.Contains(Localization.Get("msg_newrecord")), end);
+        Assert.True(end.Contains("view: WinA") && end.Contains(string.Format(Master.AppCulture, "01: [b]{0:#,##0}[/b] pts", score)), end);
 
         // Round 2: the briefing lists round 1; a dive into the sea after 10 s scores 0 and counts a landing.
         Type("click WinA/Restart", "seconds 1");
@@ -171,7 +168,7 @@ public class CompetitionTests : LevelJobs
         Assert.Equal(2, PlayerPrefs.GetInt("StatTotalLandings" + Social.localUser.id));
         Assert.Equal(score, PlayerPrefs.GetInt("StatBestScore" + Social.localUser.id));
         Assert.False(Level.ActiveLevel.NewRecord);
-        Assert.DoesNotContain(Localization.Get("msg_newrecord"), Type("seconds 3", "show"));
+        Type("seconds 3");
         // A full history of ten rolls over: the oldest drops, the best score is the sum of the ten kept.
         for (int i = 1; i <= 10; i++) PlayerPrefs.SetInt("LandScore" + i + Social.localUser.id, i * 1000);
         ((Level_LandingCompetition)Level.ActiveLevel).UpdateScore();

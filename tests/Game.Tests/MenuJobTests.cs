@@ -72,7 +72,7 @@ public class MenuJobTests : Fresh
     }
 
     [Fact]
-    public void A_bought_aircraft_is_chosen_and_a_locked_one_leads_to_the_store()
+    public void A_bought_aircraft_is_chosen_and_flown_in_a_career_mission_and_a_locked_one_leads_to_the_store()
     {
         Home();
         Go("Home/Aircrafts");
@@ -88,6 +88,12 @@ public class MenuJobTests : Fresh
         Assert.DoesNotContain("LOCKED", f14);
         Assert.Contains("LblAircraft: F14 SUPER TOMCAT", Go("Aircrafts/Select"));
         Assert.Equal("F14", PlayerPrefs.GetString("Aircraft"));
+        // A career mission's briefing names the chosen aircraft and the level flies it.
+        Go("Home/Missions");
+        Type("click Missions/Next", "click Missions/Next");
+        Go("Missions/Play");
+        Assert.Contains("Briefing: [b]" + Master.SelectedPlayBox.Title + " // F14 SUPER TOMCAT[/b]", Type("click StartPanel/Play", "seconds 2", "show"));
+        Assert.IsType<Aircraft_F14>(Level.ActiveLevel.ActiveAircraft);
     }
 
     [Fact]

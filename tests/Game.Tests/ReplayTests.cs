@@ -2,6 +2,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
 
@@ -92,23 +93,27 @@ public class ReplayTests : Fresh
     }
 
     [Fact]
-    public void At_the_end_the_replay_rewinds_and_plays_again()
+    public void At_the_end_the_replay_stays_stopped_at_its_start_until_PlayPause()
     {
-        FlyAndReplay(2);
+        Assert.Contains("PlayPause/Title: PAUSE", FlyAndReplay(2));
         int frames = L.ReplayFrameCount;
         Type("seconds 1.2");
         Assert.True(L.replayIndex > frames - 20);
-        Type("seconds 1");
-        Assert.InRange(L.replayIndex, 3, 30);
-        Assert.Equal(1f, Time.timeScale);
-        Assert.True(OnTrack().Item2 < 60);
+        string shown = Type("seconds 1", "show");
+        Assert.Contains("PlayPause/Title: PLAY", shown);
+        Assert.Equal((0, 0f), (L.replayIndex, Time.timeScale));
+        Assert.True(OnTrack().Item2 < 5);
+        Assert.Contains("PlayPause/Title: PAUSE", Type("click Replay/PlayPause", "seconds 0.5", "show"));
+        Assert.InRange(L.replayIndex, 5, 25);
     }
 
     [Fact]
     public void Back_returns_to_the_end_view_and_the_level_stays_ended()
     {
         FlyAndReplay(2);
+        Assert.False(BannerView.Visible);   // the end view's banner closes as the replay opens
         string shown = Type("click Replay/Back", "seconds 1", "show");
+        Assert.True(BannerView.Visible);
         Assert.Contains("view: End", shown);
         Assert.Contains("End/Replay", shown);
         Assert.False(Master.Replay);
