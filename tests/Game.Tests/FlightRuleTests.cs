@@ -21,7 +21,7 @@ public class FlightRuleTests : Fresh
         rb = a.GetComponent<Rigidbody>();
     }
 
-    // One frame level at speed v and height y (0 keeps it) with the throttle, airbrake and gear given.
+    // One frame with a fixed step, level at speed v and height y (0 keeps it) with the throttle, airbrake and gear given.
     void Frame(float v, float y, float brake = 0, bool gear = false)
     {
         a.transform.eulerAngles = Vector3.zero;
@@ -31,7 +31,7 @@ public class FlightRuleTests : Fresh
         a.AirBrake = brake;
         InputManager.ActiveInputManager.setAirbrake(brake);
         a.LandingGearState = gear ? eGearState.DOWN : eGearState.UP;
-        Type("frames 1");
+        for (float t = Time.fixedTime; Time.fixedTime == t; ) Type("frames 1");
     }
 
     static void Near(double expected, double actual) { Assert.InRange(actual, expected - System.Math.Abs(expected) * 0.01 - 1e-3, expected + System.Math.Abs(expected) * 0.01 + 1e-3); }
