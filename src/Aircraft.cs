@@ -473,8 +473,10 @@ public class Aircraft : ReplayObject
         // Ground roll: thrust along the nose; lift lets the wheels go and the stick rotates the nose near take-off speed.
         Portanza = CalcPortanza();
         rb.AddForce(transform.up * Mathf.Max(0, Portanza), ForceMode.Acceleration);
-        if (Velocita > StallSpeed * 0.8f)
-            transform.Rotate(Mathf.Min(0, AsseV) * 10 * Time.deltaTime, 0, 0, Space.Self);
+        if (Velocita > StallSpeed * 0.8f && wheelLeft != null && wheelRight != null)   // the nose rises about the main wheels
+            transform.RotateAround((wheelLeft.transform.position + wheelRight.transform.position) / 2, transform.right, Mathf.Min(0, AsseV) * 10 * Time.deltaTime);
+        if (Velocita >= StallSpeed)   // above the stall speed the airflow turns the velocity toward the nose, as in flight
+            rb.velocity = Vector3.Lerp(rb.velocity, transform.forward * rb.velocity.magnitude, Time.deltaTime * 2);
         if (Mathf.Abs(Velocita) < 2)
         {
             string over = AircraftOver != null ? AircraftOver.name : string.Empty;

@@ -47,7 +47,7 @@ public class ChallengeTests : LevelJobs
         Until(() => Master.GameState == eGameState.GAMEOVER, 30);
         Type("axis Vertical 0");
         Assert.False(PlayerPrefs.HasKey("Record" + id));
-        Type("seconds 4", "click End/Restart", "seconds 1", "click Start/Play", "frames 1");
+        Type("seconds 4", "click End/Restart", "seconds 1", "click Start/Play", "frames 5");
         Level level = Level.ActiveLevel;
         switch (box.levelName)
         {
