@@ -17,7 +17,7 @@ public static class Localization
 
     static void Load()
     {
-        if (table != null) return;
+        if (table != null && table.Count > 0) return;   // loaded; an empty table (no resources registered yet) is read again
         table = new Dictionary<string, string[]>();
         TextAsset asset = Resources.Load<TextAsset>("Localization");
         if (asset == null) return;

@@ -17,6 +17,7 @@ public abstract class Fresh : IDisposable
         PlayerPrefs.FilePath = prefsFile;
         foreach (string bought in Billing.Restore()) Billing.TestRefund(bought);
         GoogleMobileAds.Api.AdStandIn.TestFill = false;
+        Master.Ads = true;   // as a new process starts: ads on until a purchase turns them off
     }
 
     // Reads the preferences file afresh, as a second start of the program would.
