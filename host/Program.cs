@@ -155,8 +155,11 @@ namespace Host
             if (w != null && w.currentWeather != null)
                 sb.AppendLine(string.Format(c, "weather: time: {0:HH:mm} clouds: {1} type: {2} fog: {3:0.##} night: {4}", w.currentWeather.Date, w.currentWeather.CloudType, w.currentWeather.WeatherType, w.atmosphereFog, w.isNight));
             MenuViewProfile profile = UnityEngine.Object.FindObjectOfType<MenuViewProfile>();
-            string medals = profile == null ? null : string.Join(" ", profile.GetComponentsInChildren<UISprite>().Where(m => m.enabled && m.name.StartsWith("Medal")).Select(m => m.name));
-            if (profile != null) sb.AppendLine("medals: " + (medals.Length > 0 ? medals : "none"));
+            if (profile != null)
+            {
+                string medals = string.Join(" ", profile.GetComponentsInChildren<UISprite>().Where(m => m.enabled && m.name.StartsWith("Medal")).Select(m => m.name));
+                sb.AppendLine("medals: " + (medals.Length > 0 ? medals : "none"));
+            }
             StateManager sm = StateManager.ActiveStateManager;
             if (RemoteController.instance != null && sm != null)
                 sb.AppendLine(string.Format(c, "remote aircraft: speed: {0:0.0} altitude: {1:0.0} position: {2} fuel: {3:0%} time: {4:0.0}", sm.Speed, sm.Altitude, sm.AircraftPosition, sm.FuelLeft, sm.LevelTime));

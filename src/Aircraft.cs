@@ -352,7 +352,6 @@ public class Aircraft : ReplayObject
     {
         Rigidbody rb = GetComponent<Rigidbody>();
         Trails(g > 2);
-        float authority = Velocita < StallSpeed ? 0 : 1;
         if (steer)
         {
             // The controls bite with the airspeed, so a stalled aircraft sinking nose-high can still lower its nose.
@@ -379,8 +378,7 @@ public class Aircraft : ReplayObject
 
         Portanza = CalcPortanza();
         rb.AddForce(transform.up * Mathf.Max(0, Portanza), ForceMode.Acceleration);
-        // The airflow turns the velocity toward the nose; below the stall speed there is no lift and nothing turns it.
-        rb.velocity = Vector3.Lerp(rb.velocity, transform.forward * rb.velocity.magnitude, Time.deltaTime * 2 * authority);
+        TurnPathToNose(rb);
         rb.drag = 0;
 
         bool stall = Velocita < StallSpeed;
@@ -393,6 +391,13 @@ public class Aircraft : ReplayObject
         windTo = Altitude > 50 ? wind : wind / 10.0f;
         windCurrent = Vector3.Lerp(windCurrent, windTo, Time.deltaTime);
         transform.position += windCurrent * Time.deltaTime;
+    }
+
+    // The airflow turns the velocity toward the nose; below the stall speed there is no lift and nothing turns it.
+    private void TurnPathToNose(Rigidbody rb)
+    {
+        if (Velocita >= StallSpeed)
+            rb.velocity = Vector3.Lerp(rb.velocity, transform.forward * rb.velocity.magnitude, Time.deltaTime * 2);
     }
 
     // Map mode: wings and nose held level.
@@ -475,8 +480,7 @@ public class Aircraft : ReplayObject
         rb.AddForce(transform.up * Mathf.Max(0, Portanza), ForceMode.Acceleration);
         if (Velocita > StallSpeed * 0.8f && wheelLeft != null && wheelRight != null)   // the nose rises about the main wheels
             transform.RotateAround((wheelLeft.transform.position + wheelRight.transform.position) / 2, transform.right, Mathf.Min(0, AsseV) * 10 * Time.deltaTime);
-        if (Velocita >= StallSpeed)   // above the stall speed the airflow turns the velocity toward the nose, as in flight
-            rb.velocity = Vector3.Lerp(rb.velocity, transform.forward * rb.velocity.magnitude, Time.deltaTime * 2);
+        TurnPathToNose(rb);   // as in flight, also on the ground roll
         if (Mathf.Abs(Velocita) < 2)
         {
             string over = AircraftOver != null ? AircraftOver.name : string.Empty;

@@ -46,7 +46,7 @@ namespace UnityEngine
         }
         public Vector3 GetPointVelocity(Vector3 p) { return velocity + Vector3.Cross(angularVelocity, p - worldCenterOfMass); }
 
-        internal void Integrate(float dt)
+        internal void Integrate(float dt, Collider[] colliders)
         {
             if (isKinematic || Object.IsNull(gameObject) || !gameObject.activeInHierarchy) { force = torque = Vector3.zero; return; }
             Vector3 acc = force / Mathf.Max(mass, 1e-7f) + (useGravity ? Physics.gravity : Vector3.zero);
@@ -57,7 +57,7 @@ namespace UnityEngine
                 if (angularVelocity.magnitude > maxAngularVelocity) angularVelocity = angularVelocity.normalized * maxAngularVelocity;
             }
             force = torque = Vector3.zero;
-            if (Physics.Touches(this)) velocity = angularVelocity = Vector3.zero;
+            if (Physics.Touches(this, colliders)) velocity = angularVelocity = Vector3.zero;
             transform.position += velocity * dt;
             float w = angularVelocity.magnitude * Mathf.Rad2Deg * dt;
             if (w > 0f && !freezeRotation) transform.rotation = Quaternion.AngleAxis(w, angularVelocity) * transform.rotation;
@@ -136,16 +136,17 @@ namespace UnityEngine
             float dt = Time.fixedDeltaTime;
             foreach (WheelCollider w in Object.FindObjectsOfType<WheelCollider>()) w.Step(dt);
             foreach (SpringJoint j in Object.FindObjectsOfType<SpringJoint>()) j.Step();
-            foreach (Rigidbody rb in Object.FindObjectsOfType<Rigidbody>()) rb.Integrate(dt);
+            Collider[] colliders = Object.FindObjectsOfType<Collider>().Where(c => c.enabled && !(c is WheelCollider)).ToArray();
+            foreach (Rigidbody rb in Object.FindObjectsOfType<Rigidbody>()) rb.Integrate(dt, colliders);
             foreach (FixedJoint j in Object.FindObjectsOfType<FixedJoint>()) j.Step();
             Contacts.Step();
         }
         // Whether the body's own colliders touch a solid one (not a trigger, of no moving body): a body that ran into one stays there, as a wreck where it hit.
-        internal static bool Touches(Rigidbody rb)
+        // The step's enabled colliders (no wheels) are gathered once and handed in.
+        internal static bool Touches(Rigidbody rb, Collider[] colliders)
         {
-            Collider[] all = Object.FindObjectsOfType<Collider>();
-            return all.Any(c => c.enabled && !(c is WheelCollider) && c.attachedRigidbody == rb
-                && all.Any(o => o.enabled && !o.isTrigger && !(o is WheelCollider) && (o.attachedRigidbody == null || o.attachedRigidbody.isKinematic) && c.Overlaps(o) && o.Overlaps(c)));
+            return colliders.Any(c => c.attachedRigidbody == rb
+                && colliders.Any(o => !o.isTrigger && (o.attachedRigidbody == null || o.attachedRigidbody.isKinematic) && c.Overlaps(o) && o.Overlaps(c)));
         }
         public static bool Raycast(Vector3 origin, Vector3 direction) { return Raycast(new Ray(origin, direction), out RaycastHit _, Mathf.Infinity, DefaultRaycastLayers); }
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return Raycast(new Ray(origin, direction), out RaycastHit _, maxDistance, DefaultRaycastLayers); }
