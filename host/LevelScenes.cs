@@ -130,6 +130,7 @@ namespace Host
             });
             Add<AudioRadio>(Obj("AudioRadio", gui.transform));
             GameViews();
+            Popup();
             if (world) WorldObjects();
 
             PlayBox box = Master.SelectedPlayBox;

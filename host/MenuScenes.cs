@@ -18,7 +18,7 @@ namespace Host
             configUrl = options.ConfigUrl == null ? string.Empty
                 : options.ConfigUrl.Contains("://") ? options.ConfigUrl.TrimEnd('/') : new Uri(Path.GetFullPath(options.ConfigUrl)).AbsoluteUri.TrimEnd('/');
             SceneManager.RegisterScene(First, Config);
-            SceneManager.RegisterScene("intro", () => Add<Intro>(Obj("Intro")));
+            SceneManager.RegisterScene("intro", () => { Add<Intro>(Obj("Intro")); Popup(); });
             SceneManager.RegisterScene("menu", Menu);
             Resources.Register("Menu/Manager", () => EngineHost.BuildAsset(() =>
             {

@@ -186,12 +186,11 @@ public class AdController
 
         this.onContinueCallback = onContinueCallback;
 
-        // When hiding succeeds, the continuation is not called here and waits for a later ad
-        // event.
-        if (Master.Ads && HideBannerCallback())
+        // Hiding raises no ad event, so the continuation runs here whether or not a banner was
+        // hidden.
+        if (Master.Ads)
         {
-            // Banner available
-            return;
+            HideBannerCallback();
         }
 
         if (this.onContinueCallback != null)
@@ -236,16 +235,13 @@ public class AdController
             // HAI GIA' CONTROLLATO CHE SI PUO' MOSTRARE
 
             Debug.LogFormat("INTRO - Hide ad for tag {0}", lastTag);
-            // Each hide that passes the no-ads limit advances that counter and resumes play.
+            // Each hide within the no-ads limit advances that counter and offers the popup, whose
+            // buttons resume play or open the store.
             if (popupNoAdsRepetitions != null && popupNoAdsRepetitions.CanRepeat())
             {
                 // Show popup for removing ads
                 popupNoAdsRepetitions.IncreaseRepetition();
-                if (onContinueCallback != null)
-                {
-                    onContinueCallback();
-                    onContinueCallback = null;
-                }
+                ShowNoMoreAdsPopup();
                 return;
             }
             // Past the no-ads limit play resumes all the same.

@@ -1200,6 +1200,7 @@ public class Master {
     public static string FormatTime(float seconds) {
         string r = string.Empty;
         if (seconds > 0) {
+            seconds = Mathf.Round(seconds * 100) / 100;
             int mm = Mathf.FloorToInt(seconds / 60);
             float ss = seconds - (mm * 60);
             r = string.Format("{0:00}:{1:00.00}", mm, ss);

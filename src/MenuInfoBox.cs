@@ -76,13 +76,14 @@ public class MenuInfoBox : MonoBehaviour
 	public void ShowMessage(string messageString, string detailString)
 	{
 		message.text = messageString;
+		targetUrl = string.Empty;
 
 		if (string.IsNullOrEmpty(detailString) || detailString.Contains("http://"))
 		{
 			if (!string.IsNullOrEmpty(detailString))
 			{
-				// targetUrl is never cleared here, so after one link every later detail click
-				// opens that link.
+				// Each message clears the link first, so only a link detail makes the detail button
+				// open a page.
 				targetUrl = detailString;
 				
 				DetailButton.SetActive(true);

@@ -39,7 +39,7 @@ public class NetworkMain : NetworkBehaviour
         {
             this.initialized = true;
 
-            if (this.isClient)
+            if (this.isClient && !this.isServer)
             {
                 IsClient = true;
                 IsServer = false;
@@ -49,8 +49,8 @@ public class NetworkMain : NetworkBehaviour
                 MenuMaster.instance.LoadView("Home");
             }
 
-            // A host is both client and server. This block runs after the client block, so on a
-            // host IsServer ends true and IsClient ends false.
+            // A host is both client and server. It skips the client block, so on a host IsServer
+            // ends true and IsClient ends false, with its sound and menu left as they are.
             if (this.isServer)
             {
                 IsServer = true;

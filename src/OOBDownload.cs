@@ -62,10 +62,15 @@ public class OOBDownload : MonoBehaviour
                     if(www.progress == 1.0f)
                         SceneManager.LoadScene(NextScene);
                     else
+                    {
                         Debug.Log("OOBDownload.cs -> Errore: " + www.error);
+                        Label.text = www.error;
+                        downloadStarted = false;
+                    }
                 } else
                 {
-                    SceneManager.LoadScene(NextScene);
+                    // Another load is under way; it loads the next scene, or frees the way on failure.
+                    continue;
                 }
                 break;
             }

@@ -22,7 +22,7 @@ public class PListManager
 					// Assumes "</key>" is present in the chunk; IndexOf returning -1 would make
 					// Substring throw.
 					string key = sres.Substring(0,sres.IndexOf("</key>"));
-					string[] res = sres.Split(new string[]{"<string>","</string>"}, System.StringSplitOptions.RemoveEmptyEntries);
+					string[] res = sres.Split(new string[]{"<string>","</string>"}, System.StringSplitOptions.None);
 					if(res.Length >1)
 					{
 						string value = res[1];

@@ -20,9 +20,9 @@ public class RateBoxScript : MonoBehaviour
 
     void Awake()
     {
-        // The popup is configured with the lite store identifiers.
-        rateBoxPrefabScript.appStoreAppId = liteAppStoreAppId;
-        rateBoxPrefabScript.playMarketAppBundleId = litePlayMarketAppBundleId;
+        // The popup is configured with the store identifiers of this build, lite or pro.
+        rateBoxPrefabScript.appStoreAppId = Master.LiteVersion ? liteAppStoreAppId : proAppStoreAppId;
+        rateBoxPrefabScript.playMarketAppBundleId = Master.LiteVersion ? litePlayMarketAppBundleId : proPlayMarketAppBundleId;
         // Localized title and message strings take the product name as placeholder {0}.
         rateBoxPrefabScript.title = string.Format(Localization.Get("rate_popup_title"), Application.productName);
         rateBoxPrefabScript.message = string.Format(Localization.Get("rate_popup_message"), Application.productName);

@@ -5,7 +5,7 @@ using System.Collections;
 
 public class RemoteConfig : MonoBehaviour {
 
-    public string ConfigUrlPrefix = "http://remoteconfig.example";
+    public string ConfigUrlPrefix = "https://remoteconfig.example";
 
     const float timeout = 5f;
 
@@ -127,6 +127,7 @@ public class RemoteConfig : MonoBehaviour {
             }
 
 
+        w.Dispose();
         ActivityIndicator.Instance.Hide();
         Debug.LogFormat("RC end at {0}", Time.time);
         Debug.LogFormat("RC _________________________________");
@@ -146,7 +147,7 @@ public class RemoteConfig : MonoBehaviour {
             CodicePrivacy = privacyVer;
             //se la privacy richiede l'accettazione, verifica che l'utente l'abbia approvata
             //controlla se è stato scaricato il testo della privacy nella lingua desiderata
-            UILabel labelPrivacy = goPrivacyText.GetComponent<UILabel>();
+            UILabel labelPrivacy = goPrivacyText != null ? goPrivacyText.GetComponent<UILabel>() : null;
             string lang = "EN";
             switch (Master.CurrentLanguage)
             {
@@ -164,7 +165,8 @@ public class RemoteConfig : MonoBehaviour {
                 default: lang = "EN"; break;
             }
 
-            labelPrivacy.text = PlayerPrefs.GetString("PRIVACY_TEXT_" + lang, string.Empty);
+            if(labelPrivacy != null)
+                labelPrivacy.text = PlayerPrefs.GetString("PRIVACY_TEXT_" + lang, string.Empty);
             if(goPrivacyText != null)
                 goPrivacyText.SetActive(true);
             if(goNextButton != null)

@@ -18,8 +18,10 @@ public class ScreenBlurBase : MonoBehaviour {
     }
     void OnEnable()
     {
+        if (uiTexture.mainTexture != null)
+            Destroy(uiTexture.mainTexture);
         uiTexture.mainTexture = null;
-        // Each enable clears the old image and starts a fresh capture and blur, so re-enabling
+        // Each enable destroys the old image and starts a fresh capture and blur, so re-enabling
         // redoes the whole backdrop.
         StartCoroutine(blurEffect());
     }

@@ -214,7 +214,7 @@ public class UIPopup : MenuView
     /// </summary>
     private void HandlePopupConfirmHideFinished()
     {
-        m_bgBlur.StopEffect();
+        BGDeactivationFunc();
         gameObject.SetActive(false);
         m_popupScaleTweener.RemoveOnFinished(OnFinishConfirmHide);
 
@@ -226,7 +226,7 @@ public class UIPopup : MenuView
 
     private void HandlePopupCancelHideFinished()
     {
-        m_bgBlur.StopEffect();
+        BGDeactivationFunc();
         gameObject.SetActive(false);
         m_popupScaleTweener.RemoveOnFinished(OnFinishCancelHide);
 

@@ -38,6 +38,14 @@ public class MenuJobTests : Fresh
         Assert.Equal("3", PlayerPrefs.GetString("PRIVACY_VER"));
         Restart();
         Assert.DoesNotContain("PrivacyText", Start("--config-url", dir));
+
+        // A scene without the text object still offers Next.
+        PlayerPrefs.SetString("PRIVACY_REMOTE_VER", "4");
+        RemoteConfig config = new GameObject("RemoteConfig").AddComponent<RemoteConfig>();
+        config.goNextButton = new GameObject("Next");
+        Type("frames 1");
+        Assert.True(config.goNextButton.activeSelf);
+        Assert.Empty(EngineHost.Exceptions);
     }
 
     [Fact]

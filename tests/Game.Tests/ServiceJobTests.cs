@@ -139,7 +139,8 @@ public class ServiceJobTests : Fresh
         int goesOn = 0;
         foreach (string tag in new[] { AdController.MENU_FIRSTTIME, AdController.GAME_START, AdController.GAME_END, AdController.POPUPNOAD, "other" })
             AdController.Instance.ShowInterstitial(tag, () => goesOn++);
-        Assert.Equal(5, goesOn);
+        AdController.Instance.CloseBanner(AdController.GAME_END, () => goesOn++);   // a banner hides without an ad event
+        Assert.Equal(6, goesOn);
         Assert.Equal(0, Asks(AdController.POPUPNOAD) + Asks("other"));
     }
 
@@ -162,5 +163,20 @@ public class ServiceJobTests : Fresh
         AdStandIn.TestClose();
         Assert.Equal(3, goesOn);
         Assert.Equal(1, PlayerPrefs.GetInt("menu_firsttime_repetition_count"));
+    }
+
+    [Fact]
+    public void Within_its_limit_a_closed_ad_offers_the_no_ads_popup_and_Not_now_goes_on_to_the_menu()
+    {
+        QualitySet.PopupBGEffectLevel = QualitySet.QualityLevel.LOW;   // a slow device: the plain backdrop
+        AdStandIn.TestFill = true;
+        Assert.Contains("scene: intro", Start("--config-url", Config("menu_firsttime=0:-1\nPopupNoAd=0:1\n")));
+        AdStandIn.TestClose();
+        GameObject backdrop = GameObject.Find("Popup/Background");
+        Assert.Contains("label Popup/PostAds/Message: " + Localization.Get("POPUPNOADS_LOW"), Type("seconds 1", "show"));
+        Type("click PostAds/Cancel", "seconds 1");
+        QualitySet.PopupBGEffectLevel = QualitySet.QualityLevel.HIGH;
+        Assert.False(backdrop.activeSelf);
+        Assert.Contains("scene: menu", Type("frames 5", "show"));
     }
 }
