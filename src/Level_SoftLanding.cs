@@ -44,12 +44,12 @@ public class Level_SoftLanding : Level_Challenge
             if (Level.ActiveLevel.ActiveAircraft.Stato == eAereoState.INVOLO)
             {
                 // While in flight the score follows the downward speed magnitude each
-                // frame. The first frame in any other state freezes the last value as the landing
+                // frame. The first frame landed at the airport freezes the last value as the landing
                 // speed.
                 Score = Vector3.Project(ActiveAircraft.Velocity, Vector3.down).magnitude;
 
                 SingleControls["Score"].GetComponent<GUI_Score_Label>().UpdateScore("{0:#,##0.00}", Master.SelectedPlayBox.formatUnit());
-            } else
+            } else if (ActiveAircraft.AtterratoIn == Airport)
             {
                 landingVerticalSpeed = Score;
             }

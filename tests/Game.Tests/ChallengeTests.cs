@@ -33,6 +33,23 @@ public class ChallengeTests : LevelJobs
         Assert.True(shown.Contains(box.GetRecord()), shown);
     }
 
+    // A soft landing flown after a start on the runway: the sink rate saved is the touch-down's, not the start's.
+    [Fact]
+    public void Soft_landing_after_a_runway_start_saves_the_touchdown_sink_rate()
+    {
+        Play("0105");
+        A.LandingGearState = eGearState.TODOWN;   // no travel time left: down in the next frame
+        Type("frames 2");
+        A.SetPosition(GameObject.Find("ARP1/TakeoffTag").transform.position);
+        A.GetComponent<Rigidbody>().velocity = Vector3.zero;
+        A.Stato = eAereoState.ATERRA;
+        Type("seconds 1");
+        Place(new Vector3(0, 400, -9000), new Vector3(0, 0, 130));   // taken off, back on the approach
+        LandAtArp1();
+        Until(() => Master.GameState == eGameState.WIN, 60);
+        Assert.Equal(Level.ActiveLevel.LandingVerticalSpeed, PlayerPrefs.GetFloat("Record0105"), 2);
+    }
+
     [Theory]
     [InlineData("0101")]   // TakeoffLanding: time from the runway up to 10,000 ft and back down
     [InlineData("0106")]   // RefuelChallenge: time to fill the tanks behind the tanker
