@@ -45,8 +45,8 @@ public class CockpitMove : MonoBehaviour {
 			{
 				transform.localEulerAngles = new Vector3(transform.localEulerAngles.x - Time.deltaTime*15f,0f,0f);
 				// Snaps within 1 degree of the target; euler X read back wraps to about 360 below
-				// zero, so a large frame step could overshoot this check.
-				if (transform.localEulerAngles.x<1f)
+				// zero, so it is taken as the signed angle from zero.
+				if (Mathf.DeltaAngle(0f, transform.localEulerAngles.x)<1f)
 				{
 					transform.localEulerAngles = new Vector3(0f,0f,0f);
 					enabled=false;

@@ -165,4 +165,17 @@ public class FlightRuleTests : Fresh
         Type("frames 1");
         Assert.Equal(eAereoState.ESPLOSO, a.Stato);
     }
+
+    [Fact]
+    public void The_canopy_closed_while_already_shut_stays_shut()
+    {
+        Air("0115");
+        GameObject canopy = new GameObject("Canopy");
+        canopy.AddComponent<AudioSource>();
+        CockpitMove move = canopy.AddComponent<CockpitMove>();
+        move.Close();
+        Type("seconds 1");
+        Assert.Equal(0, canopy.transform.localEulerAngles.x);
+        Assert.False(move.enabled);
+    }
 }
