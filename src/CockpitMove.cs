@@ -38,7 +38,7 @@ public class CockpitMove : MonoBehaviour {
 		{
 			if (!GetComponent<AudioSource>().isPlaying)
 			{
-				GetComponent<AudioSource>().Pause();
+				GetComponent<AudioSource>().UnPause();
 			}
 			
 			if (xtarget==0f)
