@@ -32,7 +32,7 @@ public class Aircraft_A6 : Aircraft
             StallSpeed = 54f;
             CoefficienteAerodinamica = MaxPower / (MaxSpeed * MaxSpeed) * 1.2f;
         }
-        else if (Value > 32.5f)
+        else if (Value >= 32.5f)
         {
             StallSpeed = 52f;
             CoefficienteAerodinamica = MaxPower / (MaxSpeed * MaxSpeed) * 1.3f;

@@ -45,7 +45,7 @@ public class Aircraft_C130 : Aircraft
             StallSpeed = 50f;
             CoefficienteAerodinamica = MaxPower / (MaxSpeed * MaxSpeed) * 1.5f;
         }
-        else if (Value > 32.5f)
+        else if (Value >= 32.5f)
         {
             StallSpeed = 50f;
             CoefficienteAerodinamica = MaxPower / (MaxSpeed * MaxSpeed) * 1.6f;

@@ -35,7 +35,7 @@ public class Aircraft_C2A : Aircraft
             StallSpeed = 48f;
             CoefficienteAerodinamica = MaxPower / (MaxSpeed * MaxSpeed) * 1.2f;
         }
-        else if (Value > 32.5f)
+        else if (Value >= 32.5f)
         {
             StallSpeed = 44f;
             CoefficienteAerodinamica = MaxPower / (MaxSpeed * MaxSpeed) * 1.3f;

@@ -6,7 +6,7 @@ public class Aircraft_F104 : Aircraft
 	{
 		base.SetFlaps(Value);
 		// Flap bands pick the stall speed and a multiplier on the drag coefficient. Lower edges
-		// are inclusive: 5, 12.5 and 20 fall into the higher band.
+		// are inclusive: 5, 12.5, 20 and 32.5 fall into the higher band.
 		if (Value < 5)
 		{
 			StallSpeed = 88f;
@@ -25,7 +25,7 @@ public class Aircraft_F104 : Aircraft
 			StallSpeed = 82f;
 			// At 20–32.5 this gives 1.2 × MaxPower of drag at MaxSpeed.
 			CoefficienteAerodinamica = MaxPower / (MaxSpeed * MaxSpeed) * 1.2f;
-		} else if (Value > 32.5f)
+		} else if (Value >= 32.5f)
 		{
 			StallSpeed = 82f;
 			CoefficienteAerodinamica = MaxPower / (MaxSpeed * MaxSpeed) * 1.3f;

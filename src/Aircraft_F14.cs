@@ -86,7 +86,7 @@ public class Aircraft_F14 : Aircraft
             StallSpeed = 64f;
             CoefficienteAerodinamica = MaxPower / (MaxSpeed * MaxSpeed) * 1.2f * coefficienteAerodinamicaF14;
         }
-        else if (Value > 32.5f)
+        else if (Value >= 32.5f)
         {
             StallSpeed = 60f;
             CoefficienteAerodinamica = MaxPower / (MaxSpeed * MaxSpeed) * 1.3f * coefficienteAerodinamicaF14;

@@ -29,7 +29,7 @@ public class Aircraft_F18 : Aircraft
             StallSpeed = 74f;
             CoefficienteAerodinamica = MaxPower / (MaxSpeed * MaxSpeed) * 1.2f;
         }
-        else if (Value > 32.5f)
+        else if (Value >= 32.5f)
         {
             StallSpeed = 72f;
             CoefficienteAerodinamica = MaxPower / (MaxSpeed * MaxSpeed) * 1.3f;

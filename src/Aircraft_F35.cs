@@ -51,7 +51,7 @@ public class Aircraft_F35 : Aircraft
             this.StallSpeed = 66.0f;
             this.CoefficienteAerodinamica = this.MaxPower / (this.MaxSpeed * this.MaxSpeed) * 1.200f;
         }
-        else if (Value > 32.5f)
+        else if (Value >= 32.5f)
         {
             this.StallSpeed = 65.0f;
             this.CoefficienteAerodinamica = this.MaxPower / (this.MaxSpeed * this.MaxSpeed) * 1.300f;

@@ -20,8 +20,8 @@ public class Aircraft_HAR : Aircraft
 	public override void SetFlaps(float Value)
 	{
 		base.SetFlaps(Value);
-		// Each flap band lowers stall speed by 2 and raises drag; a value of exactly 32.5 matches
-		// no band and leaves the earlier values unchanged.
+		// Each flap band lowers stall speed by 2 and raises drag; a value of exactly 32.5 falls in
+		// the top band.
 		if(Value < 5f)
 		{
 			StallSpeed = 80f;
@@ -42,7 +42,7 @@ public class Aircraft_HAR : Aircraft
 			StallSpeed = 74f;
 			CoefficienteAerodinamica = MaxPower / (MaxSpeed * MaxSpeed) * 1.2f;
 		}
-		else if(Value > 32.5f)
+		else if(Value >= 32.5f)
 		{
 			StallSpeed = 72f;
             CoefficienteAerodinamica = MaxPower / (MaxSpeed * MaxSpeed) * 1.3f;
