@@ -137,7 +137,7 @@ public class CameraCockpitTouch : MonoBehaviour
 						}
 						break;
 					default:
-						if (phase == TouchPhase.Ended)
+						if (phase == TouchPhase.Ended || phase == TouchPhase.Canceled)
 						{
 							if (touch.fingerId == this.fingerId1)
 							{
