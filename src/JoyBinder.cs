@@ -52,7 +52,7 @@ public class JoyBinder : MonoBehaviour {
 				break;
 				case JoyMapping.JoyMappingType.Throttle:
 				if(j.IsKeyboard){
-					if(Input.GetAxisRaw(j.AxisName)!= 0){
+					if(Input.GetAxisRaw(j.AxisName)!= 0 && j.SceneSlider != null){
 					j.SceneSlider.value = v2;
 					}}
 					else {
