@@ -126,8 +126,8 @@ public class SingleControlManager_Slider_And_Switch : SingleControlManager {
 	public override void setIsControlEnabled (bool enabled)
 	{
 		GetComponent<Collider>().enabled = enabled;
-		backgroundWidget.GetComponent<Collider>().enabled = enabled;
-		checkmarkWidget.GetComponent<Collider>().enabled = enabled;
+		backgroundWidget.GetComponent<Collider>().enabled = enabled && !_checked;
+		checkmarkWidget.GetComponent<Collider>().enabled = enabled && _checked;
 	}
 	
 	protected override void Update() {
