@@ -13,6 +13,7 @@ public class TimeDestroyer : MonoBehaviour
 		if (Delay <= 0)
 		{
 			GameObject.Destroy(gameObject);
+			enabled = false;
             if(Destroyed!=null) Destroyed();
 		}
 		Delay -= Time.deltaTime;
