@@ -26,8 +26,8 @@ public class TrajectoryControllerSimple : MonoBehaviour
 			if(RandomStart)
 			{ 
 				// Integer Random.Range excludes its upper bound, so with 5 waypoints the start is
-				// 0 to 3.
-				firstTarget = Random.Range(0,Count-1);
+				// 0 to 4.
+				firstTarget = Random.Range(0,Count);
 			}
 			else
 				firstTarget = StartFromPoint;
