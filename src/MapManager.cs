@@ -201,9 +201,8 @@ public class MapManager : MonoBehaviour
 
     public void RefreshPin(MapPin pin, Vector2 Coordinate)
     {
-        // A ForceHide pin that is not visible falls to the else branch and gets shown. Only a
-        // ForceHide pin that is already visible is hidden here.
-        if (pin.Force == MapPin.ForceType.ForceHide && VisiblePins.Contains(pin))
+        // A ForceHide pin is hidden here, or stays hidden if it is not visible.
+        if (pin.Force == MapPin.ForceType.ForceHide)
         {
             HidePin(pin);
         }

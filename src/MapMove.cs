@@ -197,6 +197,10 @@ public class MapMove : MonoBehaviour {
                         }
                     }
                 }
+                // A finger held still moves nothing, and leaves nothing to drift on release.
+                if (Input.touches[0].phase == TouchPhase.Stationary) {
+                    deltaPos = Vector2.zero;
+                }
                 if (Input.touches[0].phase == TouchPhase.Ended && beganOccur) {
                     beganOccur = false;
                     // Treats a touch as a tap only when the summed normalised drag stays under

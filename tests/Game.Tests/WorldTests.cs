@@ -94,10 +94,18 @@ public class WorldTests : Fresh
         float x = GameObject.Find("WorldMap/Map1").transform.position.x;
         Assert.Contains("LblSelected: EGLL", Tap(DragTo("EGLL")));   // the map opens on KJFK; drags pan it east
         Assert.True(GameObject.Find("WorldMap/Map1").transform.position.x < x);
+        Type("touch 0 640 360 Began", "touch 0 600 360 Moved");
+        x = GameObject.Find("WorldMap/Map1").transform.position.x;
+        Type("frames 7", "touch 0 600 360 Ended", "frames 2");   // 12 frames in all: the fixed step keeps its phase for the landing
+        Assert.Equal(x, GameObject.Find("WorldMap/Map1").transform.position.x);   // a finger held still holds the map still
         Type("click World/Departure");
         Tap(DragTo("LFPG"));
         Assert.Contains("LblRoute: EGLL - LFPG", Go("World/Destination"));
         Assert.Equal(4 * 3, GameObject.Find("MapCamera/Route").GetComponent<MeshFilter>().sharedMesh.vertices.Length);   // one leg on each of three map copies
+        MapPin pin = MapManager.ActiveMapManager.VisiblePins.First();
+        pin.Force = MapPin.ForceType.ForceHide;
+        MapManager.ActiveMapManager.ReloadPin(pin);
+        Assert.DoesNotContain(pin, MapManager.ActiveMapManager.VisiblePins);   // forced hidden, reloaded: still hidden
         Assert.Contains("view: Missions", Go("World/Save"));
         Assert.Equal(new[] { "EGLL", "LFPG" }, RW_Main.UserFlightPlan.Points.Select(p => p.Ident));
         while (Master.SelectedPlayBox.ID != "0602") Type("click Missions/Next");
