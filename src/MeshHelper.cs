@@ -50,7 +50,7 @@ public class MeshHelper {
 
     public void FastAddTriangles(List<Vector3> newVertexs, int[] newTriangles, Vector2[] newUvs) {
         int vertexLength = vertex.Length; int uvsLength = uvs.Length; int triangleLength = triangles.Length;//缓存 顶点和三角面个数
-        Array.Resize(ref vertex, vertexLength + newVertexs.Count()); Array.Resize(ref uvs, uvs.Length + newUvs.Length); Array.Resize(ref triangles, triangles.Length + newTriangles.Length);
+        Array.Resize(ref vertex, vertexLength + newVertexs.Count()); Array.Resize(ref uvs, uvsLength + newVertexs.Count); Array.Resize(ref triangles, triangles.Length + newTriangles.Length);
 
         Array.Copy(newVertexs.ToArray(), 0, vertex, vertexLength, newVertexs.Count);
         // newUvs needs at least newVertexs.Count entries, and only that many are copied.

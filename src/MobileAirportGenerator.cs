@@ -230,7 +230,7 @@ public class MobileAirportGenerator : RuntimeAirportGenerator
                 }
                 else if(taxiway.taxiType == RAirportDesignerTaxi.RAirportDesignerTaxiTypeEnum.Join)
                 {
-                    helper.FromLine(taxiway.startPoint, taxiway.endPoint, taxiway.NormalizedWidth);
+                    // Drawn already in the first pass.
                     removedtaxiway = taxiway;
                 }
                 waitingTaxiList.Remove(taxiway);

@@ -391,11 +391,11 @@ public class RuntimeAirportGenerator : MonoBehaviour {
             {
                 // Strip length in tiles of 4 units, e.g. a 10-unit segment gives 2.5.
                 float endUVPosition = (zones.vertexs[0] - zones.vertexs[2]).magnitude / tileSize;
-                zones.SetTextureCoord(new Vector2(0, offset), new Vector2(1, endUVPosition - offset));
+                zones.SetTextureCoord(new Vector2(0, offset), new Vector2(1, offset + endUVPosition));
                 zones.AddToMesh(meshHelper, finalClipPath);
                 // Mathf.Repeat wraps into [0, 4). After the first 10-unit segment the next offset
                 // is 2.5.
-                offset = Mathf.Repeat(endUVPosition - offset, tileSize);
+                offset = Mathf.Repeat(offset + endUVPosition, tileSize);
             }
             
 
@@ -510,12 +510,13 @@ public class RuntimeAirportGenerator : MonoBehaviour {
 
             // A missing ident is written back into the runway, so later builds reuse it.
             // Orientation is rounded to the nearest ten degrees, e.g. 87 gives "9", and the
-            // opposite end (87 + 180) gives "27".
+            // opposite end (87 + 180) gives "27"; numbers run 1 to 36, so 2 gives "36" and 355 + 180
+            // gives "18".
             if (string.IsNullOrEmpty(runway.low_Ident))
-                runway.low_Ident = ((int)((runway.orientation + 5) / 10.0f)).ToString();
+                runway.low_Ident = (((int)((runway.orientation + 5) / 10.0f) + 35) % 36 + 1).ToString();
 
             if (string.IsNullOrEmpty(runway.high_Ident))
-                runway.high_Ident = ((int)((runway.orientation + 185) / 10.0f)).ToString();
+                runway.high_Ident = (((int)((runway.orientation + 185) / 10.0f) + 35) % 36 + 1).ToString();
             
             for (int i = 0; i < 2; i++)
             {

@@ -46,6 +46,8 @@ public partial class RunwayGenerator : MonoBehaviour
     /// </summary>
     public void BuildRunway(List<World_runway> runways)
     {
+        // A new build starts from empty lists, so earlier runways are not drawn again.
+        lines.Clear(); vertices.Clear(); uv.Clear(); triangles.Clear();
         foreach (World_runway runway in runways)
         {
             Vector3 direction = (Quaternion.AngleAxis(runway.Heading, Vector3.up) * Vector3.forward).normalized;

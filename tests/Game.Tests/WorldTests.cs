@@ -223,4 +223,20 @@ public class WorldRuleTests : Fresh
         Assert.Equal((2134 + 2 * 5) * (45 + 2 * 5), up.Sum(), 1.0);
         Assert.All(up, a => Assert.True(a > 0));
     }
+
+    [Fact]
+    public void Mesh_batches_keep_a_uv_a_vertex_and_unnamed_runway_ends_are_numbered_1_to_36()
+    {
+        MeshHelper helper = new MeshHelper();
+        List<Vector3> tri = new List<Vector3> { Vector3.zero, Vector3.forward, Vector3.right };
+        helper.FastAddTriangles(tri, new[] { 0, 1, 2 }, new Vector2[4]);   // a spare uv, as its comment allows
+        helper.FastAddTriangles(tri, new[] { 0, 1, 2 }, new[] { Vector2.zero, Vector2.up, Vector2.one });
+        Assert.Equal(new[] { Vector2.zero, Vector2.up, Vector2.one }, helper.UVs.Skip(3));
+
+        RAirportCompactDefinition ap = RAirportCompactDatabase.Parse("XXXX;XXXX;0;-2000,-2000 -2000,2000 2000,2000 2000,-2000;2,2000,46,3,45,5,,,-500,0|355,2000,46,3,45,5,,,500,0").Airports[0];
+        GameObject go = new GameObject("Runways");
+        go.AddComponent<MeshFilter>();
+        RuntimeAirportGenerator.CreateRunways(go, ap);
+        Assert.Equal(new[] { "36", "18", "36", "18" }, ap.runways.SelectMany(r => new[] { r.low_Ident, r.high_Ident }));
+    }
 }
