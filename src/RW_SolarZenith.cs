@@ -60,9 +60,9 @@ public class RW_SolarZenith
 			year--;
 		}
 
-		float JD = Date.Hour/24f + day + (int)((153*month-457)/5) + 365*year + (int)(year/4) - (int)(year/100) +(int)(year/400) + 1721119f;
+		double JD = (Date.Hour-12)/24.0 + day + (int)((153*month-457)/5) + 365*year + (int)(year/4) - (int)(year/100) +(int)(year/400) + 1721119f;
 
 		// Days relative to 2451545, the J2000 epoch; minutes and seconds are ignored.
-		return JD - 2451545f; 
+		return (float)(JD - 2451545); 
 	}
 }

@@ -198,6 +198,13 @@ public class WorldRuleTests : Fresh
     }
 
     [Fact]
+    public void Days_since_J2000_count_from_its_noon_to_the_hour()
+    {
+        Assert.Equal(0f, RW_SolarZenith.ConvertToJulian2000(new System.DateTime(2000, 1, 1, 12, 0, 0)));
+        Assert.Equal(9661 + 1 / 24f, RW_SolarZenith.ConvertToJulian2000(new System.DateTime(2026, 6, 14, 13, 0, 0)), 3);
+    }
+
+    [Fact]
     public void Random_weather_comes_with_overcast_clouds_when_it_rains_storms_or_snows()
     {
         Random.InitState(3);
