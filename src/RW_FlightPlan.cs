@@ -22,7 +22,8 @@ public class RW_FlightPlan
 		foreach (string row in data.Split(new char[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries))
 		{
 			RW_Waypoint wp = RW_Waypoint.Parse(row);
-			Points.Add(wp.isAirport ? RW_Main.getAirport(wp.Ident) ?? wp : wp);
+			if (wp != null)
+				Points.Add(wp.isAirport ? RW_Main.getAirport(wp.Ident) ?? wp : wp);
 		}
 	}
 

@@ -24,7 +24,7 @@ public class RW_Waypoint : RW_Coordinate {
     {
         // Written in the same field order that Parse reads, but the uid is not stored and is
         // rebuilt when parsed.
-        return string.Format("{0};{1};{2};{3}\n", this.Latitude, this.Longitude, this.Type, this.Ident);
+        return string.Format(Master.SysCulture, "{0};{1};{2};{3}\n", this.Latitude, this.Longitude, this.Type, this.Ident);
     }
     
     public static RW_Waypoint Parse(string Value)
@@ -46,7 +46,9 @@ public class RW_Waypoint : RW_Coordinate {
         }
         catch
         {
+            // A row that does not parse gives no waypoint.
             Debug.LogWarning("value:" + Value);
+            n = null;
         }
         return n;
     }

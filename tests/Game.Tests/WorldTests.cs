@@ -191,8 +191,10 @@ public class WorldRuleTests : Fresh
         string data = plan.SerializeData();
         RW_FlightPlan back = new RW_FlightPlan();
         back.LoadData(data);
+        string row = back.Points[1].ToString();
         Thread.CurrentThread.CurrentCulture = culture;
         Assert.Equal("40.6398;-73.7789;X;KJFK\n41.2;-73.1;E;BDR\n51.4706;-0.4619;X;EGLL\n", data);
+        Assert.Equal("41.2;-73.1;E;BDR\n", row);
         Assert.Same(RW_Main.getAirport("EGLL"), back.Points[2]);
         Assert.Equal((41.2f, -73.1f, "E", "BDR", false), (back.Points[1].Latitude, back.Points[1].Longitude, back.Points[1].Type, back.Points[1].Ident, back.Points[1].isAirport));
     }
