@@ -54,6 +54,7 @@ public class RW_RemoteMeteo : MonoBehaviour
 	        {
 				Debug.Log(w.error);
 	        }
+	        w.Dispose();
 	    }
 	}
 }

@@ -157,9 +157,8 @@ public class RW_WeatherSet : MonoBehaviour {
 			// Celestials must be updated before SunZenith is read, or the night test would use the
 			// previous date and position.
 			sky.UpdateCelestials();
-           // The immediate path treats zenith above 70 as night, while RefreshWeather uses 90, so
-           // dusk can flip state after the first refresh.
-           if (sky.SunZenith > 70)
+           // Night once the sun is below the horizon, as in RefreshWeather.
+           if (sky.SunZenith > 90)
             {
                 Shader.EnableKeyword("NIGHT_ON");
                 Shader.DisableKeyword("NIGHT_OFF");
@@ -261,7 +260,7 @@ public class RW_WeatherSet : MonoBehaviour {
                     min = dist;
                     first = w;
 
-                    if (Level.ActiveLevel.ActiveAircraft.Altitude > cloudBase)
+                    if (Level.ActiveLevel.ActiveAircraft.Altitude < cloudBase)
                     {
                         isUnder = true;
                     }

@@ -150,6 +150,12 @@ public class WorldTests : Fresh
         Type("slider Flaps 1", "slider Throttle 0", "seconds 15", "slider AirBrake 1", "seconds 30");
         Assert.Equal(eAereoState.ATTERRATOBASE, A.Stato);
         Assert.Equal(("ARP1", 2), (A.AtterratoIn, Level.ActiveLevel.CurrentStepIndex));
+
+        // Real weather: the nearest station's, taken once below its clouds, so its fade ends.
+        Master.WeatherEngine = "real";
+        world.Weathers.Add(new RW_Weather(12, RW_WeatherType.Rain, RW_CloudType.Overcast, 4000, 0, 0) { Latitude = 49f, Longitude = 2.5f });
+        Type("seconds 30");
+        Assert.True(RW_WeatherSet.instance.isUnder && RW_WeatherSet.instance.WeatherEvents.IsRaining && !RW_WeatherSet.instance.enabled);
     }
 
     void Final(Vector3 at, float heading, Vector3 velocity)
