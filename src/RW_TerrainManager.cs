@@ -183,42 +183,42 @@ public class RW_TerrainManager : MonoBehaviour
 				terrainPart[1,2].transform.localPosition = new Vector3(-LongitudeWidth/2,0,-LatitudeHeight/2*3);
 				terrainPart[2,2].transform.localPosition = new Vector3(LongitudeWidth/2,0,-LatitudeHeight/2*3);
 				
-				Terrain1.InitTerrain();
+				terrainPart[0,0].InitTerrain();
 				terrainPart[0,0].LoadTerrain(0,2);
 
 				break;
 			case 1:
-				Terrain2.InitTerrain();
+				terrainPart[1,0].InitTerrain();
 				terrainPart[1,0].LoadTerrain(1,2);
 				break;
 			case 2:
-				Terrain3.InitTerrain();
+				terrainPart[2,0].InitTerrain();
 				terrainPart[2,0].LoadTerrain(2,2);
 				break;
 			case 3:
-				Terrain4.InitTerrain();
+				terrainPart[0,1].InitTerrain();
 				terrainPart[0,1].LoadTerrain(0,1);
 				break;
 				
 			case 4:
-				Terrain5.InitTerrain();
+				terrainPart[1,1].InitTerrain();
 				terrainPart[1,1].LoadTerrain(1,1);
 				break;
 			case 5:
-				Terrain6.InitTerrain();
+				terrainPart[2,1].InitTerrain();
 				terrainPart[2,1].LoadTerrain(2,1);
 				break;
 			case 6:
-				Terrain7.InitTerrain();
+				terrainPart[0,2].InitTerrain();
 				terrainPart[0,2].LoadTerrain(0,0);
 				break;
 				
 			case 7:
-				Terrain8.InitTerrain();
+				terrainPart[1,2].InitTerrain();
 				terrainPart[1,2].LoadTerrain(1,0);
 				break;
 			case 8:
-				Terrain9.InitTerrain();
+				terrainPart[2,2].InitTerrain();
 				terrainPart[2,2].LoadTerrain(2,0);
 				break;
 			case 9:

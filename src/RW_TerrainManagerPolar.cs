@@ -164,6 +164,9 @@ public partial class RW_TerrainManagerPolar : MonoBehaviour
 
         float latitude = RW_WorldManager.instance.CurrentLatitude;
         float longitude = RW_WorldManager.instance.CurrentLongitude;
+        // FixedUpdate reads the longitude as this one less the pole heading, so heading 0 (the pole
+        // due north, or south, of the origin) is the load's longitude.
+        polarStartLongitude = longitude;
 
         this.updateProgress = updateProgress;
 
@@ -223,34 +226,34 @@ public partial class RW_TerrainManagerPolar : MonoBehaviour
                     terrainPart[1, 2].transform.localPosition = new Vector3(-LongitudeWidth / 2, 0, -LatitudeHeight / 2 * 3);
                     terrainPart[2, 2].transform.localPosition = new Vector3(+LongitudeWidth / 2, 0, -LatitudeHeight / 2 * 3);
                     
-                    Terrain1.InitTerrain();
+                    terrainPart[0, 0].InitTerrain();
 
                     // The second argument counts rows from -z, so grid row 0 (the +z row) loads as
                     // 2 and row 2 as 0. The shift methods keep the same mapping.
                     terrainPart[0, 0].LoadTerrain(0, 2);
                     break;
-                case 1: Terrain2.InitTerrain();
+                case 1: terrainPart[1, 0].InitTerrain();
                     terrainPart[1, 0].LoadTerrain(1, 2);
                     break;
-                case 2: Terrain3.InitTerrain();
+                case 2: terrainPart[2, 0].InitTerrain();
                     terrainPart[2, 0].LoadTerrain(2, 2);
                     break;
-                case 3: Terrain4.InitTerrain();
+                case 3: terrainPart[0, 1].InitTerrain();
                     terrainPart[0, 1].LoadTerrain(0, 1);
                     break;
-                case 4: Terrain5.InitTerrain();
+                case 4: terrainPart[1, 1].InitTerrain();
                     terrainPart[1, 1].LoadTerrain(1, 1);
                     break;
-                case 5: Terrain6.InitTerrain();
+                case 5: terrainPart[2, 1].InitTerrain();
                     terrainPart[2, 1].LoadTerrain(2, 1);
                     break;
-                case 6: Terrain7.InitTerrain();
+                case 6: terrainPart[0, 2].InitTerrain();
                     terrainPart[0, 2].LoadTerrain(0, 0);
                     break;
-                case 7: Terrain8.InitTerrain();
+                case 7: terrainPart[1, 2].InitTerrain();
                     terrainPart[1, 2].LoadTerrain(1, 0);
                     break;
-                case 8: Terrain9.InitTerrain();
+                case 8: terrainPart[2, 2].InitTerrain();
                     terrainPart[2, 2].LoadTerrain(2, 0);
                     break;
                 case 9:
@@ -761,11 +764,12 @@ public partial class RW_TerrainManagerPolar : MonoBehaviour
     public Vector3 WorldPositionFromCoords(float Latitude, float Longitude)
     {
         
-        // Points lie along the current PoleHeading at 111656 m per degree from the pole. With
-        // heading 0, a latitude one degree below MapCenterLatitude gives (0, 0, -111656) from
-        // poloPosition.
-        float posX = (RW_WorldManager.instance.MapCenterLatitude - Latitude) * 111656 * Mathf.Sin(-RW_WorldManager.instance.PoleHeading * Mathf.Deg2Rad);
-        float posZ = -(RW_WorldManager.instance.MapCenterLatitude - Latitude) * 111656 * Mathf.Cos(-RW_WorldManager.instance.PoleHeading * Mathf.Deg2Rad);
+        // Points lie along the pole heading of their longitude (FixedUpdate's longitude read
+        // backwards) at 111656 m per degree from the pole. With heading 0, a latitude one degree
+        // below MapCenterLatitude gives (0, 0, -111656) from poloPosition.
+        float heading = polarStartLongitude - Longitude;
+        float posX = (RW_WorldManager.instance.MapCenterLatitude - Latitude) * 111656 * Mathf.Sin(-heading * Mathf.Deg2Rad);
+        float posZ = -(RW_WorldManager.instance.MapCenterLatitude - Latitude) * 111656 * Mathf.Cos(-heading * Mathf.Deg2Rad);
 
         float posY = 0;
 
@@ -777,5 +781,15 @@ public partial class RW_TerrainManagerPolar : MonoBehaviour
         Vector3 res = WorldPositionFromCoords(Latitude, Longitude);
         // Same point, with y replaced by Altitude.
         return new Vector3(res.x, Altitude, res.z);
+    }
+
+    public void Unload()
+    {
+        // Nothing to unload before the first load.
+        if (!initialized) return;
+        foreach (RW_TerrainPartPolar part in terrainPart)
+        {
+            part.Unload();
+        }
     }
 }

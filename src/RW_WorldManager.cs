@@ -278,7 +278,7 @@ public class RW_WorldManager : MonoBehaviour
                         TerrainManager.gameObject.SetActive(false);
                         break;
                     case RW_TerrainMode.Polar:
-                        TerrainManager.Unload();
+                        TerrainManagerPolar.Unload();
                         TerrainManagerPolar.enabled = false;
                         TerrainManagerPolar.gameObject.SetActive(false);
                         break;

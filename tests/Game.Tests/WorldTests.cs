@@ -156,6 +156,14 @@ public class WorldTests : Fresh
         world.Weathers.Add(new RW_Weather(12, RW_WeatherType.Rain, RW_CloudType.Overcast, 4000, 0, 0) { Latitude = 49f, Longitude = 2.5f });
         Type("seconds 30");
         Assert.True(RW_WeatherSet.instance.isUnder && RW_WeatherSet.instance.WeatherEvents.IsRaining && !RW_WeatherSet.instance.enabled);
+
+        // Past 75° north, the polar terrain: the pole due north of the aircraft, and points of one latitude apart about it by
+        // their longitudes.
+        world.LoadWorld(80, 20);
+        Type("frames 15");
+        Vector3 pole = world.TerrainManagerPolar.poloPosition;
+        Assert.Equal((20, 0), (Mathf.Round(world.CurrentLongitude), Mathf.Round(world.PoleHeading)));
+        Assert.Equal(30, Vector3.Angle(world.WorldPositionFromCoords(80, 20) - pole, world.WorldPositionFromCoords(80, 50) - pole), 0.5);
     }
 
     void Final(Vector3 at, float heading, Vector3 velocity)
