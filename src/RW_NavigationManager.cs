@@ -110,9 +110,8 @@ public class RW_NavigationManager : UpdateEveryBase
                 }
             }
 
-            // Reached even when Target is null, so a destroyed tag still in the list throws here
-            // before the removal pass runs.
-            if (CurrentTargetTag == null && Target.Name == currentIdent)
+            // A destroyed tag still in the list is skipped; the removal pass below drops it.
+            if (Target != null && CurrentTargetTag == null && Target.Name == currentIdent)
                 SetTargetTag(Target);
         }
 

@@ -48,7 +48,7 @@ public class RW_ReferencePoint : UpdateEveryBase
                   select a;
 
         // At least two matching runways are required so that reverse can pick the second. On
-        // failure the created object is left in the scene and null is returned.
+        // failure the created object is destroyed and null is returned.
         if (ILS != null && ILS.Count() > 1)
         {
             RW_ILS ILS_target = ILS.OrderBy(a => a.runwayOrder).ElementAt<RW_ILS>(reverse ? 1 : 0);
@@ -63,6 +63,7 @@ public class RW_ReferencePoint : UpdateEveryBase
             return ObjRefPoint.transform;
         }
 
+        Destroy(ObjRefPoint);
         return null;
     }
 
@@ -87,6 +88,7 @@ public class RW_ReferencePoint : UpdateEveryBase
             return ObjRefPoint.transform;
         }
 
+        Destroy(ObjRefPoint);
         return null;
     }
 
