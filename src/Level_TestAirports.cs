@@ -99,9 +99,8 @@ public class Level_TestAirports : Level_Replay
 			if (test==1)
 			{
 				PlayerPrefs.SetInt("TestAirportIndex_test", 0);
-				// The index is not wrapped, so moving past the last entry of RW_Main.Airports
-				// makes the next Awake index out of range.
-				PlayerPrefs.SetInt("TestAirportIndex", index+1);
+				// Past the last entry of RW_Main.Airports the cycle starts again from the first.
+				PlayerPrefs.SetInt("TestAirportIndex", (index+1) % RW_Main.Airports.Count);
 			}
 			else
 			{

@@ -24,8 +24,8 @@ public class PinAircraft : PinSelectable
         base.Update();
         valueUpdate += Time.deltaTime;
 
-        // The compass text is refreshed at most every 0.5 s, not every frame.
-        if (valueUpdate > 0.5f)
+        // The compass text is refreshed at most every 0.5 s, not every frame, once there is a map pin.
+        if (valueUpdate > 0.5f && MapPin != null)
         {
             updateValue();
             valueUpdate = 0;
