@@ -94,10 +94,18 @@ public class WorldTests : Fresh
         float x = GameObject.Find("WorldMap/Map1").transform.position.x;
         Assert.Contains("LblSelected: EGLL", Tap(DragTo("EGLL")));   // the map opens on KJFK; drags pan it east
         Assert.True(GameObject.Find("WorldMap/Map1").transform.position.x < x);
+        Type("touch 0 640 360 Began", "touch 0 600 360 Moved");
+        x = GameObject.Find("WorldMap/Map1").transform.position.x;
+        Type("frames 7", "touch 0 600 360 Ended", "frames 2");   // 12 frames in all: the fixed step keeps its phase for the landing
+        Assert.Equal(x, GameObject.Find("WorldMap/Map1").transform.position.x);   // a finger held still holds the map still
         Type("click World/Departure");
         Tap(DragTo("LFPG"));
         Assert.Contains("LblRoute: EGLL - LFPG", Go("World/Destination"));
         Assert.Equal(4 * 3, GameObject.Find("MapCamera/Route").GetComponent<MeshFilter>().sharedMesh.vertices.Length);   // one leg on each of three map copies
+        MapPin pin = MapManager.ActiveMapManager.VisiblePins.First();
+        pin.Force = MapPin.ForceType.ForceHide;
+        MapManager.ActiveMapManager.ReloadPin(pin);
+        Assert.DoesNotContain(pin, MapManager.ActiveMapManager.VisiblePins);   // forced hidden, reloaded: still hidden
         Assert.Contains("view: Missions", Go("World/Save"));
         Assert.Equal(new[] { "EGLL", "LFPG" }, RW_Main.UserFlightPlan.Points.Select(p => p.Ident));
         while (Master.SelectedPlayBox.ID != "0602") Type("click Missions/Next");
@@ -142,6 +150,20 @@ public class WorldTests : Fresh
         Type("slider Flaps 1", "slider Throttle 0", "seconds 15", "slider AirBrake 1", "seconds 30");
         Assert.Equal(eAereoState.ATTERRATOBASE, A.Stato);
         Assert.Equal(("ARP1", 2), (A.AtterratoIn, Level.ActiveLevel.CurrentStepIndex));
+
+        // Real weather: the nearest station's, taken once below its clouds, so its fade ends.
+        Master.WeatherEngine = "real";
+        world.Weathers.Add(new RW_Weather(12, RW_WeatherType.Rain, RW_CloudType.Overcast, 4000, 0, 0) { Latitude = 49f, Longitude = 2.5f });
+        Type("seconds 30");
+        Assert.True(RW_WeatherSet.instance.isUnder && RW_WeatherSet.instance.WeatherEvents.IsRaining && !RW_WeatherSet.instance.enabled);
+
+        // Past 75° north, the polar terrain: the pole due north of the aircraft, and points of one latitude apart about it by
+        // their longitudes.
+        world.LoadWorld(80, 20);
+        Type("frames 15");
+        Vector3 pole = world.TerrainManagerPolar.poloPosition;
+        Assert.Equal((20, 0), (Mathf.Round(world.CurrentLongitude), Mathf.Round(world.PoleHeading)));
+        Assert.Equal(30, Vector3.Angle(world.WorldPositionFromCoords(80, 20) - pole, world.WorldPositionFromCoords(80, 50) - pole), 0.5);
     }
 
     void Final(Vector3 at, float heading, Vector3 velocity)
@@ -183,10 +205,19 @@ public class WorldRuleTests : Fresh
         string data = plan.SerializeData();
         RW_FlightPlan back = new RW_FlightPlan();
         back.LoadData(data);
+        string row = back.Points[1].ToString();
         Thread.CurrentThread.CurrentCulture = culture;
         Assert.Equal("40.6398;-73.7789;X;KJFK\n41.2;-73.1;E;BDR\n51.4706;-0.4619;X;EGLL\n", data);
+        Assert.Equal("41.2;-73.1;E;BDR\n", row);
         Assert.Same(RW_Main.getAirport("EGLL"), back.Points[2]);
         Assert.Equal((41.2f, -73.1f, "E", "BDR", false), (back.Points[1].Latitude, back.Points[1].Longitude, back.Points[1].Type, back.Points[1].Ident, back.Points[1].isAirport));
+    }
+
+    [Fact]
+    public void Days_since_J2000_count_from_its_noon_to_the_hour()
+    {
+        Assert.Equal(0f, RW_SolarZenith.ConvertToJulian2000(new System.DateTime(2000, 1, 1, 12, 0, 0)));
+        Assert.Equal(9661 + 1 / 24f, RW_SolarZenith.ConvertToJulian2000(new System.DateTime(2026, 6, 14, 13, 0, 0)), 3);
     }
 
     [Fact]
@@ -214,5 +245,21 @@ public class WorldRuleTests : Fresh
         // runway plus its border all round, every triangle up.
         Assert.Equal((2134 + 2 * 5) * (45 + 2 * 5), up.Sum(), 1.0);
         Assert.All(up, a => Assert.True(a > 0));
+    }
+
+    [Fact]
+    public void Mesh_batches_keep_a_uv_a_vertex_and_unnamed_runway_ends_are_numbered_1_to_36()
+    {
+        MeshHelper helper = new MeshHelper();
+        List<Vector3> tri = new List<Vector3> { Vector3.zero, Vector3.forward, Vector3.right };
+        helper.FastAddTriangles(tri, new[] { 0, 1, 2 }, new Vector2[4]);   // a spare uv, as its comment allows
+        helper.FastAddTriangles(tri, new[] { 0, 1, 2 }, new[] { Vector2.zero, Vector2.up, Vector2.one });
+        Assert.Equal(new[] { Vector2.zero, Vector2.up, Vector2.one }, helper.UVs.Skip(3));
+
+        RAirportCompactDefinition ap = RAirportCompactDatabase.Parse("XXXX;XXXX;0;-2000,-2000 -2000,2000 2000,2000 2000,-2000;2,2000,46,3,45,5,,,-500,0|355,2000,46,3,45,5,,,500,0").Airports[0];
+        GameObject go = new GameObject("Runways");
+        go.AddComponent<MeshFilter>();
+        RuntimeAirportGenerator.CreateRunways(go, ap);
+        Assert.Equal(new[] { "36", "18", "36", "18" }, ap.runways.SelectMany(r => new[] { r.low_Ident, r.high_Ident }));
     }
 }
