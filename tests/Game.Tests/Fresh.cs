@@ -2,6 +2,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -18,7 +19,10 @@ public abstract class Fresh : IDisposable
         foreach (string bought in Billing.Restore()) Billing.TestRefund(bought);
         GoogleMobileAds.Api.AdStandIn.TestFill = false;
         Master.Ads = true;   // as a new process starts: ads on until a purchase turns them off
+        NoController();      // and no ad controller yet: it is made, with the ads' state of then, at its first use
     }
+
+    protected static void NoController() { typeof(AdController).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null); }
 
     // Reads the preferences file afresh, as a second start of the program would.
     protected void Restart()

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using System.Text;
 using GoogleMobileAds.Api;
 using UnityEngine;
@@ -13,18 +12,16 @@ public class ServiceJobTests : Fresh
     static readonly StringBuilder log = new StringBuilder();
     static ServiceJobTests() { Application.logMessageReceived += (text, trace, type) => log.AppendLine(text); }
 
-    // A new process: nothing bought, ads on, the ad controller not made yet, the ad service without fill.
+    // A new process: nothing bought, ads on, the ad controller not made yet (Fresh), the ad service without fill.
     public ServiceJobTests()
     {
         log.Clear();
-        NoController();
         Master.Ads = true;
         Master.PurchasedItems = new List<string> { string.Empty };
         Master.ActiveMenu = string.Empty;
         Master.InitScenarios(); Master.InitAircrafts(); Master.LoadStoreItems(); Master.LoadPrefs();
     }
 
-    static void NoController() { typeof(AdController).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null); }
     string Start(params string[] args) { StartProgram(args); return Type("frames 10", "show"); }
     static string Config(string lines)
     {
