@@ -39,7 +39,7 @@ namespace Host
         static void Popup()
         {
             GameObject go = Obj("Popup");
-            Transform p = go.transform;
+            Transform p = go.transform, post = Obj("PostAds", p).transform;
             UIPopup popup = Add<UIPopup>(go, u =>
             {
                 Set(u, "m_titleLabel", Label(p, "Title")); Set(u, "m_messageLabel", Label(p, "Message"));
@@ -48,13 +48,12 @@ namespace Host
                 Set(u, "m_ImageScenariosPack", Obj("ScenariosPack", p)); Set(u, "m_ImageFlightSim", Obj("FlightSim", p));
                 Set(u, "m_popupScaleTweener", Add<TweenScale>(go, t => { t.from = Vector3.zero; t.duration = 0.25f; t.enabled = false; }));
                 Set(u, "m_popupAlphaTweener", Add<TweenAlpha>(go, t => { t.from = 0; t.duration = 0.25f; t.enabled = false; }));
-                GameObject one = Obj("OneButton", p), two = Obj("TwoButtons", p), post = Obj("PostAds", p);
+                GameObject one = Obj("OneButton", p), two = Obj("TwoButtons", p);
                 Set(u, "m_1ButtonConfig", one); Set(u, "m_1ButtonConfigGraphics", Obj("OneButtonGraphics", p)); Set(u, "m_confirmLabel1", Label(one.transform, "Confirm"));
                 Set(u, "m_2ButtonsConfig", two); Set(u, "m_2ButtonsConfigGraphics", Obj("TwoButtonsGraphics", p));
                 Set(u, "m_confirmLabel2", Label(two.transform, "Confirm")); Set(u, "m_cancelLabel2", Label(two.transform, "Cancel"));
-                Set(u, "m_PostAdsConfig", post); Set(u, "m_PostAdsConfigGraphics", Obj("PostAdsGraphics", p)); Set(u, "m_PostAdsMessageLabel", Label(post.transform, "Message"));
+                Set(u, "m_PostAdsConfig", post.gameObject); Set(u, "m_PostAdsConfigGraphics", Obj("PostAdsGraphics", p)); Set(u, "m_PostAdsMessageLabel", Label(post, "Message"));
             });
-            Transform post = p.Find("PostAds");
             Set(popup, "m_PostAdsConfirmLabel", Add<UILabel>(Button(post, "Confirm", popup.OnConfirmButtonPressed)));
             Set(popup, "m_PostAdsCancelLabel", Add<UILabel>(Button(post, "Cancel", popup.OnCancelButtonPressed)));
             go.SetActive(false);
