@@ -125,20 +125,3 @@ public class CameraGroupReplayController : ReplayObject
         }
     }
 }
-public class ObjectFrame
-{
-    public string Events = string.Empty;
-    public Vector3 Position;
-    public Vector3 EulerAngles;
-
-}
-public class ObjectFrame2: ObjectFrame
-{
-    public Vector3 EulerAngles2;
-
-}
-public class ObjectFrameCameraGroup : ObjectFrame
-{
-    public Vector3 RotationCenter;
-
-}

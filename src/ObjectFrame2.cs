@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ObjectFrame2: ObjectFrame
+{
+    public Vector3 EulerAngles2;
+
+}

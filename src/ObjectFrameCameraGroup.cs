@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ObjectFrameCameraGroup : ObjectFrame
+{
+    public Vector3 RotationCenter;
+
+}
