@@ -54,7 +54,7 @@ public class Aircraft_A7 : Aircraft
         {
             springJoint = this.gameObject.AddComponent<SpringJoint>();
             // The wire object must exist under this exact name and carry a Rigidbody.
-            springJoint.connectedBody = GameObject.Find("cavo" + (object) wireNumber).GetComponent<Rigidbody>();
+            springJoint.connectedBody = GameObject.Find("cavo" + wireNumber).GetComponent<Rigidbody>();
             springJoint.anchor = new Vector3(0.0f, -1f, -6f);
             springJoint.spring = 1200f;
             springJoint.damper = 1200f;

@@ -229,6 +229,6 @@ public class Aircraft_C130 : Aircraft
     {
         this.JATOPower = 0f;
         this.MaxJATOPower = 0f;
-        Debug.Log((object) "JATO Off");
+        Debug.Log("JATO Off");
     }
 }
