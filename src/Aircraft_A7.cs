@@ -50,7 +50,7 @@ public class Aircraft_A7 : Aircraft
         this.GetComponent<Rigidbody>().angularDrag = 2f;
         SpringJoint springJoint = this.gameObject.GetComponent(typeof(SpringJoint)) as SpringJoint;
         // A joint already on the object is reused as is, without reconnecting it to the new wire.
-        if ((Object) springJoint == (Object) null)
+        if (springJoint == null)
         {
             springJoint = this.gameObject.AddComponent<SpringJoint>();
             // The wire object must exist under this exact name and carry a Rigidbody.

@@ -110,7 +110,7 @@ public class Aircraft_C130 : Aircraft
     protected override void OnPausedChanged(object sender, EventArgs e)
     {
         base.OnPausedChanged(sender, e);
-        if ((UnityEngine.Object) this.goAudioAlarm == (UnityEngine.Object) null || (UnityEngine.Object) this.goAudioAlarm.GetComponent<AudioSource>() == (UnityEngine.Object) null)
+        if (this.goAudioAlarm == null || this.goAudioAlarm.GetComponent<AudioSource>() == null)
             return;
         if (Master.Paused)
         {
