@@ -62,7 +62,7 @@ public class Aircraft_C130 : Aircraft
         this.goElica_sx1.transform.Rotate(0.0f, 0.0f, (30f - 150f * Potenza) * Time.deltaTime);
         // jatoActive makes sound and effects start and stop once per change, instead of restarting
         // every step.
-        if ((double) this.JATOPower > 0.0)
+        if (this.JATOPower > 0f)
         {
             if (!this.jatoActive)
             {
@@ -131,7 +131,7 @@ public class Aircraft_C130 : Aircraft
         this.goElica_sx.transform.Rotate(0.0f, 0.0f, (30f - 150f * Potenza) * Time.deltaTime);
         this.goElica_dx1.transform.Rotate(0.0f, 0.0f, (30f - 150f * Potenza) * Time.deltaTime);
         this.goElica_sx1.transform.Rotate(0.0f, 0.0f, (30f - 150f * Potenza) * Time.deltaTime);
-        if ((double) this.JATOPower > 0.0)
+        if (this.JATOPower > 0f)
         {
             if (!this.jatoActive)
             {
@@ -174,7 +174,7 @@ public class Aircraft_C130 : Aircraft
     public override void InitReplay(ObjectFrame Frame)
     {
         base.InitReplay(Frame);
-        if ((double) this.JATOPower > 0.0)
+        if (this.JATOPower > 0f)
         {
             if (!this.jatoActive)
             {
@@ -220,7 +220,7 @@ public class Aircraft_C130 : Aircraft
     /// </summary>
     public void Rocket()
     {
-        if ((double) this.MaxJATOPower <= 0.0)
+        if (this.MaxJATOPower <= 0f)
             return;
         this.JATOPower = this.MaxJATOPower;
         this.Invoke("StopRocket", 15f);

@@ -28,7 +28,7 @@ public class Aircraft_F14 : Aircraft
             case eGearState.TOUP:
                 // Sweeping up ends once the angle rises past 0. The wings are then set to exactly
                 // 0.
-                if ((double) this.WingsAngle > 0.0)
+                if (this.WingsAngle > 0f)
                 {
                     this.AileronRudder = false;
                     WingsState = eGearState.UP;
@@ -43,7 +43,7 @@ public class Aircraft_F14 : Aircraft
             case eGearState.TODOWN:
                 // Sweeping down ends once the angle drops below −40. The wings are then set to
                 // exactly −40 and the aileron tilt is zeroed.
-                if ((double) this.WingsAngle < -40.0)
+                if (this.WingsAngle < -40f)
                 {
                     this.AileronRudder = true;
                     WingsState = eGearState.DOWN;
