@@ -252,7 +252,7 @@ public class Level_Replay : Level
             replayCameraIndex = -1;
 
             MainCamera.GetComponent<Camera>().nearClipPlane = 0.5f;
-            MainCamera.GetComponent<Camera>().cullingMask = (int)Manager.instance.MainCameraFullMask;
+            MainCamera.GetComponent<Camera>().cullingMask = Manager.instance.MainCameraFullMask;
             AircraftCamera.SetActive(false);
 
             MenuViewReplay menuViewReplay = MenuMaster.instance.ActiveMenuView as MenuViewReplay;

@@ -9,7 +9,7 @@ public class Level_Tutorial4 : Level_Tutorial {
     protected override void LoadWeatherSet() {
         TOD_Sky.Instance.World.Latitude = 45f;
         TOD_Sky.Instance.World.Longitude = 0.0f;
-        TOD_Sky.Instance.Cycle.DateTime = new System.DateTime((int)2015,(int)5,(int)1);
+        TOD_Sky.Instance.Cycle.DateTime = new System.DateTime(2015,5,1);
         RW_WeatherSet.instance.LoadWeather(new RW_Weather(16.0f, RW_WeatherType.Clear, RW_CloudType.Few, 4000.0f, 0.0f, 0.0f), true);
     }
     public override void InitMission() {

@@ -43,7 +43,7 @@ public class ReplayCameraDynamic : ReplayCamera {
 		Level.ActiveLevel.MainCamera.transform.localEulerAngles = Vector3.zero;
 		this.currentFieldOfView = InitialFieldOfView;
 		
-		Level.ActiveLevel.MainCamera.GetComponent<Camera>().cullingMask = (int)Manager.instance.MainCameraFullMask;
+		Level.ActiveLevel.MainCamera.GetComponent<Camera>().cullingMask = Manager.instance.MainCameraFullMask;
 		Level.ActiveLevel.AircraftCamera.SetActive(false);
 		
 		MenuViewReplay MVR = MenuMaster.instance.ActiveMenuView as MenuViewReplay;

@@ -22,7 +22,7 @@ public class ReplayCameraLookAt : ReplayCamera {
 		Level.ActiveLevel.MainCamera.transform.localPosition = Vector3.zero;
 		Level.ActiveLevel.MainCamera.transform.localEulerAngles = Vector3.zero;
 		this.currentFieldOfView = InitialFieldOfView;
-		Level.ActiveLevel.MainCamera.GetComponent<Camera>().cullingMask = (int)Manager.instance.MainCameraFullMask;
+		Level.ActiveLevel.MainCamera.GetComponent<Camera>().cullingMask = Manager.instance.MainCameraFullMask;
 		Level.ActiveLevel.MainCamera.GetComponent<ShadowsQualityCamera>().value = this.ReplayShadowDistance;
 		Level.ActiveLevel.AircraftCamera.SetActive(false);
 		
