@@ -21,31 +21,31 @@ public class RubbleCreater : MonoBehaviour
 
 	public void CreateObject()
 	{
-		int num;
+		int fragments;
 		if (QualitySettings.GetQualityLevel() >= 3)
 		{
 			// Integer Range excludes the maximum: amount 15, amountRandom 5 gives 10 to 19
 			// fragments.
-			num = amount + Random.Range(-amountRandom, amountRandom);
+			fragments = amount + Random.Range(-amountRandom, amountRandom);
 		}
 		else
 		{
 			// Low quality gives 2 to 5 fragments.
-			num = 4 + Random.Range(-2, 2);
+			fragments = 4 + Random.Range(-2, 2);
 		}
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < fragments; i++)
 		{
 			Rigidbody rigidbody = Object.Instantiate(bits, base.transform.position, base.transform.rotation);
-			float num2 = Random.Range(-vel, vel);
-			float num3 = Random.Range(-vel, vel);
+			float velocityX = Random.Range(-vel, vel);
+			float velocityZ = Random.Range(-vel, vel);
 			if (useUp)
 			{
 				// Upward-only local Y, between half of up and up.
-				rigidbody.GetComponent<Rigidbody>().velocity = base.transform.TransformDirection(num2, Random.Range(up / 2f, up), num3);
+				rigidbody.GetComponent<Rigidbody>().velocity = base.transform.TransformDirection(velocityX, Random.Range(up / 2f, up), velocityZ);
 			}
 			else
 			{
-				rigidbody.GetComponent<Rigidbody>().velocity = base.transform.TransformDirection(num2, Random.Range(0f - up, up), num3);
+				rigidbody.GetComponent<Rigidbody>().velocity = base.transform.TransformDirection(velocityX, Random.Range(0f - up, up), velocityZ);
 			}
 		}
 	}

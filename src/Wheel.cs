@@ -43,16 +43,16 @@ public class Wheel : ReplayObject
 		// by zero.
 		float terrainRough = 1f - Mathf.Max(0f, (Level.ActiveLevel.ActiveAircraft.StallSpeed - Level.ActiveLevel.ActiveAircraft.Velocita * 2f) / Level.ActiveLevel.ActiveAircraft.StallSpeed);
 		// Random bump amplitude; slower rolling adds more, up to 1.2.
-		float num = UnityEngine.Random.value * (0.2f + (1f - terrainRough));
+		float bump = UnityEngine.Random.value * (0.2f + (1f - terrainRough));
 		if (Level.ActiveLevel.ActiveAircraft.AircraftOver != null && Level.ActiveLevel.ActiveAircraft.AircraftOver.name == "over_runway")
 		{
 			// The runway gets a smaller radius jitter than other ground; the lerp rate scales with
 			// speed, so at standstill the radius stops changing.
-			this.wheelCollider.radius = Mathf.Lerp(this.wheelCollider.radius, this.initialRadius + num * 0.15f, Time.deltaTime * terrainRough * 5f);
+			this.wheelCollider.radius = Mathf.Lerp(this.wheelCollider.radius, this.initialRadius + bump * 0.15f, Time.deltaTime * terrainRough * 5f);
 		}
 		else
 		{
-			this.wheelCollider.radius = Mathf.Lerp(this.wheelCollider.radius, this.initialRadius + num * 0.15f + num * 0.15f * terrainRough, Time.deltaTime * terrainRough * 5f);
+			this.wheelCollider.radius = Mathf.Lerp(this.wheelCollider.radius, this.initialRadius + bump * 0.15f + bump * 0.15f * terrainRough, Time.deltaTime * terrainRough * 5f);
 		}
 	}
 

@@ -5,16 +5,16 @@ public class hudfpm : MonoBehaviour
 	private void FixedUpdate()
 	{
 		if (Master.GameState == eGameState.PLAYING) {
-			Vector3 vector;
+			Vector3 screenPoint;
 			// Below 1 unit/s the marker eases back to centre.
 			if (Level.ActiveLevel.ActiveAircraft.Velocity.magnitude > 1f) {
-				vector = Level.ActiveLevel.CockpitCamera.GetComponent<Camera>().WorldToScreenPoint(Level.ActiveLevel.ActiveAircraft.transform.position + Level.ActiveLevel.ActiveAircraft.Velocity.normalized * 30000f);
-				vector = new Vector3(vector.x, vector.y, 0f);
+				screenPoint = Level.ActiveLevel.CockpitCamera.GetComponent<Camera>().WorldToScreenPoint(Level.ActiveLevel.ActiveAircraft.transform.position + Level.ActiveLevel.ActiveAircraft.Velocity.normalized * 30000f);
+				screenPoint = new Vector3(screenPoint.x, screenPoint.y, 0f);
 			} else {
-				vector = new Vector3((float)(Screen.width / 2), (float)(Screen.height / 2), 0f);
+				screenPoint = new Vector3((float)(Screen.width / 2), (float)(Screen.height / 2), 0f);
 			}
 			// The offset is relative to screen centre; a 0.02 s step closes 10% of the gap.
-			transform.localPosition = Vector3.Lerp(transform.localPosition, vector - new Vector3((float)(Screen.width / 2), (float)(Screen.height / 2), 0f), Time.deltaTime * 5f);
+			transform.localPosition = Vector3.Lerp(transform.localPosition, screenPoint - new Vector3((float)(Screen.width / 2), (float)(Screen.height / 2), 0f), Time.deltaTime * 5f);
 
 		}
 
