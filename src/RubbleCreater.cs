@@ -45,7 +45,7 @@ public class RubbleCreater : MonoBehaviour
 			}
 			else
 			{
-				rigidbody.GetComponent<Rigidbody>().velocity = base.transform.TransformDirection(velocityX, Random.Range(0f - up, up), velocityZ);
+				rigidbody.GetComponent<Rigidbody>().velocity = base.transform.TransformDirection(velocityX, Random.Range(-up, up), velocityZ);
 			}
 		}
 	}
