@@ -410,29 +410,29 @@ public class Aircraft_HAR : Aircraft
 
         }
 
-        float angleZForDragComponent = Mathf.Cos((transform.eulerAngles.x) * Mathf.Deg2Rad) * Mathf.Cos((transform.eulerAngles.z) * Mathf.Deg2Rad);
+        float cosenoia = Mathf.Cos((transform.eulerAngles.x) * Mathf.Deg2Rad) * Mathf.Cos((transform.eulerAngles.z) * Mathf.Deg2Rad);
 
         coeff += 35.0f * AirBrake;
         if (LandingGearState == eGearState.DOWN)
             coeff += 4;
 
-		float maxVelocity;
+		float myPotenza;
 		if(Altitude < AltTang)
 		{
 			// Below AltTang, power climbs linearly from 80% at sea level to 100% at AltTang; above
 			// it, power drops by 1/6000 per metre, so it reaches zero at AltTang + 6000.
-			maxVelocity = Potenza * (0.8f + 0.2f * (Altitude / AltTang));
+			myPotenza = Potenza * (0.8f + 0.2f * (Altitude / AltTang));
 		}
 		else
 		{
-			maxVelocity = Potenza * (1 - (Altitude - AltTang) / 6000f);
+			myPotenza = Potenza * (1 - (Altitude - AltTang) / 6000f);
 		}
 		
         if(Velocita > 0){
             if(Velocita < StallSpeed*1.4f){
                 // Below 1.4 times stall speed, lift grows linearly from zero at StallSpeed to full
                 // at 1.4·StallSpeed, and is negative below StallSpeed.
-                Portanza = (9.81f + CoefficientePortanzaFlap) * ((Velocita - StallSpeed) / (StallSpeed*0.4f)) * (1 - angleZForDragComponent * 0.1f);
+                Portanza = (9.81f + CoefficientePortanzaFlap) * ((Velocita - StallSpeed) / (StallSpeed*0.4f)) * (1 - cosenoia * 0.1f);
             }
             else{
                 Portanza = 9.81f + CoefficientePortanzaFlap;
@@ -441,7 +441,7 @@ public class Aircraft_HAR : Aircraft
         else{
             // At zero or reverse speed, lift uses the value the ramp gives at Velocita 0, which is
             // -2.5 times the base.
-            Portanza = (9.81f + CoefficientePortanzaFlap) * (-StallSpeed / (StallSpeed*0.4f)) * (1 - angleZForDragComponent * 0.1f);
+            Portanza = (9.81f + CoefficientePortanzaFlap) * (-StallSpeed / (StallSpeed*0.4f)) * (1 - cosenoia * 0.1f);
         }
 
         if (GetComponent<Rigidbody>().velocity.magnitude > 0.1f)
@@ -449,7 +449,7 @@ public class Aircraft_HAR : Aircraft
 		else
             Resistenza = 0;
 		
-		Accelerazione = ((MaxPower * maxVelocity) - Resistenza) / GetComponent<Rigidbody>().mass;
+		Accelerazione = ((MaxPower * myPotenza) - Resistenza) / GetComponent<Rigidbody>().mass;
 
 		// Only the horizontal part of VectorOut moves the aircraft; vertical support comes from
 		// the clamped force on the next line.
@@ -525,14 +525,14 @@ public class Aircraft_HAR : Aircraft
         goWheelMeshFront.transform.localEulerAngles = new Vector3(goWheelMeshFront.transform.localEulerAngles.x, wheelFront.steerAngle / 2, goWheelMeshFront.transform.localEulerAngles.z);
 
 		float coeff = CoefficienteAerodinamica;
-		float maxVelocity;
+		float myPotenza;
 		if(Altitude < AltTang)
 		{
-			maxVelocity = Potenza * (0.8f + 0.2f * (Altitude / AltTang));
+			myPotenza = Potenza * (0.8f + 0.2f * (Altitude / AltTang));
 		}
 		else
 		{
-			maxVelocity = Potenza * (1 -(Altitude - AltTang) / 6000f);
+			myPotenza = Potenza * (1 -(Altitude - AltTang) / 6000f);
 		}
 
 		if(Velocita > 0.1f)
@@ -544,7 +544,7 @@ public class Aircraft_HAR : Aircraft
 		wheelFront.brakeTorque = CoefficienteWheelBrake * AirBrake;
         wheelLeft.brakeTorque = CoefficienteWheelBrake * AirBrake;
 		wheelRight.brakeTorque = CoefficienteWheelBrake * AirBrake;
-		Accelerazione = ((MaxPower * maxVelocity) - Resistenza) / GetComponent<Rigidbody>().mass;
+		Accelerazione = ((MaxPower * myPotenza) - Resistenza) / GetComponent<Rigidbody>().mass;
 
 		GetComponent<Rigidbody>().AddRelativeForce(VectorOut * Accelerazione * 2.5f, ForceMode.Acceleration);
 
@@ -604,14 +604,14 @@ public class Aircraft_HAR : Aircraft
         goWheelMeshFront.transform.localEulerAngles = new Vector3(goWheelMeshFront.transform.localEulerAngles.x, wheelFront.steerAngle / 2, goWheelMeshFront.transform.localEulerAngles.z);
 
 		float coeff = CoefficienteAerodinamica;
-        float maxVelocity;
+        float myPotenza;
         if (Altitude < AltTang)
         {
-            maxVelocity = Potenza * (0.8f + 0.2f * (Altitude / AltTang));
+            myPotenza = Potenza * (0.8f + 0.2f * (Altitude / AltTang));
         }
         else
         {
-            maxVelocity = Potenza * (1 - (Altitude - AltTang) / 6000f);
+            myPotenza = Potenza * (1 - (Altitude - AltTang) / 6000f);
         }
 
 		if(Velocita > 0.1f)
@@ -619,7 +619,7 @@ public class Aircraft_HAR : Aircraft
 		else
 			Resistenza = 0 ;
         
-		Accelerazione = ((MaxPower * maxVelocity) - Resistenza) / GetComponent<Rigidbody>().mass;
+		Accelerazione = ((MaxPower * myPotenza) - Resistenza) / GetComponent<Rigidbody>().mass;
 
         GetComponent<Rigidbody>().AddRelativeForce(VectorOut * Accelerazione * 2.5f, ForceMode.Acceleration);
 
