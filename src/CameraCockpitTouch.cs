@@ -105,10 +105,10 @@ public class CameraCockpitTouch : MonoBehaviour
 						{
 							if (touch.fingerId == this.fingerId1)
 							{
-								Vector2 a = this.firstTouchPosition - new Vector2(Mathf.Clamp(touch.position.x / (float)Screen.width, -1f, 1f), Mathf.Clamp(touch.position.y / (float)Screen.height, -1f, 1f));
+								Vector2 dragOffset = this.firstTouchPosition - new Vector2(Mathf.Clamp(touch.position.x / (float)Screen.width, -1f, 1f), Mathf.Clamp(touch.position.y / (float)Screen.height, -1f, 1f));
 								// A 0.05 screen-fraction dead zone separates a tap from a drag;
 								// setted then stops the automatic bank-follow pan.
-								if (!this.dragging && a.magnitude > 0.05f)
+								if (!this.dragging && dragOffset.magnitude > 0.05f)
 								{
 									this.dragging = true;
 									this.setted = true;
@@ -117,7 +117,7 @@ public class CameraCockpitTouch : MonoBehaviour
 								{
 									// Pan is an offset from the start point times 5, so a drag of
 									// a fifth of the screen gives full range.
-									this.TargetPanDelta = a * 5f;
+									this.TargetPanDelta = dragOffset * 5f;
 								}
 							}
 						}
@@ -225,8 +225,8 @@ public class CameraCockpitTouch : MonoBehaviour
 					this.dragging = false;
 					return;
 				}
-				Vector2 a2 = this.firstTouchPosition - new Vector2(Mathf.Clamp(Input.mousePosition.x / (float)Screen.width, -1f, 1f), Mathf.Clamp(Input.mousePosition.y / (float)Screen.height, -1f, 1f));
-				if (!this.dragging && a2.magnitude > 0.05f)
+				Vector2 dragOffset = this.firstTouchPosition - new Vector2(Mathf.Clamp(Input.mousePosition.x / (float)Screen.width, -1f, 1f), Mathf.Clamp(Input.mousePosition.y / (float)Screen.height, -1f, 1f));
+				if (!this.dragging && dragOffset.magnitude > 0.05f)
 				{
 					this.dragging = true;
 					this.setted = true;
@@ -235,12 +235,12 @@ public class CameraCockpitTouch : MonoBehaviour
 				{
 					if (this.mousedown == 0)
 					{
-						this.TargetPanDelta = a2 * 5f;
+						this.TargetPanDelta = dragOffset * 5f;
 					}
 					if (this.mousedown == 1)
 					{
 						// Right-drag zooms by horizontal movement only.
-						this.TargetZoomDelta = a2.x * 5f;
+						this.TargetZoomDelta = dragOffset.x * 5f;
 					}
 				}
 			}
