@@ -248,7 +248,7 @@ public class CameraCockpitTouch : MonoBehaviour
 			{
 				// With no manual pan the view leans with the aircraft's bank: sin(roll) times 0.2,
 				// e.g. 90 degrees gives 0.2.
-				this.TargetPan = new Vector2(Mathf.Sin(Level.ActiveLevel.ActiveAircraft.transform.eulerAngles.z * 0.017453292f) * 0.2f, 0f);
+				this.TargetPan = new Vector2(Mathf.Sin(Level.ActiveLevel.ActiveAircraft.transform.eulerAngles.z * Mathf.Deg2Rad) * 0.2f, 0f);
 			}
 			// Pan and zoom ease toward their targets at a rate of 5 per second rather than
 			// jumping.

@@ -79,7 +79,7 @@ public class Wheel : ReplayObject
 				{
 					// Degrees per second equal speed over circumference times 360, e.g. 10 m/s on
 					// a 0.5 radius gives about 1146.
-					this.WheelRMesh.Rotate(-magnitude / (this.WheelRadius * 2f * 3.1415927f) * 360f * Time.deltaTime, 0f, 0f, Space.Self);
+					this.WheelRMesh.Rotate(-magnitude / (this.WheelRadius * 2f * Mathf.PI) * 360f * Time.deltaTime, 0f, 0f, Space.Self);
 				}
 			}
 		}
