@@ -74,12 +74,12 @@ public class Wheel : ReplayObject
 			this.currentPositionY = base.transform.InverseTransformPoint(wheelHit.point).y;
 			if (this.WheelRMesh != null)
 			{
-				float magnitude = Vector3.Project(Level.ActiveLevel.ActiveAircraft.GetComponent<Rigidbody>().velocity, Level.ActiveLevel.ActiveAircraft.transform.forward).magnitude;
-				if (magnitude > 1f)
+				float forwardSpeed = Vector3.Project(Level.ActiveLevel.ActiveAircraft.GetComponent<Rigidbody>().velocity, Level.ActiveLevel.ActiveAircraft.transform.forward).magnitude;
+				if (forwardSpeed > 1f)
 				{
 					// Degrees per second equal speed over circumference times 360, e.g. 10 m/s on
 					// a 0.5 radius gives about 1146.
-					this.WheelRMesh.Rotate(-magnitude / (this.WheelRadius * 2f * Mathf.PI) * 360f * Time.deltaTime, 0f, 0f, Space.Self);
+					this.WheelRMesh.Rotate(-forwardSpeed / (this.WheelRadius * 2f * Mathf.PI) * 360f * Time.deltaTime, 0f, 0f, Space.Self);
 				}
 			}
 		}
