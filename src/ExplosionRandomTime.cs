@@ -24,10 +24,10 @@ public class ExplosionRandomTime : ReplayObject
 		{
 			Level.ActiveLevel.ActiveAircraft.Collisione(string.Empty);
 		}
-		ParticleEmitter[] componentsInChildren = GetComponentsInChildren<ParticleEmitter>();
-		for (int i = 0; i < componentsInChildren.Length; i++)
+		ParticleEmitter[] emitters = GetComponentsInChildren<ParticleEmitter>();
+		for (int i = 0; i < emitters.Length; i++)
 		{
-			componentsInChildren[i].Emit();
+			emitters[i].Emit();
 		}
 		if (!Master.Replay)
 		{
@@ -70,10 +70,10 @@ public class ExplosionRandomTime : ReplayObject
 		{
 			didfailure = true;
 			Level.ActiveLevel.ActiveAircraft.FuelLeft = -1f;
-			GUIFuel[] componentsInChildren = Level.ActiveLevel.Gui.GetComponentsInChildren<GUIFuel>();
-			foreach (GUIFuel gUIFuel in componentsInChildren)
+			GUIFuel[] fuelGauges = Level.ActiveLevel.Gui.GetComponentsInChildren<GUIFuel>();
+			foreach (GUIFuel fuelGauge in fuelGauges)
 			{
-				gUIFuel.UpdateImmediate();
+				fuelGauge.UpdateImmediate();
 			}
 			Level.ActiveLevel.GUIMessage.DisplayMessage(Localization.Get("msg_vulcanofailure"), 8f);
 			Level.ActiveLevel.Gui.GetComponentInChildren<AudioRadio>().AddAudioMessage("failure");
