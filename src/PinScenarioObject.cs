@@ -29,12 +29,12 @@ public class PinScenarioObject : PinSelectable
         GoMini.transform.localEulerAngles = new Vector3(0, 0, -MapPin.Angle);
         GoSelected.transform.localEulerAngles = new Vector3(0, 0, -MapPin.Angle);
 
-        string val = MapPin.Description;
+        string shortDescription = MapPin.Description;
 
-        // Descriptions over 20 characters are cut to 18 plus "..", so 20 in total; val is not used
+        // Descriptions over 20 characters are cut to 18 plus "..", so 20 in total; shortDescription is not used
         // afterwards.
-        if (!string.IsNullOrEmpty(val) && val.Length > 20)
-            val = val.Substring(0, 18) + "..";
+        if (!string.IsNullOrEmpty(shortDescription) && shortDescription.Length > 20)
+            shortDescription = shortDescription.Substring(0, 18) + "..";
 
         if (!Selected)
         {

@@ -19,39 +19,39 @@ public class RW_Airport : RW_Waypoint
 
 	public static RW_Airport Parse(string Value)
 	{
-		RW_Airport val = new RW_Airport();
+		RW_Airport airport = new RW_Airport();
 		// A row with fewer columns than the indices used throws IndexOutOfRangeException; the
 		// numbers use Master.SysCulture, so they read the same whatever the local culture.
 		string[] cols = Value.Split(new char[] { ';' });
 
-		val.Ident = cols[(int)RW_Data.DataColumns.airport_identifier];
-		val.Type = "X";
+		airport.Ident = cols[(int)RW_Data.DataColumns.airport_identifier];
+		airport.Type = "X";
 
-		val.Name = cols[(int)RW_Data.DataColumns.airport_name];
-		val.Latitude = float.Parse(cols[(int)RW_Data.DataColumns.airport_latitude_decimal], Master.SysCulture);
-		val.Longitude = float.Parse(cols[(int)RW_Data.DataColumns.airport_longitude_decimal], Master.SysCulture);
-		val.Continent = cols[(int)RW_Data.DataColumns.airport_continentcode];
-		val.Country = cols[(int)RW_Data.DataColumns.airport_countrycode];
-		val.City = cols[(int)RW_Data.DataColumns.airport_city];
-		val.Orientation = float.Parse(cols[(int)RW_Data.DataColumns.airport_orientation], Master.SysCulture);
-		val.Lenght = float.Parse(cols[(int)RW_Data.DataColumns.airport_lenght], Master.SysCulture);
+		airport.Name = cols[(int)RW_Data.DataColumns.airport_name];
+		airport.Latitude = float.Parse(cols[(int)RW_Data.DataColumns.airport_latitude_decimal], Master.SysCulture);
+		airport.Longitude = float.Parse(cols[(int)RW_Data.DataColumns.airport_longitude_decimal], Master.SysCulture);
+		airport.Continent = cols[(int)RW_Data.DataColumns.airport_continentcode];
+		airport.Country = cols[(int)RW_Data.DataColumns.airport_countrycode];
+		airport.City = cols[(int)RW_Data.DataColumns.airport_city];
+		airport.Orientation = float.Parse(cols[(int)RW_Data.DataColumns.airport_orientation], Master.SysCulture);
+		airport.Lenght = float.Parse(cols[(int)RW_Data.DataColumns.airport_lenght], Master.SysCulture);
 
         // Long names are shortened one step at a time and only while they are over 35 characters,
         // so names that are short enough are left as they are.
-        if (val.Name.Length > 35)
-            val.Name = val.Name.Replace(" - ", "-");
+        if (airport.Name.Length > 35)
+            airport.Name = airport.Name.Replace(" - ", "-");
         
-        if (val.Name.Length > 35)
-            val.Name = val.Name.Replace(" / ", "/");
+        if (airport.Name.Length > 35)
+            airport.Name = airport.Name.Replace(" / ", "/");
         
-        if (val.Name.Length > 35)
-            val.Name = val.Name.Replace(" Airport", string.Empty);
+        if (airport.Name.Length > 35)
+            airport.Name = airport.Name.Replace(" Airport", string.Empty);
 		
         // The uid mixes in the coordinates as well as the identifier, so airports that share an
         // ident still get different ids.
-        val.uid = "WPX" + val.Ident + val.Longitude + "X" + val.Latitude;
+        airport.uid = "WPX" + airport.Ident + airport.Longitude + "X" + airport.Latitude;
 
-		return val;
+		return airport;
 	}
 
     public string MenuDescription

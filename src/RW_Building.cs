@@ -9,19 +9,19 @@ public class RW_Building : RW_Coordinate
 
 	public static RW_Building Parse(string Value)
 	{
-		RW_Building val = new RW_Building();
+		RW_Building building = new RW_Building();
 		string[] cols = Value.Split(new char[] { ';' });
 
-		val.ResourceName = cols[0];
+		building.ResourceName = cols[0];
 
 		// Parsed with Master.SysCulture so a decimal separator in the data is not read according
 		// to the user's locale.
-		val.Latitude = float.Parse(cols[1], Master.SysCulture);
-		val.Longitude = float.Parse(cols[2], Master.SysCulture);
+		building.Latitude = float.Parse(cols[1], Master.SysCulture);
+		building.Longitude = float.Parse(cols[2], Master.SysCulture);
 
-		UnityEngine.Debug.Log(val);
+		UnityEngine.Debug.Log(building);
 
-		return val;
+		return building;
 	}
 
 	public override string ToString()

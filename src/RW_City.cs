@@ -12,16 +12,16 @@ public class RW_City
 
 	public static RW_City Parse(string Value)
 	{
-		RW_City val = new RW_City();
+		RW_City city = new RW_City();
 		string[] cols = Value.Split(new char[] { ';' });
 
-		val.Name = cols[(int)RW_Data.CityColumns.city_name];
-		val.Latitude = float.Parse(cols[(int)RW_Data.CityColumns.city_latitude_decimal], Master.SysCulture);
-		val.Longitude = float.Parse(cols[(int)RW_Data.CityColumns.city_longitude_decimal], Master.SysCulture);
+		city.Name = cols[(int)RW_Data.CityColumns.city_name];
+		city.Latitude = float.Parse(cols[(int)RW_Data.CityColumns.city_latitude_decimal], Master.SysCulture);
+		city.Longitude = float.Parse(cols[(int)RW_Data.CityColumns.city_longitude_decimal], Master.SysCulture);
 		// Population has to be a whole number; a blank or decimal value throws FormatException,
 		// and this also applies to the float columns.
-		val.Population = int.Parse(cols[(int)RW_Data.CityColumns.city_population], Master.SysCulture);
+		city.Population = int.Parse(cols[(int)RW_Data.CityColumns.city_population], Master.SysCulture);
 
-		return val;
+		return city;
 	}
 }
