@@ -539,10 +539,10 @@ public class MapMove : MonoBehaviour {
     /// Calculates the longitude of a point on the map image
     /// </summary>
     /// <returns>The longitude.</returns>
-    /// <param name="y">The y coordinate.</param>
-    public float CalculateLongitudeFromPixel(float y) {
-        // The parameter is a horizontal pixel despite its name; the inverse of
+    /// <param name="x">The x coordinate.</param>
+    public float CalculateLongitudeFromPixel(float x) {
+        // The parameter is a horizontal pixel; the inverse of
         // CalculatePixelFromLongitude.
-        return -180 + (y / this.WorldWidthPixels) * 360;
+        return -180 + (x / this.WorldWidthPixels) * 360;
     }
 }

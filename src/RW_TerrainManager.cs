@@ -106,8 +106,8 @@ public class RW_TerrainManager : MonoBehaviour
 	/// The parameter is a horizontal pixel. Only one 360-degree correction is applied. Example:
 	/// 8192 gives 0, and 20480 gives 270 - 360 = -90.
 	/// </summary>
-	public static float CalculateLongitudeFromPixel(float y){
-		float lon = -180 + (y* 360f / 16384);// normalize longitude
+	public static float CalculateLongitudeFromPixel(float x){
+		float lon = -180 + (x* 360f / 16384);// normalize longitude
 		if(lon > 180f){
 			lon-=360f;
 		}

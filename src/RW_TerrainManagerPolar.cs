@@ -131,11 +131,11 @@ public partial class RW_TerrainManagerPolar : MonoBehaviour
         return a;
     }
 
-    public static float CalculateLongitudeFromPixel(float y)
+    public static float CalculateLongitudeFromPixel(float x)
     {
         // Inverse of CalculatePixelFromLongitude, so pixel 8192 gives 0. The wrap adds or removes
         // 360 only once, so inputs more than one full width outside 0..16384 stay out of range.
-        float lon = -180f + y / 16384f * 360f;
+        float lon = -180f + x / 16384f * 360f;
         if (lon > 180f)
         {
             lon -= 360;

@@ -338,19 +338,19 @@ public class RW_WorldManager : MonoBehaviour
         return Mathf.Asin((float)System.Math.Tanh((y - 5376.0) / 2607.594515054685)) * 180f / Mathf.PI;
     }
 
-    static public float CalculateLongitudeFromPixel(float y)
+    static public float CalculateLongitudeFromPixel(float x)
     {
         // Wraps into -180..180 once, enough for pixels within one extra world width.
-        float x = (-180 + (y / 16384 * 360));
-        if (x > 180)
+        float lon = (-180 + (x / 16384 * 360));
+        if (lon > 180)
         {
-            x -= 360;
+            lon -= 360;
         }
-        else if (x < -180)
+        else if (lon < -180)
         {
-            x += 360;
+            lon += 360;
         }
-        return x;
+        return lon;
     }
 
     public void FixedUpdate()
