@@ -735,16 +735,16 @@ public class RW_TerrainManager : MonoBehaviour
 		float lon0 = CalculateLongitudeFromPixel(RW_WorldManager.instance.PxAbsQuadroStartX + PxStartX + 24);
 		float lat0 = CalculateLatitudeFromPixel(RW_WorldManager.instance.PxAbsQuadroStartY + PxStartY + 24);
 		
-		// The local z is the east offset and becomes the x component, while x is the north offset
-		// and becomes z. This matches FixedUpdate, where x follows longitude and z latitude. The
+		// The east offset becomes the x component and the north offset
+		// becomes z. This matches FixedUpdate, where x follows longitude and z latitude. The
 		// origin is the centre of the centre tile (pixel +24). Example: with a tile size of 39103,
 		// one degree of longitude is 111132.95 units; a degree of latitude is that long at any
 		// latitude (Mercator tiles shrink with the cosine, but so do their degrees of latitude).
-		float z = (Longitude-lon0)*((LongitudeWidth/39103) * 111132.95f);
-		float x = (Latitude-lat0)*111132.95f;
+		float east = (Longitude-lon0)*((LongitudeWidth/39103) * 111132.95f);
+		float north = (Latitude-lat0)*111132.95f;
 		float y = 0;
 		
-		Vector3 Pos = new Vector3(z,y,x);
+		Vector3 Pos = new Vector3(east,y,north);
 		return Pos;
 	}
 	
