@@ -24,10 +24,10 @@ public class RW_Coordinate
 		// Each tile column spans 5.625 degrees of longitude, so 64 columns cover 360; column 0
 		// starts at -180.
 		Longitude = quadroX * 5.625f - 180f;
-		double asinh = quadroY * 256;
+		double pixelY = quadroY * 256;
 		// Inverse of QuadroY: 5376 is 21 tiles of 256 units (the equator), 2607.59 is the Mercator
 		// scale; tile 21 gives latitude 0.
-		Latitude = Mathf.Asin ((float)(Math.Tanh((asinh - 5376d) / 2607.594515054685))) * 180f / Mathf.PI;
+		Latitude = Mathf.Asin ((float)(Math.Tanh((pixelY - 5376d) / 2607.594515054685))) * 180f / Mathf.PI;
 	}
 	public Vector2 Coordinate
 	{
@@ -80,16 +80,16 @@ public class RW_Coordinate
 	public static float operator - (RW_Coordinate start, RW_Coordinate end)
 	{
 		float R = 6371f; // Radius of the earth in km
-		float aa = start.Coordinate.y * Mathf.Deg2Rad;
-		float cc = end.Coordinate.y * Mathf.Deg2Rad;
+		float lat1 = start.Coordinate.y * Mathf.Deg2Rad;
+		float lat2 = end.Coordinate.y * Mathf.Deg2Rad;
 		float dLat = (end.Coordinate.y - start.Coordinate.y) * Mathf.Deg2Rad;
 		float dLon = (end.Coordinate.x - start.Coordinate.x) * Mathf.Deg2Rad; 
 
-		float vala = Mathf.Sin(dLat/2f) * Mathf.Sin(dLat/2f) +
-			Mathf.Cos(aa) * Mathf.Cos(cc) * 
+		float a = Mathf.Sin(dLat/2f) * Mathf.Sin(dLat/2f) +
+			Mathf.Cos(lat1) * Mathf.Cos(lat2) * 
 				Mathf.Sin(dLon/2f) * Mathf.Sin(dLon/2f); 
-		float valc = 2f * Mathf.Atan2(Mathf.Sqrt(vala), Mathf.Sqrt(1f-vala)); 
-		float d = R * valc; // Distance in km
+		float c = 2f * Mathf.Atan2(Mathf.Sqrt(a), Mathf.Sqrt(1f-a)); 
+		float d = R * c; // Distance in km
 		return d;
 	}
 	public static Rect GetArea (RW_Coordinate start, RW_Coordinate end)
