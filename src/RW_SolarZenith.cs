@@ -25,7 +25,7 @@ public class RW_SolarZenith
 
 		// Delta is the declination in radians; the result is the zenith angle in degrees, 0 with
 		// the sun overhead, over 90 below the horizon.
-		float theta = 57.29578f*Mathf.Acos (Mathf.Sin(0.017453292f*Latitude) * Mathf.Sin (delta) + Mathf.Cos(0.017453292f*Latitude) * Mathf.Cos (delta) * Mathf.Cos (0.017453292f*s));
+		float theta = Mathf.Rad2Deg*Mathf.Acos (Mathf.Sin(Mathf.Deg2Rad*Latitude) * Mathf.Sin (delta) + Mathf.Cos(Mathf.Deg2Rad*Latitude) * Mathf.Cos (delta) * Mathf.Cos (Mathf.Deg2Rad*s));
 		return theta;
 	}
 	public static float ComputeSolarZenith(float Latitude, float Longitude)
@@ -43,7 +43,7 @@ public class RW_SolarZenith
 
 		float s = tsv/4f-180f;
 
-		float theta = 57.29578f*Mathf.Acos (Mathf.Sin(0.017453292f*Latitude) * Mathf.Sin (delta) + Mathf.Cos(0.017453292f*Latitude) * Mathf.Cos (delta) * Mathf.Cos (0.017453292f*s));
+		float theta = Mathf.Rad2Deg*Mathf.Acos (Mathf.Sin(Mathf.Deg2Rad*Latitude) * Mathf.Sin (delta) + Mathf.Cos(Mathf.Deg2Rad*Latitude) * Mathf.Cos (delta) * Mathf.Cos (Mathf.Deg2Rad*s));
 		return theta;
 	}
 	public static float ConvertToJulian2000(DateTime Date)

@@ -322,7 +322,7 @@ public class RW_WorldManager : MonoBehaviour
     {
         // Mercator projection: 0 degrees gives pixel row 5376, and the scale is 16384/(2*pi)
         // pixels per unit of ln(tan(pi/4+lat/2)).
-        return 5376.0f + 2607.5945f * Mathf.Log((1f+Mathf.Sin(lat * 0.017453292f)) / Mathf.Cos(lat * 0.017453292f));
+        return 5376.0f + 2607.5945f * Mathf.Log((1f+Mathf.Sin(lat * Mathf.Deg2Rad)) / Mathf.Cos(lat * Mathf.Deg2Rad));
     }
 
     static public float CalculatePixelFromLongitude(float lon)
