@@ -194,7 +194,7 @@ public class MobileAirportGenerator : RuntimeAirportGenerator
                 }
             }
             if(zone.allLow == false)
-                zone.mr.sharedMaterials = new Material[(int)filter.mesh.subMeshCount];
+                zone.mr.sharedMaterials = new Material[filter.mesh.subMeshCount];
         }
 
         yield return null;

@@ -60,7 +60,7 @@ public class RW_SolarZenith
 			year--;
 		}
 
-		double JD = (Date.Hour-12)/24.0 + day + (int)((153*month-457)/5) + 365*year + (int)(year/4) - (int)(year/100) +(int)(year/400) + 1721119f;
+		double JD = (Date.Hour-12)/24.0 + day + (153*month-457)/5 + 365*year + year/4 - year/100 + year/400 + 1721119f;
 
 		// Days relative to 2451545, the J2000 epoch; minutes and seconds are ignored.
 		return (float)(JD - 2451545); 
