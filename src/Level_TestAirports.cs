@@ -60,11 +60,9 @@ public class Level_TestAirports : Level_Replay
 		RW_Airport APInfo = RW_Main.Airports[index];
 		
 		// Force load world here
-		float sx = APInfo.Latitude;
-		float sy = APInfo.Longitude;
 		// The world is loaded at the airport's coordinates before any steps are built, so the
 		// terrain around it exists.
-		RW_WorldManager.instance.LoadWorld(sx, sy);
+		RW_WorldManager.instance.LoadWorld(APInfo.Latitude, APInfo.Longitude);
 		
 		// Init steps here
 		if (test==0)

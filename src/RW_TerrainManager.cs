@@ -93,8 +93,7 @@ public class RW_TerrainManager : MonoBehaviour
 	public static float CalculateLatitudeFromPixel(float y){
 		// This inverts the latitude formula, since asin(tanh(t)) undoes ln((1+sin)/cos). Pixel
 		// 5376 gives 0 degrees.
-		float val=(float)Math.Tanh((y-5376)/2607.594515054685);
-		return (Mathf.Asin(val))*180/Mathf.PI;
+		return (Mathf.Asin((float)Math.Tanh((y-5376)/2607.594515054685)))*180/Mathf.PI;
 	}
 	
 	public static float CalculatePixelFromLongitude(float lon){

@@ -127,8 +127,7 @@ public partial class RW_TerrainManagerPolar : MonoBehaviour
     public static float CalculatePixelFromLongitude(float lon)
     {
         // Linear mapping: longitude -180 gives pixel 0, 0 gives 8192 and 180 gives 16384.
-        float a = (180f + lon) / 360f * 16384f;
-        return a;
+        return (180f + lon) / 360f * 16384f;
     }
 
     public static float CalculateLongitudeFromPixel(float x)

@@ -820,7 +820,7 @@ public class RuntimeAirportGenerator : MonoBehaviour {
     {
         // The object initializer sets the parent before the local position and rotation, so both
         // are relative to the parent.
-        GameObject go = new GameObject
+        return new GameObject
         {
             name = name,
             transform =
@@ -830,7 +830,6 @@ public class RuntimeAirportGenerator : MonoBehaviour {
                 localEulerAngles = Vector3.zero
             }
         };
-        return go;
     }
 
     /// <summary>
