@@ -365,13 +365,13 @@ public class RuntimeAirportGenerator : MonoBehaviour {
         finalClipPath = new ClipPaths();
 
         GameObject Decal_Taxi = (GameObject)Instantiate(Resources.Load("Decal_Taxi"));
-        Transform Decal_Taxi_go = Decal_Taxi.transform;
+        Transform Decal_Taxi_transform = Decal_Taxi.transform;
         Decal_Taxi.name = "Decal_Taxi";
 
         Decal_Taxi.transform.parent = Airport.transform;
-        Decal_Taxi_go.localPosition = Vector3.up * 0.1f;
+        Decal_Taxi_transform.localPosition = Vector3.up * 0.1f;
         MeshFilter Decal_Taxi_MeshFilter;
-        Decal_Taxi_MeshFilter = Decal_Taxi_go.GetComponent<MeshFilter>();
+        Decal_Taxi_MeshFilter = Decal_Taxi_transform.GetComponent<MeshFilter>();
         meshHelper = new MeshHelper();
         Decal_Taxi_MeshFilter.sharedMesh = new Mesh();
         MeshHelper.ResetMesh(Decal_Taxi_MeshFilter.sharedMesh);
