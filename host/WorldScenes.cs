@@ -14,8 +14,7 @@ namespace Host
             SceneManager.RegisterScene("scene6", () => GameScene(false, false, true));
             foreach (string part in new[] { "Runways", "airbase", "Apron", "Taxi", "extrudebase", "Extrusion" })
             {
-                string p = part;
-                Resources.Register("rworld/c_airports/" + p, () => EngineHost.BuildAsset(() => MeshObject(p)));
+                Resources.Register("rworld/c_airports/" + part, () => EngineHost.BuildAsset(() => MeshObject(part)));
             }
             foreach (string w in new[] { "30", "45", "60" })
             {
