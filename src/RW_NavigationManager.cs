@@ -211,15 +211,15 @@ public class RW_NavigationManager : UpdateEveryBase
                 }
                 else
                 {
-                    // Vector2 is Vector1 flattened to the runway height, so the angle between them
+                    // toILSFlat is toILS flattened to the runway height, so the angle between them
                     // is the glide elevation.
-                    Vector3 Vector1 = CurrentILS.transform.position - StateManager.ActiveStateManager.AircraftPosition;
-                    Vector3 Vector2 = CurrentILS.transform.position - new Vector3(StateManager.ActiveStateManager.AircraftPosition.x, CurrentILS.transform.position.y, StateManager.ActiveStateManager.AircraftPosition.z);
-                    NavigationState.VAngle = Vector3.Angle(Vector1, Vector2);
+                    Vector3 toILS = CurrentILS.transform.position - StateManager.ActiveStateManager.AircraftPosition;
+                    Vector3 toILSFlat = CurrentILS.transform.position - new Vector3(StateManager.ActiveStateManager.AircraftPosition.x, CurrentILS.transform.position.y, StateManager.ActiveStateManager.AircraftPosition.z);
+                    NavigationState.VAngle = Vector3.Angle(toILS, toILSFlat);
 
                     // Signed difference in the range -180 to 180 between the bearing to the runway
                     // and the runway heading.
-                    NavigationState.HAngle = Mathf.DeltaAngle(Mathf.Atan2(Vector1.x, Vector1.z) * Mathf.Rad2Deg, CurrentILS.transform.eulerAngles.y);
+                    NavigationState.HAngle = Mathf.DeltaAngle(Mathf.Atan2(toILS.x, toILS.z) * Mathf.Rad2Deg, CurrentILS.transform.eulerAngles.y);
                 }
             }
         }
