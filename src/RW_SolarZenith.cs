@@ -25,7 +25,7 @@ public class RW_SolarZenith
 
 		// Delta is the declination in radians; the result is the zenith angle in degrees, 0 with
 		// the sun overhead, over 90 below the horizon.
-		float theta = 57.29578f*Mathf.Acos (Mathf.Sin(0.017453292f*Latitude) * Mathf.Sin (delta) + Mathf.Cos(0.017453292f*Latitude) * Mathf.Cos (delta) * Mathf.Cos (0.017453292f*s));
+		float theta = Mathf.Rad2Deg*Mathf.Acos (Mathf.Sin(Mathf.Deg2Rad*Latitude) * Mathf.Sin (delta) + Mathf.Cos(Mathf.Deg2Rad*Latitude) * Mathf.Cos (delta) * Mathf.Cos (Mathf.Deg2Rad*s));
 		return theta;
 	}
 	public static float ComputeSolarZenith(float Latitude, float Longitude)
@@ -43,7 +43,7 @@ public class RW_SolarZenith
 
 		float s = tsv/4f-180f;
 
-		float theta = 57.29578f*Mathf.Acos (Mathf.Sin(0.017453292f*Latitude) * Mathf.Sin (delta) + Mathf.Cos(0.017453292f*Latitude) * Mathf.Cos (delta) * Mathf.Cos (0.017453292f*s));
+		float theta = Mathf.Rad2Deg*Mathf.Acos (Mathf.Sin(Mathf.Deg2Rad*Latitude) * Mathf.Sin (delta) + Mathf.Cos(Mathf.Deg2Rad*Latitude) * Mathf.Cos (delta) * Mathf.Cos (Mathf.Deg2Rad*s));
 		return theta;
 	}
 	public static float ConvertToJulian2000(DateTime Date)
@@ -60,7 +60,7 @@ public class RW_SolarZenith
 			year--;
 		}
 
-		double JD = (Date.Hour-12)/24.0 + day + (int)((153*month-457)/5) + 365*year + (int)(year/4) - (int)(year/100) +(int)(year/400) + 1721119f;
+		double JD = (Date.Hour-12)/24.0 + day + (153*month-457)/5 + 365*year + year/4 - year/100 + year/400 + 1721119f;
 
 		// Days relative to 2451545, the J2000 epoch; minutes and seconds are ignored.
 		return (float)(JD - 2451545); 

@@ -93,8 +93,7 @@ public class RW_TerrainManager : MonoBehaviour
 	public static float CalculateLatitudeFromPixel(float y){
 		// This inverts the latitude formula, since asin(tanh(t)) undoes ln((1+sin)/cos). Pixel
 		// 5376 gives 0 degrees.
-		float val=(float)Math.Tanh((y-5376)/2607.594515054685);
-		return (Mathf.Asin(val))*180/Mathf.PI;
+		return (Mathf.Asin((float)Math.Tanh((y-5376)/2607.594515054685)))*180/Mathf.PI;
 	}
 	
 	public static float CalculatePixelFromLongitude(float lon){
@@ -106,8 +105,8 @@ public class RW_TerrainManager : MonoBehaviour
 	/// The parameter is a horizontal pixel. Only one 360-degree correction is applied. Example:
 	/// 8192 gives 0, and 20480 gives 270 - 360 = -90.
 	/// </summary>
-	public static float CalculateLongitudeFromPixel(float y){
-		float lon = -180 + (y* 360f / 16384);// normalize longitude
+	public static float CalculateLongitudeFromPixel(float x){
+		float lon = -180 + (x* 360f / 16384);// normalize longitude
 		if(lon > 180f){
 			lon-=360f;
 		}
@@ -735,16 +734,16 @@ public class RW_TerrainManager : MonoBehaviour
 		float lon0 = CalculateLongitudeFromPixel(RW_WorldManager.instance.PxAbsQuadroStartX + PxStartX + 24);
 		float lat0 = CalculateLatitudeFromPixel(RW_WorldManager.instance.PxAbsQuadroStartY + PxStartY + 24);
 		
-		// The local z is the east offset and becomes the x component, while x is the north offset
-		// and becomes z. This matches FixedUpdate, where x follows longitude and z latitude. The
+		// The east offset becomes the x component and the north offset
+		// becomes z. This matches FixedUpdate, where x follows longitude and z latitude. The
 		// origin is the centre of the centre tile (pixel +24). Example: with a tile size of 39103,
 		// one degree of longitude is 111132.95 units; a degree of latitude is that long at any
 		// latitude (Mercator tiles shrink with the cosine, but so do their degrees of latitude).
-		float z = (Longitude-lon0)*((LongitudeWidth/39103) * 111132.95f);
-		float x = (Latitude-lat0)*111132.95f;
+		float east = (Longitude-lon0)*((LongitudeWidth/39103) * 111132.95f);
+		float north = (Latitude-lat0)*111132.95f;
 		float y = 0;
 		
-		Vector3 Pos = new Vector3(z,y,x);
+		Vector3 Pos = new Vector3(east,y,north);
 		return Pos;
 	}
 	

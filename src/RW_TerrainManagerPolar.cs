@@ -127,15 +127,14 @@ public partial class RW_TerrainManagerPolar : MonoBehaviour
     public static float CalculatePixelFromLongitude(float lon)
     {
         // Linear mapping: longitude -180 gives pixel 0, 0 gives 8192 and 180 gives 16384.
-        float a = (180f + lon) / 360f * 16384f;
-        return a;
+        return (180f + lon) / 360f * 16384f;
     }
 
-    public static float CalculateLongitudeFromPixel(float y)
+    public static float CalculateLongitudeFromPixel(float x)
     {
         // Inverse of CalculatePixelFromLongitude, so pixel 8192 gives 0. The wrap adds or removes
         // 360 only once, so inputs more than one full width outside 0..16384 stay out of range.
-        float lon = -180f + y / 16384f * 360f;
+        float lon = -180f + x / 16384f * 360f;
         if (lon > 180f)
         {
             lon -= 360;
