@@ -93,21 +93,21 @@ public class MenuViewEnd : MenuView {
                     break;
                 count = index;
             }
-            int count2 = 1;
+            int shownScores = 1;
             // Newest score first, highlighted; the next five stay in LblText1 and older ones spill
             // into LblText2. With count 8, scores 8..3 go left and 2..1 go right.
             for (int index = count; index >= 1; index--) {
-                int num = PlayerPrefs.GetInt("LandScore" + index + Social.localUser.id, 0);
+                int score = PlayerPrefs.GetInt("LandScore" + index + Social.localUser.id, 0);
                 if (index == count) {
                     // Labels are appended to, not cleared, so this relies on running once per view
                     // instance.
-                    LblText1.text += string.Format(Master.AppCulture, "[FF4500]{0:00}: [b]{1:#,##0}[/b] pts\n", (object)index, (object)num);
-                } else if (count2 > 5) {
-                    LblText2.text += string.Format(Master.AppCulture, "{0:00}: [b]{1:#,##0}[/b] pts\n", (object)index, (object)num);
+                    LblText1.text += string.Format(Master.AppCulture, "[FF4500]{0:00}: [b]{1:#,##0}[/b] pts\n", index, score);
+                } else if (shownScores > 5) {
+                    LblText2.text += string.Format(Master.AppCulture, "{0:00}: [b]{1:#,##0}[/b] pts\n", index, score);
                 } else {
-                    LblText1.text += string.Format(Master.AppCulture, "[FFFFFF]{0:00}: [b]{1:#,##0}[/b] pts\n", (object)index, (object)num);
+                    LblText1.text += string.Format(Master.AppCulture, "[FFFFFF]{0:00}: [b]{1:#,##0}[/b] pts\n", index, score);
                 }
-                ++count2;
+                ++shownScores;
             }
         }
     }
