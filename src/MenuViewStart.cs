@@ -42,30 +42,30 @@ public class MenuViewStart : MenuView {
         Settings1.SetActive(!Master.RemoteControlled && !Master.IsStandalone);
 
         if (Master.SelectedPlayBox.playBoxType == PlayBox.PlayBoxType.Competition) {
-            var topScore = 0;
+            var scoreCount = 0;
             // Scores are stored as LandScore1..LandScore10 per local user id; the scan stops at
             // the first missing index, so a gap hides all later entries.
             for (var i = 1; i <= 10; i++) {
                 if (!PlayerPrefs.HasKey("LandScore" + i +
                                         Social.localUser.id)) break;
-                topScore = i;
+                scoreCount = i;
             }
 
-            var num = 1;
+            var shownScores = 1;
 
             // Newest index first: the first five go to LblText1, the rest to LblText2. Example:
             // with 7 scores, 7..3 fill LblText1 and 2..1 fill LblText2.
-            for (var i = topScore; i >= 1; i--) {
+            for (var i = scoreCount; i >= 1; i--) {
                 var score = PlayerPrefs.GetInt("LandScore" + i +
                                                Social.localUser.id, 0);
                 // Labels are appended to, not reset, so any text already in them is kept.
-                if (num > 5)
+                if (shownScores > 5)
                     LblText2.text += string.Format(Master.AppCulture, "{0:00}: [b]{1:#,##0}[/b] pts\n", i,
                         score);
                 else
                     LblText1.text += string.Format(Master.AppCulture, "[FFFFFF]{0:00}: [b]{1:#,##0}[/b] pts\n", i,
                         score);
-                num++;
+                shownScores++;
             }
 
             // Contests always get random weather, ignoring the play box weather and the weather
