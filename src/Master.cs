@@ -8,7 +8,7 @@ using System.Globalization;
 public class Master {
     public static bool LiteVersion = true;
     public static bool Ads = true;
-    public static string Version = ((object)Application.version).ToString();
+    public static string Version = Application.version;
     public static bool Replay = false;
     public static string ActiveMenu = string.Empty;
     public static eGameState GameState = eGameState.MENU;

@@ -83,9 +83,9 @@ public class MenuViewMissions : MenuView {
 				Master.SelectedPlayBox.weather.Date.Day
 				);
 
-			Master.SelectedPlayBox.weather.Date = Master.SelectedPlayBox.weather.Date.AddHours( (double) System.DateTime.UtcNow.Hour);
+			Master.SelectedPlayBox.weather.Date = Master.SelectedPlayBox.weather.Date.AddHours(System.DateTime.UtcNow.Hour);
 
-			Master.SelectedPlayBox.weather.Date = Master.SelectedPlayBox.weather.Date.AddMinutes( (double) System.DateTime.UtcNow.Minute);
+			Master.SelectedPlayBox.weather.Date = Master.SelectedPlayBox.weather.Date.AddMinutes(System.DateTime.UtcNow.Minute);
 
 
 		}

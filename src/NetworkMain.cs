@@ -160,7 +160,7 @@ public class NetworkMain : NetworkBehaviour
     {
         Debug.Log(PlayboxID);
         // This is set even when the PlayBox ID below isn't found.
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         // An unknown PlayboxID gives null, and then no level starts.
         Master.SelectedPlayBox = PlayBox.PlayBoxes.Where(a => a.ID == PlayboxID).FirstOrDefault();
 
