@@ -59,8 +59,7 @@ public class TextMessageEntity
 
     public static TextMessageEntity CreateLocalized(string _text, Expression _expression, MessageUrgency _urgency, float _delay, float _duration, bool _hideAtEnd, string _targetEvidenceControl, string _evidenceVerb)
     {
-        TextMessageEntity textMesage;
-        textMesage = new TextMessageEntity();
+        TextMessageEntity textMesage = new TextMessageEntity();
         // Empty or null text keeps a fixed 6 second duration.
         if (string.IsNullOrEmpty(_text))
         {

@@ -4,8 +4,7 @@ public class UnirateHandler : MonoBehaviour
 {
     void Awake()
     {
-        UniRate uniRate;
-        uniRate = GetComponent<UniRate>();
+        UniRate uniRate = GetComponent<UniRate>();
         // Without UniRate on this object, no rating events are tracked.
         if (null == uniRate)
         {
