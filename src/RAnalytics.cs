@@ -4,8 +4,8 @@ using UnityEngine;
 // Design events of the game; with no analytics service they only go to the log.
 public static class RAnalytics
 {
-	public static void DesignEvents(string a, string b, string c = null, string d = null, string e = null)
+	public static void DesignEvents(string part1, string part2, string part3 = null, string part4 = null, string part5 = null)
 	{
-		Debug.Log("RAnalytics " + string.Join(":", new[] { a, b, c, d, e }.Where(s => s != null)));
+		Debug.Log("RAnalytics " + string.Join(":", new[] { part1, part2, part3, part4, part5 }.Where(part => part != null)));
 	}
 }
