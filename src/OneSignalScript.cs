@@ -3,7 +3,7 @@ using UnityEngine;
 public class OneSignalScript : MonoBehaviour
 {
     public static string APP_ID = "YOUR_ONESIGNAL_APP_ID";
-    private static OneSignal.NotificationOpened notificationA;    
+    private static OneSignal.NotificationOpened notificationOpened;    
     // Use this for initialization
     void Start()
     {
