@@ -17,7 +17,6 @@ namespace UnityEngine
         Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
     }
     public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
-    public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
 
     public static class Application
     {
@@ -29,9 +28,7 @@ namespace UnityEngine
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static string version { get; set; } = "1.0";
         public static string productName { get; set; } = "FlightGame";
-        public static string identifier { get; set; } = "com.example.flightgame";
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static bool isPlaying { get { return true; } }
         public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
 
         public static void RegisterLogCallback(LogCallback handler) { registered = handler; }
@@ -55,17 +52,13 @@ namespace UnityEngine
         public static int height { get; set; } = 720;
         public static float dpi { get; set; } = 160f;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-        public static bool fullScreen { get; set; } = true;
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
     }
 
     public enum AndroidActivityIndicatorStyle { DontShow = -1, Large = 0, InversedLarge = 1, Small = 2, InversedSmall = 3 }
     public static class Handheld
     {
-        public static bool activityIndicatorShown { get; private set; }
         public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle style) { }
-        public static void StartActivityIndicator() { activityIndicatorShown = true; }
-        public static void StopActivityIndicator() { activityIndicatorShown = false; }
-        public static void Vibrate() { Debug.Log("Handheld.Vibrate"); }
+        public static void StartActivityIndicator() { }
+        public static void StopActivityIndicator() { }
     }
 }
