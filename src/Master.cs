@@ -290,8 +290,7 @@ public class Master {
             if (Screen.dpi == 0) {
                 return OriginalScreenWidth >= 1024;
             } else {
-                float pulliciDiagonale = (float)OriginalScreenWidth / Screen.dpi;
-                return pulliciDiagonale >= 5;
+                return OriginalScreenWidth / Screen.dpi >= 5;
             }
         }
     }
