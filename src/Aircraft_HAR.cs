@@ -337,8 +337,8 @@ public class Aircraft_HAR : Aircraft
 
 	private void UpdateVoloVerticale()
 	{
-        ((TrailRenderer)wingDxTrailRenderer).enabled = false;
-        ((TrailRenderer)wingSxTrailRenderer).enabled = false;
+        wingDxTrailRenderer.enabled = false;
+        wingSxTrailRenderer.enabled = false;
 
 		// Hover drag follows horizontal speed: 5 m/s gives 0.5 clamped to 0.1, 50 m/s gives 5
 		// clamped to 0.5, eased toward that target at one unit per second.
@@ -502,8 +502,8 @@ public class Aircraft_HAR : Aircraft
 
 
         //Trails
-        (wingDxTrailRenderer as TrailRenderer).enabled = false;
-        (wingSxTrailRenderer as TrailRenderer).enabled = false;
+        wingDxTrailRenderer.enabled = false;
+        wingSxTrailRenderer.enabled = false;
 
 
         //Setta suspension in base alla velocita e stallo
@@ -584,8 +584,8 @@ public class Aircraft_HAR : Aircraft
 
 
 		//Trails
-        (wingDxTrailRenderer as TrailRenderer).enabled = false;
-        (wingSxTrailRenderer as TrailRenderer).enabled = false;
+        wingDxTrailRenderer.enabled = false;
+        wingSxTrailRenderer.enabled = false;
 
         //Setta suspension in base alla velocita e stallo
         wheelFront.suspensionDistance = 0.2f + Mathf.Min(0.03f, Mathf.Abs(deltaYY) * Random.value * (1 - Mathf.Max(0, (StallSpeed - Velocita) / StallSpeed)));
