@@ -351,7 +351,7 @@ public class Aircraft_HAR : Aircraft
 
         // Yaw bias from bank: sin(2·z) is zero at level and at 90 degrees of roll, and peaks at 45
         // degrees, where it gives 0.5 of the turn magnitude, negated.
-        float dir = Mathf.Sin((transform.eulerAngles.z) * Mathf.Deg2Rad * 2) * -0.5f;
+        float computedRudder = Mathf.Sin((transform.eulerAngles.z) * Mathf.Deg2Rad * 2) * -0.5f;
 
         if (Master.GameState == eGameState.PLAYING && !ControlsDisabled)
         {
@@ -361,7 +361,7 @@ public class Aircraft_HAR : Aircraft
                     transform.localEulerAngles.y,
                     Mathf.LerpAngle(transform.localEulerAngles.z, 5.0f * -AsseH, 2.0f * Time.deltaTime));
 
-                transform.Rotate(0, (15 * dir + InputManager.ActiveInputManager.Rudder * 30.0f) * Time.deltaTime, 0, Space.World);
+                transform.Rotate(0, (15 * computedRudder + InputManager.ActiveInputManager.Rudder * 30.0f) * Time.deltaTime, 0, Space.World);
 
                 // Pushing forward tilts thrust three quarters of the way from forward toward up;
                 // releasing brings it back to straight up.
@@ -385,17 +385,17 @@ public class Aircraft_HAR : Aircraft
                 TempRot.x = (IphoneAccFiltered.x + deltaYY) * (1 - Mathf.Abs(IphoneAccFiltered.z / 90));
                 
 				//YAW
-				if(dir > 0)
-					TempRot.y += (15 * dir + InputManager.ActiveInputManager.Rudder * 30.0f) * Time.deltaTime - (IphoneAccFiltered.x * Mathf.Abs(IphoneAccFiltered.z / 90.0f)) * Time.deltaTime / 5;
+				if(computedRudder > 0)
+					TempRot.y += (15 * computedRudder + InputManager.ActiveInputManager.Rudder * 30.0f) * Time.deltaTime - (IphoneAccFiltered.x * Mathf.Abs(IphoneAccFiltered.z / 90.0f)) * Time.deltaTime / 5;
 				else
-					TempRot.y += (15 * dir + InputManager.ActiveInputManager.Rudder * 30.0f) * Time.deltaTime + (IphoneAccFiltered.x * Mathf.Abs(IphoneAccFiltered.z / 90.0f)) * Time.deltaTime / 5;
+					TempRot.y += (15 * computedRudder + InputManager.ActiveInputManager.Rudder * 30.0f) * Time.deltaTime + (IphoneAccFiltered.x * Mathf.Abs(IphoneAccFiltered.z / 90.0f)) * Time.deltaTime / 5;
 				
 				//ALLEGGIO GRAFICO ANIMAZIONI PILOTA
 				AsseV = Mathf.Clamp(TempRot.x / 15.0f, -1.0f, 1.0f);
 				AsseH = Mathf.Clamp(-TempRot.z / 15.0f, -1.0f, 1.0f);
 
 				//ROTAZIONI
-				transform.Rotate(0, (15 * dir + InputManager.ActiveInputManager.Rudder * 30.0f) * Time.deltaTime, 0, Space.World);
+				transform.Rotate(0, (15 * computedRudder + InputManager.ActiveInputManager.Rudder * 30.0f) * Time.deltaTime, 0, Space.World);
                 
 				transform.localEulerAngles = new Vector3(Mathf.LerpAngle(transform.localEulerAngles.x, 5.0f * AsseV ,2.0f * Time.deltaTime),
                     transform.localEulerAngles.y,
