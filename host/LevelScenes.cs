@@ -24,9 +24,8 @@ namespace Host
             SceneManager.RegisterScene("scene0", () => GameScene(true));
             SceneManager.RegisterScene("scene1", () => GameScene(true));
             SceneManager.RegisterScene("scene2", () => GameScene(false, true));
-            foreach (var a in aircraftPrefabs)
+            foreach (var p in aircraftPrefabs)
             {
-                var p = a;
                 Resources.Register("Aircrafts/" + p.id + "/Aircraft", () => EngineHost.BuildAsset(() => AircraftPrefab(p.id, p.type, p.power, p.speed, p.burn)));
             }
             Resources.Register("Controls/ControlsFull", () => EngineHost.BuildAsset(() => Controls(true)));
