@@ -25,13 +25,13 @@ public class DirectionalHalo : MonoBehaviour
     {
         // For unit vectors the dot product is the cosine of the angle between camera and halo
         // facing.
-        float b = Vector3.Dot(Camera.main.transform.forward, transform.forward);
+        float cosAngle = Vector3.Dot(Camera.main.transform.forward, transform.forward);
         
         // Between -0.25 and 0.25 both groups stay hidden, giving a dead zone at side views.
         if(forwardGroup != null)
-            forwardGroup.SetActive(b > 0.25f);
+            forwardGroup.SetActive(cosAngle > 0.25f);
         
         if(backwardGroup != null)
-            backwardGroup.SetActive(b < -0.25f);
+            backwardGroup.SetActive(cosAngle < -0.25f);
     }
 } 

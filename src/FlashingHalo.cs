@@ -32,7 +32,7 @@ public partial class FlashingHalo : MonoBehaviour
 	
 	protected virtual void UpdateEvery()
 	{
-		float b = Vector3.Dot(Camera.main.transform.forward, transform.forward);
+		float cosAngle = Vector3.Dot(Camera.main.transform.forward, transform.forward);
 
 		position ++;
 		
@@ -42,7 +42,7 @@ public partial class FlashingHalo : MonoBehaviour
 		
 			
 		// The halo is shown only when it faces back toward the camera, below -0.2.
-		if(b >= - 0.2)
+		if(cosAngle >= - 0.2)
 			RenderTarget.SetActive(false);
 		
 		else
