@@ -50,7 +50,7 @@ public class CameraGroupReplayController : ReplayObject
 
         rotationCenter = model.RotationCenter;
         // Passes real time since the last frame so pan smoothing follows playback speed.
-        FixedUpdate1(Time.timeSinceLevelLoad - lastUpdateTime);
+        UpdateCamera(Time.timeSinceLevelLoad - lastUpdateTime);
         lastUpdateTime = Time.timeSinceLevelLoad;
     }
     public override ObjectFrame RecordReplayFrame()
@@ -71,7 +71,7 @@ public class CameraGroupReplayController : ReplayObject
     /// With no pan input the camera eases back to its rest pose until timeBack reaches zero;
     /// timeBack starts at -1 so the first call snaps straight to rest.
     /// </summary>
-    public void FixedUpdate1(float localDeltaTime)
+    public void UpdateCamera(float localDeltaTime)
     {
         if (AngleX == 0 && AngleY == 0)
         {
