@@ -84,7 +84,7 @@ public class Aircraft_C130 : Aircraft
             foreach (GameObject jatoburn in this.jatoburns)
             {
                 jatoburn.transform.localScale = new Vector3(UnityEngine.Random.Range(0.1f, 0.12f), 1f, UnityEngine.Random.Range(0.1f, 0.12f));
-                jatoburn.transform.Rotate(new Vector3(0.0f, (float) UnityEngine.Random.Range(0, 360), 0.0f));
+                jatoburn.transform.Rotate(new Vector3(0.0f, UnityEngine.Random.Range(0, 360), 0.0f));
             }
         }
         else if (this.jatoActive)
@@ -150,7 +150,7 @@ public class Aircraft_C130 : Aircraft
             foreach (GameObject jatoburn in this.jatoburns)
             {
                 jatoburn.transform.localScale = new Vector3(UnityEngine.Random.Range(0.1f, 0.12f), 1f, UnityEngine.Random.Range(0.1f, 0.12f));
-                jatoburn.transform.Rotate(new Vector3(0.0f, (float) UnityEngine.Random.Range(0, 360), 0.0f));
+                jatoburn.transform.Rotate(new Vector3(0.0f, UnityEngine.Random.Range(0, 360), 0.0f));
             }
         }
         else if (this.jatoActive)
@@ -196,7 +196,7 @@ public class Aircraft_C130 : Aircraft
             foreach (GameObject jatoburn in this.jatoburns)
             {
                 jatoburn.transform.localScale = new Vector3(UnityEngine.Random.Range(0.1f, 0.12f), 1f, UnityEngine.Random.Range(0.1f, 0.12f));
-                jatoburn.transform.Rotate(new Vector3(0.0f, (float) UnityEngine.Random.Range(0, 360), 0.0f));
+                jatoburn.transform.Rotate(new Vector3(0.0f, UnityEngine.Random.Range(0, 360), 0.0f));
             }
         }
         else if (this.jatoActive)

@@ -256,13 +256,13 @@ public class Aircraft_F35 : Aircraft
                 if (goBurnDx != null)
                 {
                     goBurnDx.transform.localScale = new Vector3(Random.Range(BurnsLenght, BurnsLenght + 0.05f), 1.5f, Random.Range(BurnsLenght, BurnsLenght + 0.05f));
-                    goBurnDx.transform.Rotate(new Vector3(0, (float)Random.Range(0, 360), 0));
+                    goBurnDx.transform.Rotate(new Vector3(0, Random.Range(0, 360), 0));
                 }
 
                 if (goBurnSx != null)
                 {
                     goBurnSx.transform.localScale = new Vector3(Random.Range(BurnsLenght, BurnsLenght + 0.05f), 1.5f, Random.Range(BurnsLenght, BurnsLenght + 0.05f));
-                    goBurnSx.transform.Rotate(new Vector3(0, (float)Random.Range(0, 360), 0));
+                    goBurnSx.transform.Rotate(new Vector3(0, Random.Range(0, 360), 0));
                 }
             }
 
