@@ -17,7 +17,7 @@ public class EquipItems : MonoBehaviour
 			if (equip == null) equip = gameObject.AddComponent<InvEquipment>();
 
 			// Random.Range with ints excludes the maximum, so quality is drawn from 0 to 11.
-			int qa = 12;
+			int qualityLevels = 12;
 
 			for (int i = 0, imax = itemIDs.Length; i < imax; ++i)
 			{
@@ -27,7 +27,7 @@ public class EquipItems : MonoBehaviour
 				if (bi != null)
 				{
 					InvGameItem item = new InvGameItem(id, bi);
-					item.quality = (InvGameItem.Quality)Random.Range(0, qa);
+					item.quality = (InvGameItem.Quality)Random.Range(0, qualityLevels);
 					item.itemLevel = NGUITools.RandomRange(bi.minItemLevel, bi.maxItemLevel);
 					equip.Equip(item);
 					continue;

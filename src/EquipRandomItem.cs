@@ -19,13 +19,13 @@ public class EquipRandomItem : MonoBehaviour
 		if (list.Count == 0) return;
 	
 		// Integer Random.Range excludes the maximum, giving qualities 0 to 11.
-		int qa = 12;
-		int bi = Random.Range(0, list.Count);
-		InvBaseItem bs = list[bi];
+		int qualityLevels = 12;
+		int index = Random.Range(0, list.Count);
+		InvBaseItem baseItem = list[index];
 
-		InvGameItem item = new InvGameItem(bi, bs);
-		item.quality = (InvGameItem.Quality)Random.Range(0, qa);
-		item.itemLevel = NGUITools.RandomRange(bs.minItemLevel, bs.maxItemLevel);
+		InvGameItem item = new InvGameItem(index, baseItem);
+		item.quality = (InvGameItem.Quality)Random.Range(0, qualityLevels);
+		item.itemLevel = NGUITools.RandomRange(baseItem.minItemLevel, baseItem.maxItemLevel);
 
 		equipment.Equip(item);
 	}
