@@ -43,7 +43,7 @@ public class CameraFacingBillboard : MonoBehaviour
 		Camera main = Camera.main;
 		// Looks at a point one unit behind along the camera's forward, so the face is parallel to
 		// the view plane rather than pointing at the camera position.
-		Vector3 position = base.transform.position + main.transform.rotation * ((!this.reverseFace) ? Vector3.back : Vector3.forward);
+		Vector3 position = base.transform.position + main.transform.rotation * (this.reverseFace ? Vector3.forward : Vector3.back);
 		Vector3 worldUp = main.transform.rotation * this.GetAxis(this.axis);
 		base.transform.LookAt(position, worldUp);
 	}
