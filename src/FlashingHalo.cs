@@ -14,7 +14,7 @@ public partial class FlashingHalo : MonoBehaviour
 	public Vector3 to;
 
 	
-	private int position;
+	private int step;
 	
 	
 	protected virtual void OnEnable()
@@ -34,11 +34,11 @@ public partial class FlashingHalo : MonoBehaviour
 	{
 		float cosAngle = Vector3.Dot(Camera.main.transform.forward, transform.forward);
 
-		position ++;
+		step ++;
 		
-		// Wraps position so it cycles through 0 to numberOfStep - 1.
-		if(position == numberOfStep)
-			position = 0;
+		// Wraps step so it cycles through 0 to numberOfStep - 1.
+		if(step == numberOfStep)
+			step = 0;
 		
 			
 		// The halo is shown only when it faces back toward the camera, below -0.2.
@@ -49,7 +49,7 @@ public partial class FlashingHalo : MonoBehaviour
 		{
 			RenderTarget.SetActive(true);
 			
-			RenderTarget.transform.localPosition = from + (to - from) /(float) (numberOfStep - 1) * (float) position;
+			RenderTarget.transform.localPosition = from + (to - from) /(float) (numberOfStep - 1) * (float) step;
 		}
 	}
 } 
