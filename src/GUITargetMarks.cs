@@ -24,7 +24,7 @@ public class GUITargetMarks : MonoBehaviour
 			return;
 		foreach (TargetTag tag in TargetTag.AllTargetTags)
 		{
-			GameObject m = (GameObject)Instantiate(MarkPrefab.gameObject);
+			GameObject m = Instantiate(MarkPrefab.gameObject);
 			m.transform.parent = transform;
 			m.SetActive(true);
 			m.GetComponent<GUITargetMark>().SetTargetTag(tag);

@@ -80,7 +80,7 @@ public class ReplayCameraDynamic : ReplayCamera {
 			this.currentFieldOfView = UnityEngine.Random.Range(5,60);
 			
 			// reset rotation
-			this.angleStart = ((float)UnityEngine.Random.Range(0,360))*Mathf.Deg2Rad;
+			this.angleStart = UnityEngine.Random.Range(0,360)*Mathf.Deg2Rad;
 			this.angle = 0.0f;
 			
 			// leave the camera here for some time		
