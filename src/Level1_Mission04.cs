@@ -10,14 +10,14 @@ public class Level1_Mission04 : Level_Mission {
 
         if(AircraftItem.CarrierEnabled) {
             //взлёт с авианосца
-            LevelStep_TakeOffCarrier levelStep_Crossing1=new LevelStep_TakeOffCarrier();
-            levelStep_Crossing1.TargetName="OIL";
-            levelStep_Crossing1.TargetGO=GameObject.Find("OIL");
-            levelStep_Crossing1.Distance=1000f;
-            levelStep_Crossing1.MessageBriefing=Localization.Get("msg_takeoffcarrier");
-            levelStep_Crossing1.Message=TextMessageEntity.CreateLocalized("msg_clearedtakeoff");// "Клиар фор тейкофф (взлет разрешен)";
-            levelStep_Crossing1.AudioClipName="takeoffcarrier";
-            Steps.Add(levelStep_Crossing1);
+            LevelStep_TakeOffCarrier levelStep_TakeOffCarrier=new LevelStep_TakeOffCarrier();
+            levelStep_TakeOffCarrier.TargetName="OIL";
+            levelStep_TakeOffCarrier.TargetGO=GameObject.Find("OIL");
+            levelStep_TakeOffCarrier.Distance=1000f;
+            levelStep_TakeOffCarrier.MessageBriefing=Localization.Get("msg_takeoffcarrier");
+            levelStep_TakeOffCarrier.Message=TextMessageEntity.CreateLocalized("msg_clearedtakeoff");// "Клиар фор тейкофф (взлет разрешен)";
+            levelStep_TakeOffCarrier.AudioClipName="takeoffcarrier";
+            Steps.Add(levelStep_TakeOffCarrier);
         } else {
             LevelStep_TakeOffCarrierTaxi step=new LevelStep_TakeOffCarrierTaxi();
             step.TargetName="OIL";
@@ -46,16 +46,16 @@ public class Level1_Mission04 : Level_Mission {
         levelStep_FlyUnder500.AudioClipName="flytotarget";
         Steps.Add(levelStep_FlyUnder500);
         //фотографи         
-        LevelStep levelStep_Crossing2=new LevelStep_Recoinssance();
-        levelStep_Crossing2.TargetName="OIL";
-        levelStep_Crossing2.TargetGO=GameObject.Find("OIL");
-        levelStep_Crossing2.AltLimit=165f;
+        LevelStep levelStep_Reconnaissance=new LevelStep_Recoinssance();
+        levelStep_Reconnaissance.TargetName="OIL";
+        levelStep_Reconnaissance.TargetGO=GameObject.Find("OIL");
+        levelStep_Reconnaissance.AltLimit=165f;
         // Recon uses a 2000 unit range, closer than the 2500 unit point where the approach ends.
-        levelStep_Crossing2.Distance=2000f;
-        levelStep_Crossing2.MessageBriefing=Localization.Get("msg_level1mission04_01");
-        levelStep_Crossing2.Message=TextMessageEntity.CreateLocalized("msg_approachrecord");//"Подойдите ближе для создания полного объема записи и идентификации объекта.";
-        levelStep_Crossing2.AudioClipName="approachrecord";
-        Steps.Add(levelStep_Crossing2);
+        levelStep_Reconnaissance.Distance=2000f;
+        levelStep_Reconnaissance.MessageBriefing=Localization.Get("msg_level1mission04_01");
+        levelStep_Reconnaissance.Message=TextMessageEntity.CreateLocalized("msg_approachrecord");//"Подойдите ближе для создания полного объема записи и идентификации объекта.";
+        levelStep_Reconnaissance.AudioClipName="approachrecord";
+        Steps.Add(levelStep_Reconnaissance);
 
         //лететь к аэродрому
         LevelStep_FlyTo levelStep_FlyToBase=new LevelStep_FlyTo();
