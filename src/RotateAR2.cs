@@ -28,19 +28,19 @@ public class RotateAR2 : MonoBehaviour {
                 else
                 {
                     Vector3 Location = Level.ActiveLevel.ActiveAircraft.transform.position + Level.ActiveLevel.ActiveAircraft.transform.forward * 30f + Vector3.up * 30f;
-                    float Distance = 0f;
+                    float groundHeight = 0f;
                     // Casts upward from height zero, so ground below zero is not found and the
                     // floor stays at zero.
                     Ray FindDistance = new Ray(new Vector3(Location.x, 0, Location.z), Vector3.up);
                     RaycastHit hit;
                     if (Physics.Raycast(FindDistance, out hit, 10000))
                     {
-                        Distance = hit.point.y;
+                        groundHeight = hit.point.y;
                     }
                     // Keeps the start point at least 5 units above the hit ground.
-                    if (Location.y < Distance + 5)
+                    if (Location.y < groundHeight + 5)
                     {
-                        Location = new Vector3(Location.x, Distance + 5, Location.z);
+                        Location = new Vector3(Location.x, groundHeight + 5, Location.z);
                     }
                     transform.position = Location;
                 }
@@ -50,17 +50,17 @@ public class RotateAR2 : MonoBehaviour {
 			}
 			transform.RotateAround(Level.ActiveLevel.ActiveAircraft.transform.position, Vector3.up, 30 * Time.deltaTime);
 
-			float Distance2 = 0f;
+			float groundHeight2 = 0f;
 			Ray FindDistance2 = new Ray( new Vector3(transform.position.x, 0, transform.position.z), Vector3.up);
 			RaycastHit hit2;
 			if (Physics.Raycast(FindDistance2, out hit2, 10000))
 			{
-				Distance2 = hit2.point.y;
+				groundHeight2 = hit2.point.y;
 			}
 			// Rechecked every frame because orbiting can carry the camera over higher ground.
-			if (transform.position.y < Distance2 + 5)
+			if (transform.position.y < groundHeight2 + 5)
 			{
-				transform.position = new Vector3(transform.position.x, Distance2 + 5, transform.position.z);
+				transform.position = new Vector3(transform.position.x, groundHeight2 + 5, transform.position.z);
 			}
 			transform.LookAt(Level.ActiveLevel.ActiveAircraft.transform.position);
 		}
