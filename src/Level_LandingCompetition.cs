@@ -258,7 +258,7 @@ public class Level_LandingCompetition : Level_Replay
 	/// </summary>
 	public void UpdateScore()
 	{
-        int Score = 0;
+        int landingScore = 0;
 
 		if (Master.GameState == eGameState.WIN)
 		{
@@ -268,23 +268,23 @@ public class Level_LandingCompetition : Level_Replay
 			switch (ActiveAircraft.WireNumber) // in base a dove atterra prende la base del punteggio
 			{
 				case 0:
-					Score = Mathf.Max(0, 3500 - Mathf.FloorToInt(LevelTime) * 10);
+					landingScore = Mathf.Max(0, 3500 - Mathf.FloorToInt(LevelTime) * 10);
 					break;
 
 				case 1:
-					Score = Mathf.Max(0, 5000 - Mathf.FloorToInt(LevelTime) * 10);
+					landingScore = Mathf.Max(0, 5000 - Mathf.FloorToInt(LevelTime) * 10);
 					break;
 
 				case 2:
-					Score = Mathf.Max(0, 7500 - Mathf.FloorToInt(LevelTime) * 10);
+					landingScore = Mathf.Max(0, 7500 - Mathf.FloorToInt(LevelTime) * 10);
 					break;
 
 				case 3:
-					Score = Mathf.Max(0, 10000 - Mathf.FloorToInt(LevelTime) * 10);
+					landingScore = Mathf.Max(0, 10000 - Mathf.FloorToInt(LevelTime) * 10);
 					break;
 
 				case 4:
-					Score = Mathf.Max(0, 5000 - Mathf.FloorToInt(LevelTime) * 10);
+					landingScore = Mathf.Max(0, 5000 - Mathf.FloorToInt(LevelTime) * 10);
 					break;
 			}
 		}
@@ -311,11 +311,11 @@ public class Level_LandingCompetition : Level_Replay
                 PlayerPrefs.SetInt("LandScore" + i.ToString() + Social.localUser.id, sc);
             }
 
-            PlayerPrefs.SetInt("LandScore10" + Social.localUser.id, Score);
+            PlayerPrefs.SetInt("LandScore10" + Social.localUser.id, landingScore);
         }
         else
         {
-            PlayerPrefs.SetInt("LandScore" + (realLast + 1).ToString() + Social.localUser.id, Score);
+            PlayerPrefs.SetInt("LandScore" + (realLast + 1).ToString() + Social.localUser.id, landingScore);
         }
 
         int landingsTotalScore = 0;
