@@ -62,10 +62,10 @@ public class ReplayCameraDynamic : ReplayCamera {
 		// randomize positioning
 		if (this.enabled) {
 			// reset initial position and distance
-			float targetDistance = UnityEngine.Random.Range(5,15);
+			float holdTime = UnityEngine.Random.Range(5,15);
 			// Offset scales with the aircraft's Velocita, so a faster aircraft puts the orbit
 			// centre farther ahead; at zero speed it stays at this transform's position.
-			this.initialPosition = this.transform.position + Level.ActiveLevel.ActiveAircraft.transform.forward * targetDistance * UnityEngine.Random.Range(0.7f,1.0f) * Level.ActiveLevel.ActiveAircraft.Velocita;
+			this.initialPosition = this.transform.position + Level.ActiveLevel.ActiveAircraft.transform.forward * holdTime * UnityEngine.Random.Range(0.7f,1.0f) * Level.ActiveLevel.ActiveAircraft.Velocita;
 			Ray ray = new Ray(new Vector3(this.initialPosition.x,10000,this.initialPosition.z), Vector3.down);
 			RaycastHit hitInfo;
 			// Ray starts at height 10000 and reaches 15000 down; if the hit is within 100 of or
@@ -84,7 +84,7 @@ public class ReplayCameraDynamic : ReplayCamera {
 			this.angle = 0.0f;
 			
 			// leave the camera here for some time		
-			Invoke("Reset", targetDistance);
+			Invoke("Reset", holdTime);
 			
 			// random velocity and rotation direction for the camera
 			this.speed = UnityEngine.Random.Range(5,20);
