@@ -35,17 +35,17 @@ public class RubbleCreater : MonoBehaviour
 		}
 		for (int i = 0; i < fragments; i++)
 		{
-			Rigidbody rigidbody = Object.Instantiate(bits, base.transform.position, base.transform.rotation);
+			Rigidbody fragment = Object.Instantiate(bits, base.transform.position, base.transform.rotation);
 			float velocityX = Random.Range(-vel, vel);
 			float velocityZ = Random.Range(-vel, vel);
 			if (useUp)
 			{
 				// Upward-only local Y, between half of up and up.
-				rigidbody.GetComponent<Rigidbody>().velocity = base.transform.TransformDirection(velocityX, Random.Range(up / 2f, up), velocityZ);
+				fragment.GetComponent<Rigidbody>().velocity = base.transform.TransformDirection(velocityX, Random.Range(up / 2f, up), velocityZ);
 			}
 			else
 			{
-				rigidbody.GetComponent<Rigidbody>().velocity = base.transform.TransformDirection(velocityX, Random.Range(-up, up), velocityZ);
+				fragment.GetComponent<Rigidbody>().velocity = base.transform.TransformDirection(velocityX, Random.Range(-up, up), velocityZ);
 			}
 		}
 	}
