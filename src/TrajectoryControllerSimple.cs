@@ -54,9 +54,9 @@ public class TrajectoryControllerSimple : MonoBehaviour
 	{
 		if(Master.GameState == eGameState.PLAYING && !Master.Paused )
 		{
-		Vector3 targetPointRotation = NextTarget.position - transform.position;
+		Vector3 toTarget = NextTarget.position - transform.position;
 		
-		Quaternion lookRot	= Quaternion.LookRotation(targetPointRotation);
+		Quaternion lookRot	= Quaternion.LookRotation(toTarget);
 		// Turns only past 1 degree of heading error and keeps only yaw.
 		if(Mathf.Abs(Mathf.DeltaAngle(transform.eulerAngles.y,lookRot.eulerAngles.y))>1)
 		{
