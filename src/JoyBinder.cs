@@ -29,15 +29,15 @@ public class JoyBinder : MonoBehaviour {
 			if(j.started ==false) continue;
 			// Maps the axis range -1..1 onto the slider range 0..1, e.g. -1 gives 0 and 0 gives
 			// 0.5.
-			float v2 = (v + 1.0f) / 2.0f;
+			float sliderValue = (v + 1.0f) / 2.0f;
 			switch(j.MapType){
 				case JoyMapping.JoyMappingType.Brake:
 					if(!j.IsKeyboard && j.SceneSlider != null)
-						j.SceneSlider.value = 1- v2;
+						j.SceneSlider.value = 1- sliderValue;
 				break;
 				case JoyMapping.JoyMappingType.Flap:
 					if(!j.IsKeyboard && j.SceneSlider != null)
-						j.SceneSlider.value = v2;
+						j.SceneSlider.value = sliderValue;
 				break;
 				case JoyMapping.JoyMappingType.Rudder:
 					if(j.IsKeyboard){
@@ -53,11 +53,11 @@ public class JoyBinder : MonoBehaviour {
 				case JoyMapping.JoyMappingType.Throttle:
 				if(j.IsKeyboard){
 					if(Input.GetAxisRaw(j.AxisName)!= 0 && j.SceneSlider != null){
-					j.SceneSlider.value = v2;
+					j.SceneSlider.value = sliderValue;
 					}}
 					else {
 					if(j.SceneSlider != null)
-					j.SceneSlider.value = v2;
+					j.SceneSlider.value = sliderValue;
 					}
 				break;
 			}
