@@ -4,15 +4,15 @@ public class Level1_Mission03 : Level_Mission {
     protected override void Awake() {
         base.Awake();
         //Аэродром
-        GameObject go=Level.FindGO(GameObject.Find("ARP1"),"TakeoffTag");
+        GameObject takeoffTag=Level.FindGO(GameObject.Find("ARP1"),"TakeoffTag");
         //взлёт
         LevelStep_TakeOff takeof=new LevelStep_TakeOff();
         takeof.TargetName="ARP1";
         takeof.TargetGO=GameObject.Find("ARP1");
         takeof.MessageBriefing=Localization.Get("msg_takeoffairbase");
         takeof.Message=TextMessageEntity.CreateLocalized("msg_takeoffairbase");//"Клиар фор тейкофф (взлет разрешен)";
-        takeof.StartPosition=go.transform.position;
-        takeof.StartAngle=go.transform.eulerAngles.y;
+        takeof.StartPosition=takeoffTag.transform.position;
+        takeof.StartAngle=takeoffTag.transform.eulerAngles.y;
         takeof.Distance=1000f;
         takeof.AudioClipName="takeoffairbase";
         Steps.Add(takeof);
