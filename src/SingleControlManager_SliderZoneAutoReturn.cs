@@ -64,8 +64,8 @@ public class SingleControlManager_SliderZoneAutoReturn : SingleControlManager_Sl
 		}
 	}
 	
-	public void CopyState(SingleControlManager_SliderZoneAutoReturn par) {
+	public void CopyState(SingleControlManager_SliderZoneAutoReturn source) {
 
-		slider.value = par.slider.value;
+		slider.value = source.slider.value;
 	}
 }
