@@ -51,7 +51,7 @@ public class RW_ReferencePoint : UpdateEveryBase
         // failure the created object is destroyed and null is returned.
         if (ILS != null && ILS.Count() > 1)
         {
-            RW_ILS ILS_target = ILS.OrderBy(a => a.runwayOrder).ElementAt<RW_ILS>(reverse ? 1 : 0);
+            RW_ILS ILS_target = ILS.OrderBy(a => a.runwayOrder).ElementAt(reverse ? 1 : 0);
 
             refPoint.ILS_ID_Target = ILS_target.ILS_ID;
             ObjRefPoint.name = string.Format("ReferencePointTo_ILS_{0}_{1}", ILS_target.ILS_ID, _scope);
