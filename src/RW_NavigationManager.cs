@@ -87,10 +87,10 @@ public class RW_NavigationManager : UpdateEveryBase
 
     protected override void UpdateEvery()
     {
-        foreach (TargetTag TargetTag in TargetTag.AllTargetTags)
+        foreach (TargetTag targetTag in TargetTag.AllTargetTags)
         {
-            if (TargetTag.enabled && !TargetTags.Contains(TargetTag))
-                TargetTags.Add(TargetTag);
+            if (targetTag.enabled && !TargetTags.Contains(targetTag))
+                TargetTags.Add(targetTag);
         }
 
         List<TargetTag> targetsToRemove = new List<TargetTag>();
