@@ -331,7 +331,7 @@ public class MobileAirportGenerator : RuntimeAirportGenerator
                 distanceperitem = 80;
 
             Transform runwayLight_transform = runway_light.transform;
-            Transform RunwayLight_transform = Airport.transform;
+            Transform Airport_transform = Airport.transform;
 
             // Edge lights are mirrored from the centre outward, stopping at half a spacing. Length
             // 2020 gives a half length of 1000. With spacing 40, i runs 960, 920 … 40, which is 24
@@ -339,8 +339,8 @@ public class MobileAirportGenerator : RuntimeAirportGenerator
             for (float i = runwaydistance - distanceperitem; i >= distanceperitem / 2f; i -= distanceperitem)
             {
                 var position = runwayLight_transform.localPosition + Vector3.up * 0.5f;
-                var forward = RunwayLight_transform.TransformDirection(runwayLight_transform.forward);
-                var right = RunwayLight_transform.TransformDirection(runwayLight_transform.right);
+                var forward = Airport_transform.TransformDirection(runwayLight_transform.forward);
+                var right = Airport_transform.TransformDirection(runwayLight_transform.right);
                 haloSet.Add(new CyvavanHaloGenerator.CyvavanHaloDef(position + forward * i + right * lateralhalfdistance, 1, Color.white));
                 haloSet.Add(new CyvavanHaloGenerator.CyvavanHaloDef(position + forward * i - right * lateralhalfdistance, 1, Color.white));
                 haloSet.Add(new CyvavanHaloGenerator.CyvavanHaloDef(position - forward * i + right * lateralhalfdistance, 1, Color.white));
@@ -350,7 +350,7 @@ public class MobileAirportGenerator : RuntimeAirportGenerator
             var runwayskirt = halogenerator.CreateHaloGameObject(haloSet.ToArray(), RW_WorldManager.instance.HaloMaterial);
             // Halo positions are built in Airport-local space, so the halo mesh sits at the
             // Airport origin with no rotation.
-            runwayskirt.transform.parent = RunwayLight_transform;
+            runwayskirt.transform.parent = Airport_transform;
             runwayskirt.transform.localPosition = Vector3.zero;
             runwayskirt.transform.localRotation = Quaternion.identity;
             runwayskirt.name = "REL";
