@@ -505,26 +505,26 @@ public class RW_WorldManager : MonoBehaviour
         Vector3 position = WorldPositionFromCoords(element.Latitude, element.Longitude); 
         if (!InstantiatedElements.Exists(a => a.name == element.Ident))
         {
-            float pos=altitude;
+            float height=altitude;
             // Casts down from 10000 over 20000 units to reach terrain from -10000 up.
             Ray R = new Ray(new Vector3(position.x, 10000, position.z), Vector3.down);
             RaycastHit hit;
             int layerMask = 1 << 15;
             if (Physics.Raycast(R, out hit, 20000, layerMask))
             {
-                pos += hit.point.y;
+                height += hit.point.y;
             }
-            GameObject p = (GameObject)Instantiate(Resources.Load(resourceName), new Vector3(position.x, 10000, position.z), Quaternion.identity);
-			p.transform.parent=Airs.transform;
-            p.transform.position = new Vector3(position.x,pos,position.z);
-            p.name = element.Ident;
-            p.GetComponentInChildren<TargetTag>().Name = element.Ident;
-            p.GetComponentInChildren<TargetTag>().IsWaypoint = isVisibleInRadar;
+            GameObject elementObject = (GameObject)Instantiate(Resources.Load(resourceName), new Vector3(position.x, 10000, position.z), Quaternion.identity);
+			elementObject.transform.parent=Airs.transform;
+            elementObject.transform.position = new Vector3(position.x,height,position.z);
+            elementObject.name = element.Ident;
+            elementObject.GetComponentInChildren<TargetTag>().Name = element.Ident;
+            elementObject.GetComponentInChildren<TargetTag>().IsWaypoint = isVisibleInRadar;
             if (RW_NavigationManager.instance != null)
             {
-                RW_NavigationManager.instance.TargetTags.Add(p.GetComponentInChildren<TargetTag>());
+                RW_NavigationManager.instance.TargetTags.Add(elementObject.GetComponentInChildren<TargetTag>());
             }
-            InstantiatedElements.Add(p);
+            InstantiatedElements.Add(elementObject);
         }
 
 
