@@ -25,8 +25,7 @@ public class RW_SolarZenith
 
 		// Delta is the declination in radians; the result is the zenith angle in degrees, 0 with
 		// the sun overhead, over 90 below the horizon.
-		float theta = Mathf.Rad2Deg*Mathf.Acos (Mathf.Sin(Mathf.Deg2Rad*Latitude) * Mathf.Sin (delta) + Mathf.Cos(Mathf.Deg2Rad*Latitude) * Mathf.Cos (delta) * Mathf.Cos (Mathf.Deg2Rad*s));
-		return theta;
+		return Mathf.Rad2Deg*Mathf.Acos (Mathf.Sin(Mathf.Deg2Rad*Latitude) * Mathf.Sin (delta) + Mathf.Cos(Mathf.Deg2Rad*Latitude) * Mathf.Cos (delta) * Mathf.Cos (Mathf.Deg2Rad*s));
 	}
 	public static float ComputeSolarZenith(float Latitude, float Longitude)
 	{
@@ -43,8 +42,7 @@ public class RW_SolarZenith
 
 		float s = tsv/4f-180f;
 
-		float theta = Mathf.Rad2Deg*Mathf.Acos (Mathf.Sin(Mathf.Deg2Rad*Latitude) * Mathf.Sin (delta) + Mathf.Cos(Mathf.Deg2Rad*Latitude) * Mathf.Cos (delta) * Mathf.Cos (Mathf.Deg2Rad*s));
-		return theta;
+		return Mathf.Rad2Deg*Mathf.Acos (Mathf.Sin(Mathf.Deg2Rad*Latitude) * Mathf.Sin (delta) + Mathf.Cos(Mathf.Deg2Rad*Latitude) * Mathf.Cos (delta) * Mathf.Cos (Mathf.Deg2Rad*s));
 	}
 	public static float ConvertToJulian2000(DateTime Date)
 	{

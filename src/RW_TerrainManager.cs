@@ -743,8 +743,7 @@ public class RW_TerrainManager : MonoBehaviour
 		float north = (Latitude-lat0)*111132.95f;
 		float y = 0;
 		
-		Vector3 Pos = new Vector3(east,y,north);
-		return Pos;
+		return new Vector3(east,y,north);
 	}
 	
 	public Vector3 WorldPositionFromCoords(float Latitude, float Longitude, float Altitude){

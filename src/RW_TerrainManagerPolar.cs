@@ -77,8 +77,7 @@ public partial class RW_TerrainManagerPolar : MonoBehaviour
             {
                 for (int j = 0; j < 65; j++)
                 {
-                    Color pixelz = heightNoise.GetPixel(j, i);
-                    Noise[j + i * 65] = pixelz.a;
+                    Noise[j + i * 65] = heightNoise.GetPixel(j, i).a;
                 }
             }
 
