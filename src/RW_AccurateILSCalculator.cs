@@ -49,9 +49,9 @@ public class RW_AccurateILSCalculator : MonoBehaviour {
 
         Vector3 self = StateManager.ActiveStateManager.AircraftPosition;
         float deltaX = state.Position.x - self.x;
-        float deltaY = state.Position.z - self.z;
+        float deltaZ = state.Position.z - self.z;
         // Atan2 of (x, z) gives the bearing from the aircraft to this point in degrees, with 0
         // along +z.
-        state.Heading = Mathf.Atan2(deltaX, deltaY) * Mathf.Rad2Deg;
+        state.Heading = Mathf.Atan2(deltaX, deltaZ) * Mathf.Rad2Deg;
     }
 }

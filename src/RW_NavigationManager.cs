@@ -189,11 +189,11 @@ public class RW_NavigationManager : UpdateEveryBase
             NavigationState.Distance = Vector3.Distance(StateManager.ActiveStateManager.AircraftPosition, NavigationState.Position);
 
             Vector3 AircraftPos = StateManager.ActiveStateManager.AircraftPosition;
-            float headOffset = NavigationState.Position.x - AircraftPos.x;
-            float depthOffset = NavigationState.Position.z - AircraftPos.z;
+            float deltaX = NavigationState.Position.x - AircraftPos.x;
+            float deltaZ = NavigationState.Position.z - AircraftPos.z;
             // Atan2(x, z) gives a compass-style heading: 0 along +z, 90 along +x. For example
             // offsets x=10, z=0 give 90.
-            NavigationState.Heading = Mathf.Atan2(headOffset, depthOffset) * Mathf.Rad2Deg;
+            NavigationState.Heading = Mathf.Atan2(deltaX, deltaZ) * Mathf.Rad2Deg;
 
             NavigationState.isILSAvailable = CurrentILS != null;
             if (NavigationState.isILSAvailable)
