@@ -29,28 +29,28 @@ public class RW_Waypoint : RW_Coordinate {
     
     public static RW_Waypoint Parse(string Value)
     {
-        RW_Waypoint n = new RW_Waypoint();
+        RW_Waypoint waypoint = new RW_Waypoint();
 
         string[] tokens = Value.Split(';');
         try
         {
             // Fields are parsed with a fixed culture so the decimal separator does not depend on
             // the machine.
-            n.Latitude = float.Parse(tokens[0], Master.SysCulture);
-            n.Longitude = float.Parse(tokens[1], Master.SysCulture);
-            n.Type = tokens[2];
-            n.Ident = tokens[3];
+            waypoint.Latitude = float.Parse(tokens[0], Master.SysCulture);
+            waypoint.Longitude = float.Parse(tokens[1], Master.SysCulture);
+            waypoint.Type = tokens[2];
+            waypoint.Ident = tokens[3];
             // The uid combines type, ident and position, so waypoints that share an ident remain
             // distinct.
-            n.uid = "WP" + n.Type + n.Ident + n.Longitude + "X" + n.Latitude;
+            waypoint.uid = "WP" + waypoint.Type + waypoint.Ident + waypoint.Longitude + "X" + waypoint.Latitude;
         }
         catch
         {
             // A row that does not parse gives no waypoint.
             Debug.LogWarning("value:" + Value);
-            n = null;
+            waypoint = null;
         }
-        return n;
+        return waypoint;
     }
 
     public bool isAirport
