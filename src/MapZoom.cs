@@ -116,10 +116,10 @@ public class MapZoom : MonoBehaviour
         coordinate = GetComponent<MapManager>().CalculateRelativePosition(Latitude, Longitude);
         coordinate = new Vector3(-coordinate.x + MapMove.XOffset * GetComponent<Camera>().orthographicSize * Screen.width / Screen.height / 2, -coordinate.y, 0);
 
-        Vector3 go = coordinate - MapMove.Map1.transform.position;
+        Vector3 delta = coordinate - MapMove.Map1.transform.position;
         // SetOffset takes an offset in map units, so the world delta is divided by the map's
         // scale.
-        MapMove.SetOffset(new Vector2(go.x / MapMove.Map1.transform.localScale.x, go.y / MapMove.Map1.transform.localScale.y));
+        MapMove.SetOffset(new Vector2(delta.x / MapMove.Map1.transform.localScale.x, delta.y / MapMove.Map1.transform.localScale.y));
     }
 
     public void ZoomImmediate(float Latitude, float Longitude)
@@ -135,19 +135,19 @@ public class MapZoom : MonoBehaviour
         // last frame, before timeLeft goes negative.
         float per = Easing.EaseIn(1 - (timeLeft / 0.5f), EasingType.Quartic);
 
-        Vector3 go;
+        Vector3 delta;
 
         if (MapMove as MapMoveWorld != null)
         {
-            go = MapMove.Map1.transform.position - coordinate;
+            delta = MapMove.Map1.transform.position - coordinate;
 
             // When the target is more than 512 units away horizontally, it is moved by one map
             // width so the pan takes the nearer copy of the wrapping map.
-            if (go.x > 512)
+            if (delta.x > 512)
             {
                 coordinate.x += UnityEngine.Screen.width * MapMove.Map1.transform.localScale.x;
             }
-            else if (go.x < -512)
+            else if (delta.x < -512)
             {
                 coordinate.x -= UnityEngine.Screen.width * MapMove.Map1.transform.localScale.x;
             }
@@ -169,8 +169,8 @@ public class MapZoom : MonoBehaviour
 
         // Each frame lerps from the current position rather than the start, so the motion
         // compounds on top of the easing.
-        go = Vector3.Lerp(MapMove.Map1.transform.position, coordinate, per) - MapMove.Map1.transform.position;
-        MapMove.SetOffset(new Vector2(go.x / MapMove.Map1.transform.localScale.x, go.y / MapMove.Map1.transform.localScale.y));
+        delta = Vector3.Lerp(MapMove.Map1.transform.position, coordinate, per) - MapMove.Map1.transform.position;
+        MapMove.SetOffset(new Vector2(delta.x / MapMove.Map1.transform.localScale.x, delta.y / MapMove.Map1.transform.localScale.y));
 
         GetComponent<Camera>().orthographicSize = Mathf.Lerp(GetComponent<Camera>().orthographicSize, zoomTarget, per);
 
