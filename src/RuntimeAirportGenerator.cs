@@ -86,10 +86,10 @@ public class RuntimeAirportGenerator : MonoBehaviour {
         // reading vertices earlier would give a count that no longer matches.
         foreach (Vector3 pt in BaseMeshFilter.sharedMesh.vertices)
         {
-            Vector3 x = rotationInverse * pt;
+            Vector3 rotated = rotationInverse * pt;
             // TextureSize_AirportBase is world units per texture repeat and must be nonzero, e.g.
             // 500 means x = 1250 gives 2.5.
-            uvPoints.Add(new Vector2(x.x / airportDef.TextureSize_AirportBase, x.z / airportDef.TextureSize_AirportBase));
+            uvPoints.Add(new Vector2(rotated.x / airportDef.TextureSize_AirportBase, rotated.z / airportDef.TextureSize_AirportBase));
         }
         BaseMeshFilter.sharedMesh.uv2 = uvPoints.ToArray();
         RuntimeAirportGenerator.PerformCount("End Build Base");
@@ -125,8 +125,8 @@ public class RuntimeAirportGenerator : MonoBehaviour {
         
         foreach (Vector3 pt in Ground_Asphalt_MeshFilter.sharedMesh.vertices)
         {
-            Vector3 x = rotationInverse * pt;
-            uvPoints.Add(new Vector2(x.x / airportDef.TextureSize_AirportBase, x.z / airportDef.TextureSize_AirportBase));
+            Vector3 rotated = rotationInverse * pt;
+            uvPoints.Add(new Vector2(rotated.x / airportDef.TextureSize_AirportBase, rotated.z / airportDef.TextureSize_AirportBase));
         }
         
         Ground_Asphalt_MeshFilter.sharedMesh.uv2 = uvPoints.ToArray();
@@ -203,8 +203,8 @@ public class RuntimeAirportGenerator : MonoBehaviour {
         
         foreach (Vector3 pt in Ground_Asphalt_MeshFilter.sharedMesh.vertices)
         {
-            Vector3 x = rotationInverse * pt;
-            uvPoints.Add(new Vector2(x.x / airportDef.TextureSize_AirportBase, x.z / airportDef.TextureSize_AirportBase));
+            Vector3 rotated = rotationInverse * pt;
+            uvPoints.Add(new Vector2(rotated.x / airportDef.TextureSize_AirportBase, rotated.z / airportDef.TextureSize_AirportBase));
         }
         
         // This variant writes the runway-aligned projection into uv, not uv2.
@@ -260,8 +260,8 @@ public class RuntimeAirportGenerator : MonoBehaviour {
         
         foreach (Vector3 pt in Ground_Asphalt_MeshFilter.sharedMesh.vertices)
         {
-            Vector3 x = rotationInverse * pt;
-            uvPoints.Add(new Vector2(x.x / airportDef.TextureSize_AirportBase, x.z / airportDef.TextureSize_AirportBase));
+            Vector3 rotated = rotationInverse * pt;
+            uvPoints.Add(new Vector2(rotated.x / airportDef.TextureSize_AirportBase, rotated.z / airportDef.TextureSize_AirportBase));
         }
         
         Ground_Asphalt_MeshFilter.sharedMesh.uv = uvPoints.ToArray();
@@ -351,8 +351,8 @@ public class RuntimeAirportGenerator : MonoBehaviour {
         
         foreach (Vector3 pt in Ground_Asphalt_MeshFilter.sharedMesh.vertices)
         {
-            Vector3 x = rotationInverse * pt;
-            uvPoints.Add(new Vector2(x.x / airportDef.TextureSize_AirportBase, x.z / airportDef.TextureSize_AirportBase));
+            Vector3 rotated = rotationInverse * pt;
+            uvPoints.Add(new Vector2(rotated.x / airportDef.TextureSize_AirportBase, rotated.z / airportDef.TextureSize_AirportBase));
         }
         
         Ground_Asphalt_MeshFilter.sharedMesh.uv2 = uvPoints.ToArray();
