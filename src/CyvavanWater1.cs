@@ -29,20 +29,20 @@ public class CyvavanWater1 : MonoBehaviour
             Vector3 velocity = (Level.ActiveLevel.ActiveAircraft.transform.position - lastPosition) / Time.deltaTime;
             lastPosition = Level.ActiveLevel.ActiveAircraft.transform.position;
 
-			float distanceY = 100f;
-			distanceY = Vector3.Project(velocity, Vector3.back).magnitude;
-            float distanceX = 0f;
-            distanceX = Vector3.Project(velocity, Vector3.right).magnitude;
+			float velocityZ = 100f;
+			velocityZ = Vector3.Project(velocity, Vector3.back).magnitude;
+            float velocityX = 0f;
+            velocityX = Vector3.Project(velocity, Vector3.right).magnitude;
 
-            Vector3 columnX = Vector3.Cross(velocity, Vector3.back);
-            Vector3 columnY = Vector3.Cross(velocity, Vector3.right);
-			if (columnY.y < 0)
+            Vector3 crossZ = Vector3.Cross(velocity, Vector3.back);
+            Vector3 crossX = Vector3.Cross(velocity, Vector3.right);
+			if (crossX.y < 0)
 			{
-				distanceY = -distanceY;
+				velocityZ = -velocityZ;
 			}
-			if (columnX.y < 0)
+			if (crossZ.y < 0)
 			{
-				distanceX = -distanceX;
+				velocityX = -velocityX;
 			}
 
             // Time since last frame
@@ -52,7 +52,7 @@ public class CyvavanWater1 : MonoBehaviour
             offset4 += this.waveSpeed * timeMovement;
 			
 			// Aircraft Movement
-			offset4 += new Vector4(distanceX, distanceY, distanceX, distanceY) * timeMovement;
+			offset4 += new Vector4(velocityX, velocityZ, velocityX, velocityZ) * timeMovement;
 			
 			// Transformed Vector4
 			Vector4 transfVector = new Vector4(Mathf.Repeat(offset4.x, 1), Mathf.Repeat(offset4.y, 1), Mathf.Repeat(offset4.z, 1), Mathf.Repeat(offset4.w, 1));
