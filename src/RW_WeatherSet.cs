@@ -247,8 +247,8 @@ public class RW_WeatherSet : MonoBehaviour {
         // below still run each call.
         if (RW_WorldManager.instance != null && Master.WeatherEngine=="real")
         {
-            RW_Weather first = null;
-            // Stations farther than this are never chosen, and with none closer first stays null
+            RW_Weather nearest = null;
+            // Stations farther than this are never chosen, and with none closer nearest stays null
             // and the weather is kept.
             float min = 1000000;
 
@@ -258,7 +258,7 @@ public class RW_WeatherSet : MonoBehaviour {
                 if (dist < min)
                 {
                     min = dist;
-                    first = w;
+                    nearest = w;
 
                     if (Level.ActiveLevel.ActiveAircraft.Altitude < cloudBase)
                     {
@@ -272,23 +272,23 @@ public class RW_WeatherSet : MonoBehaviour {
 
             }
 
-            Debug.Log(first);
-            if (first!=null  && currentWeather != first)
+            Debug.Log(nearest);
+            if (nearest!=null  && currentWeather != nearest)
             {
 					
 				// The first load takes the current UTC time and applies instantly; later loads
 				// keep the sky's own clock so time of day does not jump.
 				if(currentWeather==null)
 				{
-					first.UpdateDateTimeTo(System.DateTime.UtcNow);
-					LoadWeather(first,true);
+					nearest.UpdateDateTimeTo(System.DateTime.UtcNow);
+					LoadWeather(nearest,true);
 				}else
 				{
-	                first.UpdateDateTimeTo(sky.Cycle.DateTime);
-	                LoadWeather(first);
+	                nearest.UpdateDateTimeTo(sky.Cycle.DateTime);
+	                LoadWeather(nearest);
 	            }
 				
-			    Level.ActiveLevel.UpdateWindSetting(first.Wind,first.WindDirection); 
+			    Level.ActiveLevel.UpdateWindSetting(nearest.Wind,nearest.WindDirection); 
 			}
 
         }
