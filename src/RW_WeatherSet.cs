@@ -220,18 +220,18 @@ public class RW_WeatherSet : MonoBehaviour {
         {
             // Each frame moves a fraction deltaTime/FadeTime of the remaining gap, e.g. 0.02 s / 5
             // s = 0.4% per frame.
-            float a = Time.deltaTime / FadeTime;
-            sky.Clouds.Density = Mathf.Lerp(sky.Clouds.Density, cloudDensity, a);
-            sky.Clouds.Sharpness = Mathf.Lerp(sky.Clouds.Sharpness, cloudSharpness, a);
-            sky.Atmosphere.Fogginess = Mathf.Lerp(sky.Atmosphere.Fogginess, atmosphereFog, a);
-            sky.Clouds.Brightness = Mathf.Lerp(sky.Clouds.Brightness, cloudBrightness, a);
-            cloudBase = Mathf.Lerp(cloudBase, currentWeather.CloudsBase, a);
+            float fraction = Time.deltaTime / FadeTime;
+            sky.Clouds.Density = Mathf.Lerp(sky.Clouds.Density, cloudDensity, fraction);
+            sky.Clouds.Sharpness = Mathf.Lerp(sky.Clouds.Sharpness, cloudSharpness, fraction);
+            sky.Atmosphere.Fogginess = Mathf.Lerp(sky.Atmosphere.Fogginess, atmosphereFog, fraction);
+            sky.Clouds.Brightness = Mathf.Lerp(sky.Clouds.Brightness, cloudBrightness, fraction);
+            cloudBase = Mathf.Lerp(cloudBase, currentWeather.CloudsBase, fraction);
 
 			Color col=TOD_Sky.Instance.CloudColor;
 			col.a=0.7f;
 			cloud.SetColor ("_TintColor",col);
 			
-            RenderSettings.fogDensity = Mathf.Lerp(RenderSettings.fogDensity, fog, a);
+            RenderSettings.fogDensity = Mathf.Lerp(RenderSettings.fogDensity, fog, fraction);
         }
     }
 
