@@ -130,8 +130,8 @@ public class RW_TerrainManager : MonoBehaviour
 		Loaded = false;
 		IsLoading = true;
 		
-		float CurrentLatitude = RW_WorldManager.instance.CurrentLatitude;
-		float CurrentLongitude = RW_WorldManager.instance.CurrentLongitude;
+		float latitude = RW_WorldManager.instance.CurrentLatitude;
+		float longitude = RW_WorldManager.instance.CurrentLongitude;
 		
 		this.updateProgress = updateProgress;
 		
@@ -144,8 +144,8 @@ public class RW_TerrainManager : MonoBehaviour
 		// Tiles are square, so the width copies the height.
 		LongitudeWidth = LatitudeHeight = RW_WorldManager.instance.LatitudeHeight;
 		
-		float pxy = CalculatePixelFromLatitude(CurrentLatitude);
-		float pxx = CalculatePixelFromLongitude(CurrentLongitude);
+		float pxy = CalculatePixelFromLatitude(latitude);
+		float pxx = CalculatePixelFromLongitude(longitude);
 		
 		// Snaps to a 16-pixel boundary one tile west of the aircraft's tile, so the aircraft falls
 		// in the centre column. Example: 100 pixels past PxAbsQuadroStartX gives floor(84/16)*16 =
