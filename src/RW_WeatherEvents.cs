@@ -23,9 +23,9 @@ public class RW_WeatherEvents : MonoBehaviour
 	// A replay starts over: the running effects are restarted from empty.
 	public void InitReplay()
 	{
-		bool r = IsRaining, s = IsSnowing, t = IsStorming;
+		bool raining = IsRaining, snowing = IsSnowing, storming = IsStorming;
 		EventsEnd();
-		Set(r, s, t);
+		Set(raining, snowing, storming);
 	}
 
 	void Set(bool rain, bool snow, bool storm)
