@@ -32,10 +32,10 @@ public class RW_WorldStart : MonoBehaviour
 	void Start()
 	{
 		RW_WorldManager wm = RW_WorldManager.instance;
-		Vector3 a = Level.ActiveLevel.ActiveAircraft.transform.position, p0 = wm.WorldPositionFromCoords(start.Latitude, start.Longitude);
+		Vector3 aircraft = Level.ActiveLevel.ActiveAircraft.transform.position, p0 = wm.WorldPositionFromCoords(start.Latitude, start.Longitude);
 		float east = wm.WorldPositionFromCoords(start.Latitude, start.Longitude + 1f).x - p0.x, north = wm.WorldPositionFromCoords(start.Latitude + 1f, start.Longitude).z - p0.z;
-		wm.CurrentLatitude = start.Latitude + (a.z - p0.z) / north;
-		wm.CurrentLongitude = start.Longitude + (a.x - p0.x) / east;
+		wm.CurrentLatitude = start.Latitude + (aircraft.z - p0.z) / north;
+		wm.CurrentLongitude = start.Longitude + (aircraft.x - p0.x) / east;
 	}
 
 	void Build(RW_WorldManager wm, RW_Waypoint wp, string name)
