@@ -233,10 +233,10 @@ public class RuntimeAirportGenerator : MonoBehaviour {
             
             List<RAirportDesigner_AirportMeshZone> paths = taxi.GetPaths(170f, -1f);
             
-            foreach (var zones in paths)
+            foreach (var zone in paths)
             {
                 // A null clip set builds the strips without cutting them against anything.
-                zones.AddToMesh(meshHelper, null);
+                zone.AddToMesh(meshHelper, null);
             }
             meshHelper.AddColorForNewVertex(new Color(0, taxi.colorIndex / 20.0f, 0));
 
@@ -322,11 +322,11 @@ public class RuntimeAirportGenerator : MonoBehaviour {
             
             List<RAirportDesigner_AirportMeshZone> paths = taxi.GetPaths(170f, -1f);
             
-            foreach (var zones in paths)
+            foreach (var zone in paths)
             {
                 // AddToMesh returns the outline extended by this zone, which is why the result is
                 // reassigned.
-                finalClipPath = zones.AddToMesh(meshHelper, finalClipPath);
+                finalClipPath = zone.AddToMesh(meshHelper, finalClipPath);
             }
             
         }
@@ -387,12 +387,12 @@ public class RuntimeAirportGenerator : MonoBehaviour {
 
             // The texture offset restarts at 0 for every taxi.
             float offset = 0;
-            foreach (var zones in paths)
+            foreach (var zone in paths)
             {
                 // Strip length in tiles of 4 units, e.g. a 10-unit segment gives 2.5.
-                float endUVPosition = (zones.vertexs[0] - zones.vertexs[2]).magnitude / tileSize;
-                zones.SetTextureCoord(new Vector2(0, offset), new Vector2(1, offset + endUVPosition));
-                zones.AddToMesh(meshHelper, finalClipPath);
+                float endUVPosition = (zone.vertexs[0] - zone.vertexs[2]).magnitude / tileSize;
+                zone.SetTextureCoord(new Vector2(0, offset), new Vector2(1, offset + endUVPosition));
+                zone.AddToMesh(meshHelper, finalClipPath);
                 // Mathf.Repeat wraps into [0, 4). After the first 10-unit segment the next offset
                 // is 2.5.
                 offset = Mathf.Repeat(offset + endUVPosition, tileSize);
