@@ -220,18 +220,18 @@ public class RW_WeatherSet : MonoBehaviour {
         {
             // Each frame moves a fraction deltaTime/FadeTime of the remaining gap, e.g. 0.02 s / 5
             // s = 0.4% per frame.
-            float a = Time.deltaTime / FadeTime;
-            sky.Clouds.Density = Mathf.Lerp(sky.Clouds.Density, cloudDensity, a);
-            sky.Clouds.Sharpness = Mathf.Lerp(sky.Clouds.Sharpness, cloudSharpness, a);
-            sky.Atmosphere.Fogginess = Mathf.Lerp(sky.Atmosphere.Fogginess, atmosphereFog, a);
-            sky.Clouds.Brightness = Mathf.Lerp(sky.Clouds.Brightness, cloudBrightness, a);
-            cloudBase = Mathf.Lerp(cloudBase, currentWeather.CloudsBase, a);
+            float fraction = Time.deltaTime / FadeTime;
+            sky.Clouds.Density = Mathf.Lerp(sky.Clouds.Density, cloudDensity, fraction);
+            sky.Clouds.Sharpness = Mathf.Lerp(sky.Clouds.Sharpness, cloudSharpness, fraction);
+            sky.Atmosphere.Fogginess = Mathf.Lerp(sky.Atmosphere.Fogginess, atmosphereFog, fraction);
+            sky.Clouds.Brightness = Mathf.Lerp(sky.Clouds.Brightness, cloudBrightness, fraction);
+            cloudBase = Mathf.Lerp(cloudBase, currentWeather.CloudsBase, fraction);
 
 			Color col=TOD_Sky.Instance.CloudColor;
 			col.a=0.7f;
 			cloud.SetColor ("_TintColor",col);
 			
-            RenderSettings.fogDensity = Mathf.Lerp(RenderSettings.fogDensity, fog, a);
+            RenderSettings.fogDensity = Mathf.Lerp(RenderSettings.fogDensity, fog, fraction);
         }
     }
 
@@ -247,8 +247,8 @@ public class RW_WeatherSet : MonoBehaviour {
         // below still run each call.
         if (RW_WorldManager.instance != null && Master.WeatherEngine=="real")
         {
-            RW_Weather first = null;
-            // Stations farther than this are never chosen, and with none closer first stays null
+            RW_Weather nearest = null;
+            // Stations farther than this are never chosen, and with none closer nearest stays null
             // and the weather is kept.
             float min = 1000000;
 
@@ -258,7 +258,7 @@ public class RW_WeatherSet : MonoBehaviour {
                 if (dist < min)
                 {
                     min = dist;
-                    first = w;
+                    nearest = w;
 
                     if (Level.ActiveLevel.ActiveAircraft.Altitude < cloudBase)
                     {
@@ -272,23 +272,23 @@ public class RW_WeatherSet : MonoBehaviour {
 
             }
 
-            Debug.Log(first);
-            if (first!=null  && currentWeather != first)
+            Debug.Log(nearest);
+            if (nearest!=null  && currentWeather != nearest)
             {
 					
 				// The first load takes the current UTC time and applies instantly; later loads
 				// keep the sky's own clock so time of day does not jump.
 				if(currentWeather==null)
 				{
-					first.UpdateDateTimeTo(System.DateTime.UtcNow);
-					LoadWeather(first,true);
+					nearest.UpdateDateTimeTo(System.DateTime.UtcNow);
+					LoadWeather(nearest,true);
 				}else
 				{
-	                first.UpdateDateTimeTo(sky.Cycle.DateTime);
-	                LoadWeather(first);
+	                nearest.UpdateDateTimeTo(sky.Cycle.DateTime);
+	                LoadWeather(nearest);
 	            }
 				
-			    Level.ActiveLevel.UpdateWindSetting(first.Wind,first.WindDirection); 
+			    Level.ActiveLevel.UpdateWindSetting(nearest.Wind,nearest.WindDirection); 
 			}
 
         }

@@ -86,10 +86,10 @@ public class RuntimeAirportGenerator : MonoBehaviour {
         // reading vertices earlier would give a count that no longer matches.
         foreach (Vector3 pt in BaseMeshFilter.sharedMesh.vertices)
         {
-            Vector3 x = rotationInverse * pt;
+            Vector3 rotated = rotationInverse * pt;
             // TextureSize_AirportBase is world units per texture repeat and must be nonzero, e.g.
             // 500 means x = 1250 gives 2.5.
-            uvPoints.Add(new Vector2(x.x / airportDef.TextureSize_AirportBase, x.z / airportDef.TextureSize_AirportBase));
+            uvPoints.Add(new Vector2(rotated.x / airportDef.TextureSize_AirportBase, rotated.z / airportDef.TextureSize_AirportBase));
         }
         BaseMeshFilter.sharedMesh.uv2 = uvPoints.ToArray();
         RuntimeAirportGenerator.PerformCount("End Build Base");
@@ -125,8 +125,8 @@ public class RuntimeAirportGenerator : MonoBehaviour {
         
         foreach (Vector3 pt in Ground_Asphalt_MeshFilter.sharedMesh.vertices)
         {
-            Vector3 x = rotationInverse * pt;
-            uvPoints.Add(new Vector2(x.x / airportDef.TextureSize_AirportBase, x.z / airportDef.TextureSize_AirportBase));
+            Vector3 rotated = rotationInverse * pt;
+            uvPoints.Add(new Vector2(rotated.x / airportDef.TextureSize_AirportBase, rotated.z / airportDef.TextureSize_AirportBase));
         }
         
         Ground_Asphalt_MeshFilter.sharedMesh.uv2 = uvPoints.ToArray();
@@ -203,8 +203,8 @@ public class RuntimeAirportGenerator : MonoBehaviour {
         
         foreach (Vector3 pt in Ground_Asphalt_MeshFilter.sharedMesh.vertices)
         {
-            Vector3 x = rotationInverse * pt;
-            uvPoints.Add(new Vector2(x.x / airportDef.TextureSize_AirportBase, x.z / airportDef.TextureSize_AirportBase));
+            Vector3 rotated = rotationInverse * pt;
+            uvPoints.Add(new Vector2(rotated.x / airportDef.TextureSize_AirportBase, rotated.z / airportDef.TextureSize_AirportBase));
         }
         
         // This variant writes the runway-aligned projection into uv, not uv2.
@@ -233,10 +233,10 @@ public class RuntimeAirportGenerator : MonoBehaviour {
             
             List<RAirportDesigner_AirportMeshZone> paths = taxi.GetPaths(170f, -1f);
             
-            foreach (var zones in paths)
+            foreach (var zone in paths)
             {
                 // A null clip set builds the strips without cutting them against anything.
-                zones.AddToMesh(meshHelper, null);
+                zone.AddToMesh(meshHelper, null);
             }
             meshHelper.AddColorForNewVertex(new Color(0, taxi.colorIndex / 20.0f, 0));
 
@@ -260,8 +260,8 @@ public class RuntimeAirportGenerator : MonoBehaviour {
         
         foreach (Vector3 pt in Ground_Asphalt_MeshFilter.sharedMesh.vertices)
         {
-            Vector3 x = rotationInverse * pt;
-            uvPoints.Add(new Vector2(x.x / airportDef.TextureSize_AirportBase, x.z / airportDef.TextureSize_AirportBase));
+            Vector3 rotated = rotationInverse * pt;
+            uvPoints.Add(new Vector2(rotated.x / airportDef.TextureSize_AirportBase, rotated.z / airportDef.TextureSize_AirportBase));
         }
         
         Ground_Asphalt_MeshFilter.sharedMesh.uv = uvPoints.ToArray();
@@ -322,11 +322,11 @@ public class RuntimeAirportGenerator : MonoBehaviour {
             
             List<RAirportDesigner_AirportMeshZone> paths = taxi.GetPaths(170f, -1f);
             
-            foreach (var zones in paths)
+            foreach (var zone in paths)
             {
                 // AddToMesh returns the outline extended by this zone, which is why the result is
                 // reassigned.
-                finalClipPath = zones.AddToMesh(meshHelper, finalClipPath);
+                finalClipPath = zone.AddToMesh(meshHelper, finalClipPath);
             }
             
         }
@@ -351,8 +351,8 @@ public class RuntimeAirportGenerator : MonoBehaviour {
         
         foreach (Vector3 pt in Ground_Asphalt_MeshFilter.sharedMesh.vertices)
         {
-            Vector3 x = rotationInverse * pt;
-            uvPoints.Add(new Vector2(x.x / airportDef.TextureSize_AirportBase, x.z / airportDef.TextureSize_AirportBase));
+            Vector3 rotated = rotationInverse * pt;
+            uvPoints.Add(new Vector2(rotated.x / airportDef.TextureSize_AirportBase, rotated.z / airportDef.TextureSize_AirportBase));
         }
         
         Ground_Asphalt_MeshFilter.sharedMesh.uv2 = uvPoints.ToArray();
@@ -387,12 +387,12 @@ public class RuntimeAirportGenerator : MonoBehaviour {
 
             // The texture offset restarts at 0 for every taxi.
             float offset = 0;
-            foreach (var zones in paths)
+            foreach (var zone in paths)
             {
                 // Strip length in tiles of 4 units, e.g. a 10-unit segment gives 2.5.
-                float endUVPosition = (zones.vertexs[0] - zones.vertexs[2]).magnitude / tileSize;
-                zones.SetTextureCoord(new Vector2(0, offset), new Vector2(1, offset + endUVPosition));
-                zones.AddToMesh(meshHelper, finalClipPath);
+                float endUVPosition = (zone.vertexs[0] - zone.vertexs[2]).magnitude / tileSize;
+                zone.SetTextureCoord(new Vector2(0, offset), new Vector2(1, offset + endUVPosition));
+                zone.AddToMesh(meshHelper, finalClipPath);
                 // Mathf.Repeat wraps into [0, 4). After the first 10-unit segment the next offset
                 // is 2.5.
                 offset = Mathf.Repeat(offset + endUVPosition, tileSize);
