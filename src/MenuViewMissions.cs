@@ -13,10 +13,10 @@ public class MenuViewMissions : MenuView {
 		// Only the FlightSim scenario offers the flight plan button.
 		BtnPlan.SetActive(Master.Scenario == "FlightSim");
 
-		foreach (GameObject i in ScenarioImages) {
+		foreach (GameObject image in ScenarioImages) {
 
 			// A scenario image shows only when its object name matches the scenario name.
-			i.SetActive(i.name == Master.Scenario);
+			image.SetActive(image.name == Master.Scenario);
 
 		}
 
