@@ -36,9 +36,9 @@ public class MenuViewProfile : MenuView
 	{
 		base.InitView();
 		
-		foreach (GameObject a in Panels)
+		foreach (GameObject panel in Panels)
 		{
-			a.SetActive(false);
+			panel.SetActive(false);
 		}
 		// First throws if no panel is named exactly "Profile".
 		ActivePanel = Panels.First(a => a.name == "Profile");
