@@ -65,14 +65,14 @@ public class Loading : MonoBehaviour
 
 	IEnumerator hide()
 	{
-		float time = Time.realtimeSinceStartup;
-		float basePos = 0;
-		// 0.25 s fade on real time, so it is unaffected by timeScale; basePos is clamped to 1,
+		float startTime = Time.realtimeSinceStartup;
+		float progress = 0;
+		// 0.25 s fade on real time, so it is unaffected by timeScale; progress is clamped to 1,
 		// which ends the loop.
-		while (basePos < 1)
+		while (progress < 1)
 		{
-			basePos = Mathf.Clamp01((Time.realtimeSinceStartup - time) / 0.25f);
-			startPanelManager.gameObject.transform.GetComponent<UIPanel>().alpha = (1 - basePos);
+			progress = Mathf.Clamp01((Time.realtimeSinceStartup - startTime) / 0.25f);
+			startPanelManager.gameObject.transform.GetComponent<UIPanel>().alpha = (1 - progress);
 			yield return new WaitForSeconds(1 / 30f);
 		}
 		showMenuUnder(true);
@@ -105,17 +105,17 @@ public class Loading : MonoBehaviour
 		// coroutine.
 		backButton.isEnabled = false;
 		startButton.isEnabled = false;
-		float time = Time.realtimeSinceStartup;
-		float basePos = 0;
+		float startTime = Time.realtimeSinceStartup;
+		float progress = 0;
 
 		LoadingText.color = new Color(1, 1, 1, 0);
 		LoadingText.gameObject.SetActive(true);
 
-		while (basePos < 1)
+		while (progress < 1)
 		{
-			basePos = Mathf.Clamp01((Time.realtimeSinceStartup - time) / 0.25f);
-			LoadingText.color = new Color(1, 1, 1, basePos);
-			startPanelManager.gameObject.transform.GetComponent<UIPanel>().alpha = (1 - basePos);
+			progress = Mathf.Clamp01((Time.realtimeSinceStartup - startTime) / 0.25f);
+			LoadingText.color = new Color(1, 1, 1, progress);
+			startPanelManager.gameObject.transform.GetComponent<UIPanel>().alpha = (1 - progress);
 			yield return new WaitForSeconds(1 / 30f);
 		}
 		startPanelManager.gameObject.SetActive(false);
