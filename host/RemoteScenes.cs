@@ -34,7 +34,7 @@ namespace Host
         static void RemoteScene()
         {
             GameObject controls = Controls(true);
-            ControlPanelManager panel = Add<ControlPanelManager>(controls, p =>
+            Add<ControlPanelManager>(controls, p =>
             {
                 p.ControlsWings = Obj("ControlsWings", controls.transform);
                 Button("WingsDown", p.ControlsWings.transform, () => InputManager.ActiveInputManager.AnimWingsDown());
