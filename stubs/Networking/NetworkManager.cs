@@ -81,7 +81,7 @@ namespace UnityEngine.Networking
             OnServerConnect(conn);
             if (playerPrefab == null || !connections.Contains(conn)) return;
             uint id = ++lastNetId;
-            Setup(id, (GameObject)Instantiate(playerPrefab), conn, true);
+            Setup(id, Instantiate(playerPrefab), conn, true);
             conn.Send(NetworkConnection.Message(Spawn, id, 0, null, null));
         }
 
@@ -141,7 +141,7 @@ namespace UnityEngine.Networking
             if (kind == Spawn && !server)
             {
                 if (playerPrefab == null) Debug.LogError("NetworkManager: no playerPrefab to spawn object " + id);
-                else Setup(id, (GameObject)Instantiate(playerPrefab), client, false);
+                else Setup(id, Instantiate(playerPrefab), client, false);
                 return null;
             }
             if (kind != expected || !spawned.TryGetValue(id, out Spawned s) || s.server != server || s.go == null || index >= s.behaviours.Length)
