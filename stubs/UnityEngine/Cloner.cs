@@ -115,8 +115,8 @@ namespace UnityEngine
             }
             if (t.IsPrimitive || t.IsEnum || engineType) return value;
             if (!t.IsSerializable) return value;
-            object copy = t.IsValueType ? value : Activator.CreateInstance(t, true);
             if (t.IsValueType) return value;
+            object copy = Activator.CreateInstance(t, true);
             CopyFields(value, copy, map);
             return copy;
         }
