@@ -44,8 +44,8 @@ namespace UnityEngine
             float dist = d.magnitude;
             if (dist <= maxDistance || dist < 1e-5f) return;
             Vector3 dir = d / dist;
-            float stretch = Vector3.Dot((connectedBody != null ? connectedBody.GetPointVelocity(b) : Vector3.zero) - rb.GetPointVelocity(a), dir);
-            Vector3 f = dir * (spring * (dist - maxDistance) + damper * stretch);
+            float stretchSpeed = Vector3.Dot((connectedBody != null ? connectedBody.GetPointVelocity(b) : Vector3.zero) - rb.GetPointVelocity(a), dir);
+            Vector3 f = dir * (spring * (dist - maxDistance) + damper * stretchSpeed);
             rb.AddForceAtPosition(f, a);
             if (connectedBody != null) connectedBody.AddForceAtPosition(-f, b);
         }
