@@ -61,7 +61,7 @@ namespace UnityEngine
             Vector4 near = inv * new Vector4(p.x * 2f - 1f, p.y * 2f - 1f, -1f, 1f);
             Vector3 n = new Vector3(near.x, near.y, near.z) / near.w;
             Vector3 dir = orthographic ? new Vector3(n.x, n.y, -p.z) : n * (p.z / -n.z);
-            return cameraToWorldMatrix.MultiplyPoint3x4(orthographic ? dir : dir);
+            return cameraToWorldMatrix.MultiplyPoint3x4(dir);
         }
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
