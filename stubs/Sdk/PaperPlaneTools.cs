@@ -50,8 +50,7 @@ namespace PaperPlaneTools
             {
                 if (b.text == null) continue;
                 GameObject button = Text(go, b.name, b.text);
-                Action action = b.action;
-                button.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => { Debug.Log("Alert: " + button.name); UnityEngine.Object.Destroy(go); action?.Invoke(); }));
+                button.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => { Debug.Log("Alert: " + button.name); UnityEngine.Object.Destroy(go); b.action?.Invoke(); }));
             }
         }
 
