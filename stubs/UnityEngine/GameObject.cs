@@ -139,7 +139,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             return EngineHost.SceneObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();

@@ -118,8 +118,5 @@ namespace UnityEngine
             }
             return result;
         }
-
-        public static bool Approximately(float a, float b)
-            => Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), Epsilon * 8f);
     }
 }
