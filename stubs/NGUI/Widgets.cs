@@ -20,7 +20,6 @@ public class UIWidget : UIRect
 public class UILabel : UIWidget
 {
     public string text = string.Empty;
-    public int maxLineCount;
     // Fits text into the label; nothing is measured here, so everything fits.
     public bool Wrap(string text, out string final) { final = text; return true; }
     public bool Wrap(string text, out string final, int height) { final = text; return true; }

@@ -16,8 +16,8 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f, pitch = 1f, spatialBlend, minDistance = 1f, maxDistance = 500f, dopplerLevel = 1f, panStereo;
-        public bool loop, mute, playOnAwake = true, ignoreListenerPause, ignoreListenerVolume, bypassEffects;
+        public float volume = 1f, pitch = 1f, minDistance = 1f, maxDistance = 500f;
+        public bool loop, playOnAwake = true;
         public int priority = 128;
         bool playing, paused;
         float startedAt;

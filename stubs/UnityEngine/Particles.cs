@@ -4,8 +4,7 @@ namespace UnityEngine
     public class ParticleEmitter : Component
     {
         public bool emit = true, enabled = true, useWorldSpace = true;
-        public float minEmission, maxEmission, minSize, maxSize, minEnergy;
-        public Vector3 worldVelocity;
+        public float minEmission, maxEmission, maxSize;
         public int particleCount { get; private set; }
         public void Emit() { particleCount++; }
         public void Emit(int count) { particleCount += count; }
@@ -29,7 +28,7 @@ namespace UnityEngine
         }
         public bool enableEmission = true, loop = true, playOnAwake = true;
         public Color startColor = Color.white;
-        public float startSize = 1f, startSpeed = 5f, startLifetime = 5f, emissionRate = 10f, duration = 5f, playbackSpeed = 1f;
+        public float startSize = 1f, startSpeed = 5f, duration = 5f;
         bool playing, paused;
         public int particleCount { get; private set; }
         void Awake() { if (playOnAwake) playing = true; }

@@ -8,8 +8,8 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity, angularVelocity, centerOfMass;
-        public float mass = 1f, drag, angularDrag = 0.05f, maxAngularVelocity = 7f, sleepThreshold = 0.005f;
-        public bool useGravity = true, isKinematic, detectCollisions = true, freezeRotation;
+        public float mass = 1f, drag, angularDrag = 0.05f, maxAngularVelocity = 7f;
+        public bool useGravity = true, isKinematic, freezeRotation;
         internal Vector3 force, torque;
 
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
@@ -67,7 +67,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true, isTrigger;
-        public PhysicMaterial material, sharedMaterial;
         public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
         // The ray against the collider's world box; the normal is that of the face entered.
@@ -114,7 +113,6 @@ namespace UnityEngine
         public bool convex;
         public override Bounds bounds { get { return sharedMesh == null ? base.bounds : BoxCollider.Box(transform, sharedMesh.bounds.center, sharedMesh.bounds.size); } }
     }
-    public class PhysicMaterial : Object { public float dynamicFriction = 0.6f, staticFriction = 0.6f, bounciness; }
 
     public struct RaycastHit
     {

@@ -76,7 +76,7 @@ namespace UnityEngine
     public class Light : Behaviour
     {
         public Color color = Color.white;
-        public float intensity = 1f, range = 10f, spotAngle = 30f, shadowStrength = 1f, bounceIntensity = 1f;
+        public float intensity = 1f, range = 10f;
         public LightType type = LightType.Point;
         public LightShadows shadows = LightShadows.None;
         public int cullingMask = -1;
