@@ -10,8 +10,6 @@ namespace UnityEngine
         public void Emit(int count) { particleCount += count; }
         public void ClearParticles() { particleCount = 0; }
     }
-    public class ParticleAnimator : Component { public bool autodestruct; }
-    public class ParticleRenderer : Renderer { }
 
     public class ParticleSystem : Component
     {

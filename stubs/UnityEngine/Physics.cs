@@ -106,7 +106,6 @@ namespace UnityEngine
             return other is SphereCollider s ? (s.bounds.center - b.center).magnitude <= b.extents.x + s.bounds.extents.x : other.bounds.SqrDistance(b.center) <= b.extents.x * b.extents.x;
         }
     }
-    public class CapsuleCollider : Collider { public Vector3 center; public float radius = 0.5f, height = 2f; public int direction = 1; }
     public class MeshCollider : Collider
     {
         public Mesh sharedMesh;

@@ -110,7 +110,6 @@ namespace UnityEngine
         public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
     }
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh; }
 
     public class LineRenderer : Renderer
     {
@@ -289,8 +288,6 @@ namespace UnityEngine
         public RenderTexture(int width, int height, int depth, RenderTextureFormat format) : this(width, height, depth) { }
         public bool Create() { return true; }
     }
-
-    public class Sprite : Object { public Texture2D texture; public Rect rect; }
 
     public static class RenderSettings
     {
