@@ -39,7 +39,7 @@ public class UISprite : UIWidget
 
 public class UIPanel : UIRect
 {
-    public int depth, sortingOrder;
+    public int depth;
     public Vector4 clipRange;
     public void Refresh() { }
 }

@@ -87,7 +87,6 @@ namespace UnityEngine
         public bool enabled = true, receiveShadows = true, useLightProbes = true;
         public Rendering.ShadowCastingMode shadowCastingMode = Rendering.ShadowCastingMode.On;
         public Rendering.ReflectionProbeUsage reflectionProbeUsage = Rendering.ReflectionProbeUsage.BlendProbes;
-        public int sortingOrder;
         Material[] shared = new Material[0];
         bool instanced;
 
