@@ -61,7 +61,7 @@ namespace UnityEngine
             Vector4 near = inv * new Vector4(p.x * 2f - 1f, p.y * 2f - 1f, -1f, 1f);
             Vector3 n = new Vector3(near.x, near.y, near.z) / near.w;
             Vector3 dir = orthographic ? new Vector3(n.x, n.y, -p.z) : n * (p.z / -n.z);
-            return cameraToWorldMatrix.MultiplyPoint3x4(orthographic ? dir : dir);
+            return cameraToWorldMatrix.MultiplyPoint3x4(dir);
         }
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
@@ -76,7 +76,7 @@ namespace UnityEngine
     public class Light : Behaviour
     {
         public Color color = Color.white;
-        public float intensity = 1f, range = 10f, spotAngle = 30f, shadowStrength = 1f, bounceIntensity = 1f;
+        public float intensity = 1f, range = 10f;
         public LightType type = LightType.Point;
         public LightShadows shadows = LightShadows.None;
         public int cullingMask = -1;
@@ -87,7 +87,6 @@ namespace UnityEngine
         public bool enabled = true, receiveShadows = true, useLightProbes = true;
         public Rendering.ShadowCastingMode shadowCastingMode = Rendering.ShadowCastingMode.On;
         public Rendering.ReflectionProbeUsage reflectionProbeUsage = Rendering.ReflectionProbeUsage.BlendProbes;
-        public int sortingOrder;
         Material[] shared = new Material[0];
         bool instanced;
 
@@ -110,7 +109,6 @@ namespace UnityEngine
         public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
     }
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh; }
 
     public class LineRenderer : Renderer
     {
@@ -289,8 +287,6 @@ namespace UnityEngine
         public RenderTexture(int width, int height, int depth, RenderTextureFormat format) : this(width, height, depth) { }
         public bool Create() { return true; }
     }
-
-    public class Sprite : Object { public Texture2D texture; public Rect rect; }
 
     public static class RenderSettings
     {
