@@ -11,14 +11,14 @@ public abstract class UITweener : MonoBehaviour
     public bool ignoreTimeScale = true;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
     float factor, direction = 1f, startTime;
-    bool mStarted;
+    bool timingStarted;
 
     float amountPerDelta { get { return (duration > 0f ? 1f / duration : 1000f) * direction; } }
 
     void Update()
     {
         float now = ignoreTimeScale ? Time.unscaledTime : Time.time;
-        if (!mStarted) { mStarted = true; startTime = now + delay; }
+        if (!timingStarted) { timingStarted = true; startTime = now + delay; }
         if (now < startTime) return;
         factor += amountPerDelta * (ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime);
         if (style == Style.Loop) { if (factor > 1f) factor -= Mathf.Floor(factor); }
@@ -47,11 +47,11 @@ public abstract class UITweener : MonoBehaviour
     public void Play(bool forward)
     {
         direction = forward ? 1f : -1f;
-        if (!enabled) mStarted = false;
+        if (!enabled) timingStarted = false;
         enabled = true;
         Sample(factor, false);
     }
-    public void ResetToBeginning() { mStarted = false; factor = direction < 0f ? 1f : 0f; Sample(factor, false); }
+    public void ResetToBeginning() { timingStarted = false; factor = direction < 0f ? 1f : 0f; Sample(factor, false); }
     public void SetOnFinished(EventDelegate del) { EventDelegate.Set(onFinished, del); }
     public void RemoveOnFinished(EventDelegate del) { EventDelegate.Remove(onFinished, del); }
 }
